@@ -1,0 +1,4 @@
+namespace bradeto.Lib.Controls {
+	public enum ShowBorder { Always, MouseOver, Never };
+
+}

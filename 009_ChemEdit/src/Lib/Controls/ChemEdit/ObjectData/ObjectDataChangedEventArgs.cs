@@ -1,0 +1,26 @@
+using System;
+
+namespace bradeto.Lib.Controls.ChemEdit.ObjectData
+{
+	/// <summary>
+	/// ObjectDataChangedEventArgs.
+	/// Returns the changed object's data.
+	/// </summary>
+	internal class ObjectDataChangedEventArgs : EventArgs
+	{
+		private AbstractObjectData od;
+
+		/// <summary>
+		/// Constructor.
+		/// </summary>
+		public ObjectDataChangedEventArgs(AbstractObjectData od)
+		{
+			this.od = od;
+		}
+
+		/// <summary>
+		/// Returns the changed object's data.
+		/// </summary>
+		public AbstractObjectData ChangedObjectData {get {return this.od;}}
+	}
+}

@@ -1,0 +1,4 @@
+namespace bradeto.Lib.Controls.ChemEdit.Tools.MappingTool {
+    public class MappingToolData : ToolData {
+    }
+}

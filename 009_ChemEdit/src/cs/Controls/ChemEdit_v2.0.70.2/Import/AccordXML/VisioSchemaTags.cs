@@ -1,0 +1,7 @@
+namespace bradeto.Lib.Controls.ChemEdit.DataTransfer.AccordXML
+{
+    class XmlTags
+    {
+        internal const string Root = "chemistryDoc";
+    }
+}

@@ -1,0 +1,3 @@
+namespace bradeto.app.chem.editor.PropertiesInternal
+{
+}
