@@ -21,7 +21,7 @@ namespace bradeto.App.ecl.ConfigurationWriter
         {
             try
             {
-                string filename = Application.StartupPath + _ClientIniFile;
+                string filename = Application.StartupPath + _ClientIniFile.Replace('\\', Path.DirectorySeparatorChar);
 
                 if (File.Exists(filename))
                 {
