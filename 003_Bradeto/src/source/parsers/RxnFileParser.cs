@@ -181,7 +181,7 @@ namespace bradeto.Lib.Classes.Chem.Data.Parsers
 
 			if (reactantNo == 0 && productNo == 0)
 			result.warnings.Add(
-				new ParserWarning(ParserWarning.Warnings.NeitherReactantsNorProducts, result.lastParsedLine));
+				new ParserWarning(ParserWarning.Warnings.NeitherReactantsNorProducts, result.lastParsedLine, 1));
 		}
 
 		private void ParseRxnV3000CountsLine()
@@ -209,7 +209,7 @@ namespace bradeto.Lib.Classes.Chem.Data.Parsers
 			scanner.Advance();
 
 			if (reactantNo == 0 && productNo == 0)
-				result.warnings.Add(new ParserWarning(ParserWarning.Warnings.NeitherReactantsNorProducts, result.lastParsedLine));
+				result.warnings.Add(new ParserWarning(ParserWarning.Warnings.NeitherReactantsNorProducts, result.lastParsedLine, 1));
 		}
 
 		private void ParseRxnFileBody()

@@ -1903,7 +1903,7 @@ namespace bradeto.Lib.Classes.Chem.Data.Writers
                     sb.AppendFormat(NumberFormatInfo.InvariantInfo, " CHG={0}", atom.charge);
                 }
 
-                if (atom.radicalType != Atom.RadicalTypes.NonRadical)
+                if (atom.radicalType != Atom.RadicalTypes.None)
                 {
                     int radical = 0;
 
@@ -1923,7 +1923,7 @@ namespace bradeto.Lib.Classes.Chem.Data.Writers
                     sb.AppendFormat(NumberFormatInfo.InvariantInfo, " RAD={0}", radical);
                 }
 
-                if (atom.stereoParity != Atom.StereoParities.None)
+                if (atom.stereoParity != Atom.StereoParities.NotStereo)
                 {
                     int cfg = 0;
 
@@ -1963,7 +1963,7 @@ namespace bradeto.Lib.Classes.Chem.Data.Writers
                     sb.Append(" STBOX=1");
                 }
 
-                if (atom.invRetConfig != Atom.InvRetConfigs.NotSpecified)
+                if (atom.invRetConfig != Atom.InvRetConfigs.None)
                 {
                     int invregon = 0;
 
@@ -2145,7 +2145,7 @@ namespace bradeto.Lib.Classes.Chem.Data.Writers
                     sb.AppendFormat(NumberFormatInfo.InvariantInfo, " CFG={0}", cfg);
                 }
 
-                if (bond.bondTopology != Bond.BondTopologies.Unspecified)
+                if (bond.bondTopology != Bond.BondTopologies.Either)
                 {
                     int topo = 0;
 
@@ -2825,7 +2825,7 @@ namespace bradeto.Lib.Classes.Chem.Data.Writers
         /// <returns>For internal use only.</returns>
         private bool GetAtom(int internID, out Atom atom)
         {
-            atom = this.conTable.atoms[internID];
+            atom = (Atom)this.conTable.atoms[internID];
             return atom != null;
         }
 
@@ -2837,7 +2837,7 @@ namespace bradeto.Lib.Classes.Chem.Data.Writers
         /// <returns>For internal use only.</returns>
         private bool GetBond(int internID, out Bond bond)
         {
-            bond = this.conTable.bonds[internID];
+            bond = (Bond)this.conTable.bonds[internID];
             return bond != null;
         }
 
@@ -2849,7 +2849,7 @@ namespace bradeto.Lib.Classes.Chem.Data.Writers
         /// <returns>For internal use only.</returns>
         private bool GetSGroup(int internID, out SGroup sgroup)
         {
-            sgroup = this.conTable.sgroups[internID];
+            sgroup = (SGroup)this.conTable.sgroups[internID];
             return sgroup != null;
         }
 
