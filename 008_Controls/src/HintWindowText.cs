@@ -57,7 +57,7 @@ namespace bradeto.Lib.Controls {
 			TextHelper.TextPosInfo	PPI		= TextHelper.GetTextPosInfo(Graph, this.Font, 0, 0, Text, 
 									XAlignments.Left, YAlignments.Top, false, false);
 			int				WP		=(int)System.Math.Ceiling(TextHelper.GetAlignedBaseLine(Graph, Font, 0, 
-									YAlignments.Baseline));
+									YAlignments.Base));
 			RectangleF		R		= PPI.BoundingRectangleF;
 			int				W		= (int)System.Math.Ceiling(R.Width) + 2 * HintWindowText.horizontalBorder + 3;
 			int				H		= (int)System.Math.Ceiling(PPI.BoundingRectangleF.Height) + 2 * HintWindowText.verticalBorder

@@ -369,7 +369,7 @@ namespace bradeto.Lib.Controls
         if( !FExpanded )
         {
           height = PaintCollapsed( e, brush, true );
-          if( FShowLine == DialogInfoShowLine.WhenCollapsed )
+          if( FShowLine == DialogInfoShowLine.Always )
             height += PaintLine( e, height, true );
         }
         else

@@ -1,0 +1,369 @@
+using System;
+using System.Collections;
+using System.ComponentModel;
+using System.Reflection;
+
+namespace bradeto.Lib.Classes.Properties
+{
+	/// <summary>
+	/// What a PropertyGrid shows for the objects handed to <see cref="addObject"/>: their public properties,
+	/// with the type converters and editors registered per type, without those whose filter conditions
+	/// do not hold for the filter options, with translated names, descriptions and categories.
+	/// </summary>
+	public class PropertyBag : ICustomTypeDescriptor
+	{
+		#region PropertySpecDescriptor
+		/// <summary>
+		/// Describes one <see cref="PropertySpec"/> of a bag to the property grid.
+		/// </summary>
+		public class PropertySpecDescriptor : PropertyDescriptor
+		{
+			private static Hashtable cache = new Hashtable();
+
+			private PropertyBag bag;
+			private PropertySpec item;
+			private Type resType = null;
+
+			public PropertySpecDescriptor(PropertySpec item, PropertyBag bag) : base(item.Name, GetAttributes(item))
+			{
+				this.bag = bag;
+				this.item = item;
+			}
+
+			private static Attribute[] GetAttributes(PropertySpec item)
+			{
+				ArrayList attrs = new ArrayList();
+				foreach (Attribute attr in Attribute.GetCustomAttributes(item.Property, true))
+				{
+					if (attr is CategoryAttribute && !(attr is GlobalizedCategoryAttribute))
+						attrs.Add(new GlobalizedCategoryAttribute(((CategoryAttribute)attr).Category));
+					else
+						attrs.Add(attr);
+				}
+				return (Attribute[])attrs.ToArray(typeof(Attribute));
+			}
+
+			/// <summary>Forgets the translations made so far.</summary>
+			public static void ClearCache()
+			{
+				lock (cache)
+					cache.Clear();
+			}
+
+			public PropertyBag Bag
+			{
+				get { return bag; }
+			}
+
+			public PropertySpec Item
+			{
+				get { return item; }
+			}
+
+			/// <summary>The type whose resources translate this property; the object's type if not set.</summary>
+			public Type ResType
+			{
+				get { return resType != null ? resType : item.BaseObject.GetType(); }
+				set { resType = value; }
+			}
+
+			private string Translate(PropertyTranslateType translateType, string text)
+			{
+				string key = translateType + ":" + ResType.FullName + "." + Name;
+				lock (cache)
+				{
+					if (cache.ContainsKey(key))
+						return (string)cache[key];
+				}
+
+				PropertyTranslateEventArgs e = new PropertyTranslateEventArgs(translateType, ResType, Name);
+				bag.OnPropertyTranslate(e);
+				string result = e.Text;
+				if (String.IsNullOrEmpty(result) && translateType == PropertyTranslateType.PropertyName)
+					result = new PropertyResourceManager(ResType).GetString(Name);
+				if (String.IsNullOrEmpty(result))
+					result = text;
+
+				lock (cache)
+					cache[key] = result;
+				return result;
+			}
+
+			public override string DisplayName
+			{
+				get { return Translate(PropertyTranslateType.PropertyName, base.DisplayName); }
+			}
+
+			public override string Description
+			{
+				get { return Translate(PropertyTranslateType.PropertyDescription, base.Description); }
+			}
+
+			public override Type ComponentType
+			{
+				get { return item.BaseObject.GetType(); }
+			}
+
+			public override bool IsReadOnly
+			{
+				get { return !item.Property.CanWrite || ReadOnlyAttribute.Yes.Equals(Attributes[typeof(ReadOnlyAttribute)]); }
+			}
+
+			public override Type PropertyType
+			{
+				get { return item.Property.PropertyType; }
+			}
+
+			public override TypeConverter Converter
+			{
+				get
+				{
+					Type type = Registered(bag.TypeConverters);
+					return type != null ? (TypeConverter)Activator.CreateInstance(type) : base.Converter;
+				}
+			}
+
+			public override object GetEditor(Type editorBaseType)
+			{
+				Type type = Registered(bag.TypeEditors);
+				return type != null ? Activator.CreateInstance(type) : base.GetEditor(editorBaseType);
+			}
+
+			// the type registered for the property's type or the nearest of its base types
+			private Type Registered(Hashtable types)
+			{
+				if (types == null)
+					return null;
+				for (Type t = PropertyType; t != null; t = t.BaseType)
+				{
+					if (types[t] != null)
+						return (Type)types[t];
+				}
+				return null;
+			}
+
+			public override object GetValue(object component)
+			{
+				return item.Property.GetValue(item.BaseObject, null);
+			}
+
+			public override void SetValue(object component, object value)
+			{
+				RangeCheckAttribute range = (RangeCheckAttribute)Attributes[typeof(RangeCheckAttribute)];
+				if (range != null && value != null)
+				{
+					double d = Convert.ToDouble(value);
+					if (d < range.Min || d > range.Max)
+						throw new ArgumentOutOfRangeException(Name, value, String.Format("The value must lie between {0} and {1}.", range.Min, range.Max));
+				}
+				ValueRangeAttribute valueRange = (ValueRangeAttribute)Attributes[typeof(ValueRangeAttribute)];
+				if (valueRange != null && value != null)
+				{
+					long l = Convert.ToInt64(value);
+					if (l < valueRange.MinValue || l > valueRange.MaxValue)
+						throw new ArgumentOutOfRangeException(Name, value, String.Format("The value must lie between {0} and {1}.", valueRange.MinValue, valueRange.MaxValue));
+				}
+
+				item.Property.SetValue(item.BaseObject, value, null);
+				OnValueChanged(component, EventArgs.Empty);
+
+				RefreshPropertiesAttribute refresh = (RefreshPropertiesAttribute)Attributes[typeof(RefreshPropertiesAttribute)];
+				PropertyRefreshReason reason = refresh != null && refresh.RefreshProperties == RefreshProperties.All
+					? PropertyRefreshReason.EntireObjectRecreate
+					: PropertyRefreshReason.ObjectPropertyChange;
+				bag.OnPropertyRefresh(new PropertyRefreshEventArgs(reason, item.BaseObject, Name));
+			}
+
+			public override bool CanResetValue(object component)
+			{
+				return false;
+			}
+
+			public override void ResetValue(object component)
+			{
+			}
+
+			public override bool ShouldSerializeValue(object component)
+			{
+				return false;
+			}
+		}
+		#endregion
+
+		private Hashtable typeConverters;
+		private Hashtable typeEditors;
+		private string[] filterOptions;
+		private ArrayList properties = new ArrayList();
+		private object baseObject = null;
+
+		/// <summary>Raised when a property was changed through the bag.</summary>
+		public event PropertyRefreshEventHandler PropertyRefreshHandler;
+		/// <summary>Raised when a property's name or description is to be translated.</summary>
+		public event PropertyTranslateEventHandler PropertyTranslateHandler;
+
+		/// <param name="typeConverters">The converter type to use, by property type.</param>
+		/// <param name="typeEditors">The editor type to use, by property type.</param>
+		/// <param name="filterOptions">The options the properties' filter conditions are evaluated against.</param>
+		public PropertyBag(Hashtable typeConverters, Hashtable typeEditors, string[] filterOptions)
+		{
+			this.typeConverters = typeConverters;
+			this.typeEditors = typeEditors;
+			this.filterOptions = filterOptions != null ? filterOptions : new string[0];
+		}
+
+		public Hashtable TypeConverters
+		{
+			get { return typeConverters; }
+		}
+
+		public Hashtable TypeEditors
+		{
+			get { return typeEditors; }
+		}
+
+		public string[] FilterOptions
+		{
+			get { return filterOptions; }
+		}
+
+		/// <summary>The properties shown, as <see cref="PropertySpec"/>s.</summary>
+		public ArrayList Properties
+		{
+			get { return properties; }
+		}
+
+		/// <summary>The object last handed to <see cref="addObject"/>.</summary>
+		public object BaseObject
+		{
+			get { return baseObject; }
+		}
+
+		/// <summary>
+		/// Returns a new, empty bag with this bag's converters, editors, filter options and event handlers.
+		/// </summary>
+		public PropertyBag CloneSettingsOnly()
+		{
+			PropertyBag bag = new PropertyBag(typeConverters, typeEditors, filterOptions);
+			bag.PropertyRefreshHandler = PropertyRefreshHandler;
+			bag.PropertyTranslateHandler = PropertyTranslateHandler;
+			return bag;
+		}
+
+		/// <summary>
+		/// Adds the browsable public properties of the object whose filter conditions hold.
+		/// </summary>
+		public void addObject(object obj)
+		{
+			if (obj == null)
+				return;
+
+			baseObject = obj;
+			foreach (PropertyInfo property in obj.GetType().GetProperties(BindingFlags.Public | BindingFlags.Instance))
+			{
+				if (property.GetIndexParameters().Length > 0 || !property.CanRead)
+					continue;
+				BrowsableAttribute browsable = (BrowsableAttribute)Attribute.GetCustomAttribute(property, typeof(BrowsableAttribute));
+				if (browsable != null && !browsable.Browsable)
+					continue;
+				if (Holds(property))
+					properties.Add(new PropertySpec(obj, property));
+			}
+		}
+
+		private bool Holds(PropertyInfo property)
+		{
+			foreach (FilterConditionAttribute attr in Attribute.GetCustomAttributes(property, typeof(FilterConditionAttribute), true))
+			{
+				if (!new BooleanExpression(attr.Condition).eval(filterOptions))
+					return false;
+			}
+
+			object[] enumConditions = property.PropertyType.GetCustomAttributes(typeof(EnumFilterConditionAttribute), true);
+			if (enumConditions.Length == 0)
+				return true;
+			foreach (EnumFilterConditionAttribute attr in enumConditions)
+			{
+				if (new BooleanExpression(attr.Condition).eval(filterOptions))
+					return true;
+			}
+			return false;
+		}
+
+		protected virtual void OnPropertyRefresh(PropertyRefreshEventArgs e)
+		{
+			if (PropertyRefreshHandler != null)
+				PropertyRefreshHandler(this, e);
+		}
+
+		protected virtual void OnPropertyTranslate(PropertyTranslateEventArgs e)
+		{
+			if (PropertyTranslateHandler != null)
+				PropertyTranslateHandler(this, e);
+		}
+
+		#region ICustomTypeDescriptor
+		AttributeCollection ICustomTypeDescriptor.GetAttributes()
+		{
+			return baseObject != null ? TypeDescriptor.GetAttributes(baseObject, true) : AttributeCollection.Empty;
+		}
+
+		string ICustomTypeDescriptor.GetClassName()
+		{
+			return baseObject != null ? baseObject.GetType().Name : null;
+		}
+
+		string ICustomTypeDescriptor.GetComponentName()
+		{
+			return null;
+		}
+
+		TypeConverter ICustomTypeDescriptor.GetConverter()
+		{
+			return TypeDescriptor.GetConverter(this, true);
+		}
+
+		EventDescriptor ICustomTypeDescriptor.GetDefaultEvent()
+		{
+			return null;
+		}
+
+		PropertyDescriptor ICustomTypeDescriptor.GetDefaultProperty()
+		{
+			return null;
+		}
+
+		object ICustomTypeDescriptor.GetEditor(Type editorBaseType)
+		{
+			return TypeDescriptor.GetEditor(this, editorBaseType, true);
+		}
+
+		EventDescriptorCollection ICustomTypeDescriptor.GetEvents()
+		{
+			return EventDescriptorCollection.Empty;
+		}
+
+		EventDescriptorCollection ICustomTypeDescriptor.GetEvents(Attribute[] attributes)
+		{
+			return EventDescriptorCollection.Empty;
+		}
+
+		PropertyDescriptorCollection ICustomTypeDescriptor.GetProperties()
+		{
+			return ((ICustomTypeDescriptor)this).GetProperties(new Attribute[0]);
+		}
+
+		PropertyDescriptorCollection ICustomTypeDescriptor.GetProperties(Attribute[] attributes)
+		{
+			ArrayList descriptors = new ArrayList();
+			foreach (PropertySpec spec in properties)
+				descriptors.Add(spec.getDescriptor(this));
+			return new PropertyDescriptorCollection((PropertyDescriptor[])descriptors.ToArray(typeof(PropertyDescriptor)));
+		}
+
+		object ICustomTypeDescriptor.GetPropertyOwner(PropertyDescriptor pd)
+		{
+			return this;
+		}
+		#endregion
+	}
+}
