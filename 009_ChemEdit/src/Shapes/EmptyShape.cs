@@ -21,7 +21,7 @@ namespace bradeto.Lib.Controls.ChemEdit.Shapes {
         }
 
         public LineF GetEdge(int index) {
-            return null;
+            return default(LineF);
         }
 
         public Rectangle BoundingRectangle {

@@ -2,6 +2,8 @@ using System;
 
 namespace bradeto.Lib.Controls.ChemEdit.ObjectData
 {
+  public delegate void ObjectDataReferenceChangedEventHandler(object sender, ObjectDataReferenceChangedEventArgs e);
+
   /// <summary>
   /// Contains data for the ObjectDataReferenceChanged-Events
   /// </summary>

@@ -3,7 +3,6 @@ using System.ComponentModel;
 using bradeto.Lib.Controls.ChemEdit.Storing;
 using bradeto.Lib.Controls.ChemEdit.Configurations;
 using bradeto.Lib.Controls.ChemEdit.ObjectData;
-using bradeto.Lib.Controls.ChemEdit.ObjectData.Atoms.Nucleus;
 using bradeto.Lib.Controls.ChemEdit.ObjectData.Atoms.Properties;
 using bradeto.Lib.Classes.Math.Math2D;
 using bradeto.Lib.Classes.Properties;
@@ -146,7 +145,7 @@ namespace bradeto.Lib.Controls.ChemEdit.ObjectData.Atoms {
                 return substitutionCount;
             }
             set {
-                if (EditorStyle.Current.Style != EditorStyle.Styles.Accord || value <= SubstitutionCounts.More) {
+                if (EditorStyle.Current.Style != EditorStyles.AccordDraw || value <= SubstitutionCounts.SevenOrMore) {
                     substitutionCount = value;
                 }
                 OnObjectDataChanged();

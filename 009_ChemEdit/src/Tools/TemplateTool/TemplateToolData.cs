@@ -4,7 +4,7 @@ using bradeto.Lib.Controls.ChemEdit.ObjectData.Bonds;
 
 namespace bradeto.Lib.Controls.ChemEdit.Tools.TemplateTool {
     [DefaultProperty("BridgeBondData")]
-    public class TemplateToolData : ToolData {
+    public partial class TemplateToolData : ToolData {
         private ObjectDataContainer template;
         private BondData bridgeBondData = new BondData();
 

@@ -1,6 +1,5 @@
 using System;
 using System.ComponentModel;
-using bradeto.Lib.Classes.Chem.Data.PSE;
 using bradeto.Lib.Controls.ChemEdit.Storing;
 
 

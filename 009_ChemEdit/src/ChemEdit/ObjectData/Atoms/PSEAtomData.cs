@@ -4,7 +4,6 @@ using bradeto.Lib.Classes.Math.Math2D;
 using bradeto.Lib.Classes.Chem.Data;
 using bradeto.Lib.Classes.Chem.Data.Atoms;
 using bradeto.Lib.Controls.ChemEdit.Visualization;
-using bradeto.Lib.Controls.ChemEdit.Visualization.Visitor;
 using bradeto.Lib.Controls.ChemEdit.Storing;
 
 using ChemAtom = bradeto.Lib.Classes.Chem.Data.Atoms.Atom;
@@ -187,8 +186,8 @@ namespace bradeto.Lib.Controls.ChemEdit.ObjectData.Atoms
 					this.Charge != 0 ||
 					this.RadicalType != RadicalTypes.None ||
 					this.Valence != -1 ||
-					this.RingBondCount != RingBondCounts.Zero ||
-					this.SubstitutionCount != SubstitutionCounts.Zero ||
+					this.RingBondCount != RingBondCounts.Default ||
+					this.SubstitutionCount != SubstitutionCounts.Default ||
 					this.Unsaturated ||
 					this.InvRetConfig != InvRetConfigs.None ||
 					this.ExactChange;

@@ -4,7 +4,6 @@ using bradeto.Lib.Classes.Chem.Data.Bonds;
 using bradeto.Lib.Classes.Math.Math2D;
 using bradeto.Lib.Classes.Properties;
 using bradeto.Lib.Controls.ChemEdit.Visualization;
-using bradeto.Lib.Controls.ChemEdit.Visualization.Visitor;
 using bradeto.Lib.Controls.ChemEdit.Storing;
 
 namespace bradeto.Lib.Controls.ChemEdit.ObjectData.Atoms

@@ -32,8 +32,8 @@ namespace bradeto.Lib.Controls.ChemEdit.Visualization.General
             float FullLen = FullVec.Length;
             if (FullLen <= longDottedLength)
             {
-                lineActions.Add(new LineAction(LineAction.Actions.MoveTo, p1.DrawingPoint));
-                lineActions.Add(new LineAction(LineAction.Actions.DrawTo, p2.DrawingPoint));
+                lineActions.Add(new LineAction(LineAction.Actions.Move, p1.DrawingPoint));
+                lineActions.Add(new LineAction(LineAction.Actions.Draw, p2.DrawingPoint));
                 return;
             }
             VectorF longVec = FullVec.LengthVector(longDottedLength);
@@ -92,17 +92,17 @@ namespace bradeto.Lib.Controls.ChemEdit.Visualization.General
                 switch (Toggle)
                 {
                     case 0:
-                        lineActions.Add(new LineAction(LineAction.Actions.MoveTo, rp.DrawingPoint));
+                        lineActions.Add(new LineAction(LineAction.Actions.Move, rp.DrawingPoint));
                         PointF p11 = rp + longVec;
                         len1 = new VectorF(p1, p11).Length;
                         if (len1 >= FullLen)
                         {
-                            lineActions.Add(new LineAction(LineAction.Actions.DrawTo, p2.DrawingPoint));
+                            lineActions.Add(new LineAction(LineAction.Actions.Draw, p2.DrawingPoint));
                             firstOk = true;
                         }
                         else
                         {
-                            lineActions.Add(new LineAction(LineAction.Actions.DrawTo, p11.DrawingPoint));
+                            lineActions.Add(new LineAction(LineAction.Actions.Draw, p11.DrawingPoint));
                             rp = p11;
                         }
                         break;
@@ -139,17 +139,17 @@ namespace bradeto.Lib.Controls.ChemEdit.Visualization.General
                 switch (Toggle)
                 {
                     case 0:
-                        lineActions.Add(new LineAction(LineAction.Actions.MoveTo, rp.DrawingPoint));
+                        lineActions.Add(new LineAction(LineAction.Actions.Move, rp.DrawingPoint));
                         PointF p21 = rp - longVec;
                         len2 = new VectorF(p2, p21).Length;
                         if (len2 >= FullLen)
                         {
-                            lineActions.Add(new LineAction(LineAction.Actions.DrawTo, p1.DrawingPoint));
+                            lineActions.Add(new LineAction(LineAction.Actions.Draw, p1.DrawingPoint));
                             secondOk = true;
                         }
                         else
                         {
-                            lineActions.Add(new LineAction(LineAction.Actions.DrawTo, p21.DrawingPoint));
+                            lineActions.Add(new LineAction(LineAction.Actions.Draw, p21.DrawingPoint));
                             rp = p21;
                         }
                         break;

@@ -7,8 +7,8 @@ namespace bradeto.Lib.Controls.ChemEdit.Visualization.General
     {
         public void Create(PointF p1, PointF p2, PointF refP, LineActions lineActions)
         {
-            lineActions.Add(new LineAction(LineAction.Actions.MoveTo, p1.DrawingPoint));
-            lineActions.Add(new LineAction(LineAction.Actions.DrawTo, p2.DrawingPoint));
+            lineActions.Add(new LineAction(LineAction.Actions.Move, p1.DrawingPoint));
+            lineActions.Add(new LineAction(LineAction.Actions.Draw, p2.DrawingPoint));
         }
     }
 }

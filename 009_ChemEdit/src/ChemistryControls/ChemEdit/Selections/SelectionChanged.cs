@@ -1,23 +1,17 @@
 using System;
 using System.Windows.Forms;
 
-using bradeto.Lib.Controls.ChemEdit.Commands;
 using bradeto.Lib.Classes.Math.Math2D;
 
 using bradeto.Lib.Classes.Properties;
 using bradeto.Lib.Controls.ChemEdit.Actions;
 using bradeto.Lib.Controls.ChemEdit.Configurations;
-using bradeto.Lib.Controls.ChemEdit.Drawing;
 using bradeto.Lib.Controls.ChemEdit.ObjectData;
 using bradeto.Lib.Controls.ChemEdit.ObjectData.Brackets;
 using bradeto.Lib.Controls.ChemEdit.ObjectData.Containers;
-using bradeto.Lib.Controls.ChemEdit.ObjectData.Polylines;
-using bradeto.Lib.Controls.ChemEdit.ObjectData.StandardGraphics;
 using bradeto.Lib.Controls.ChemEdit.ObjectData.Texts;
 using bradeto.Lib.Controls.ChemEdit.Shapes;
 
-using bradeto.Lib.Controls.ChemEdit.Spectroscopy;
-using bradeto.Lib.Controls.ChemEdit.Spectroscopy.Processing;
 
 namespace bradeto.Lib.Controls.ChemEdit.Selections 
 {

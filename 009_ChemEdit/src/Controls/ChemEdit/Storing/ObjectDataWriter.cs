@@ -5,11 +5,9 @@ using System.Runtime.Serialization;
 using System.Runtime.Serialization.Formatters.Binary;
 using System.Collections;
 using bradeto.Lib.Classes.Math.Math2D;
-using bradeto.Lib.Controls.ChemEdit.Data;
 using System.Globalization;
 using bradeto.Lib.Controls.ChemEdit.ObjectData.Atoms;
 using bradeto.Lib.Controls.ChemEdit.ObjectData.Bonds;
-using bradeto.Lib.Controls.ChemEdit.ObjectData.Molecules;
 
 namespace bradeto.Lib.Controls.ChemEdit.Storing
 {

@@ -157,7 +157,7 @@ namespace bradeto.Lib.Controls.ChemEdit.Shapes
                 case 3:
                     return new LineF(BottomLeft, TopLeft);
             }
-            return null;
+            return default(LineF);
         }
 
         private PointF GetPoint(int index)

@@ -1,8 +1,6 @@
 using System;
 using System.ComponentModel;
 using bradeto.Lib.Classes;
-using bradeto.Lib.Controls.ChemEdit.Renderable;
-using bradeto.Lib.Controls.ChemEdit.Renderable.Brackets;
 
 namespace bradeto.Lib.Controls.ChemEdit.ObjectData.Brackets
 {

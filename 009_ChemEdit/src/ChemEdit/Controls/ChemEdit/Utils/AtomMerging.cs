@@ -270,7 +270,7 @@ namespace bradeto.Lib.Controls.ChemEdit.Utils
 		{
 			// Change emerge direction so that pse atoms are not discared from the sketch,
 			// i.e. atom2 (the gross atom) will disappear, atom1 is of type AtomTypes_Pse
-			if (atom1.AtomType == AtomTypes.PSE)
+			if (atom1.AtomType == AtomTypes.PSEAtom)
 				return new AtomMergePair(atom1, atom2);
 			else
 				return new AtomMergePair(atom2, atom1);

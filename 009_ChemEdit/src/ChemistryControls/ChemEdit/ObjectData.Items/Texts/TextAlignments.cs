@@ -4,7 +4,6 @@ using bradeto.Lib.Classes.Math.Math2D;
 using bradeto.Lib.Classes.Properties;
 using bradeto.Lib.Controls.ChemEdit.Actions;
 using bradeto.Lib.Controls.ChemEdit.Configurations;
-using bradeto.Lib.Controls.ChemEdit.Drawing;
 using bradeto.Lib.Controls.ChemEdit.ObjectData.Containers;
 using bradeto.Lib.Controls.ChemEdit.Shapes;
 

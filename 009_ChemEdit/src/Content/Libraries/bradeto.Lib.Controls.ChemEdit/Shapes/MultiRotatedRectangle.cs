@@ -1,6 +1,7 @@
 using System;
 using System.Collections;
 using System.Drawing;
+using PointF = bradeto.Lib.Classes.Math.Math2D.PointF;
 using bradeto.Lib.Classes.Math.Math2D;
 
 namespace bradeto.Lib.Controls.ChemEdit.Shapes

@@ -2,6 +2,8 @@ using System;
 
 namespace bradeto.Lib.Controls.ChemEdit.ObjectData
 {
+	internal delegate void ObjectDataChangedEventHandler(object sender, ObjectDataChangedEventArgs e);
+
 	/// <summary>
 	/// ObjectDataChangedEventArgs.
 	/// Returns the changed object's data.

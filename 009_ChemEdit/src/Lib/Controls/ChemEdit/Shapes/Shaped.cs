@@ -1,5 +1,6 @@
 using System;
 using System.Drawing;
+using PointF = bradeto.Lib.Classes.Math.Math2D.PointF;
 using bradeto.Lib.Classes.Math.Math2D;
 
 namespace bradeto.Lib.Controls.ChemEdit.Shapes

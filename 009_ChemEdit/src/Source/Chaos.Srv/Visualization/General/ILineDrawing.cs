@@ -5,6 +5,6 @@ namespace bradeto.Lib.Controls.ChemEdit.Visualization.General
 {
 	interface ILineDrawing
 	{
-		void Create(PointF p1, PointF p2, PointF refP, DrawingHelpers.LineActions lineActions);
+		void Create(PointF p1, PointF p2, PointF refP, bradeto.Lib.Drawing.DrawingHelpers.LineActions lineActions);
 	}
 }

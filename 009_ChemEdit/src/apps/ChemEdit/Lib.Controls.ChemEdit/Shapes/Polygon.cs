@@ -2,7 +2,6 @@ using System;
 using System.Collections;
 using System.Drawing;
 
-using bradeto.Lib.Controls.ChemEdit.Resources;
 using bradeto.Lib.Classes.Math;
 using bradeto.Lib.Classes.Math.Math2D;
 

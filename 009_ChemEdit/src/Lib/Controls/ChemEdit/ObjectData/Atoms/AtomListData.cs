@@ -4,16 +4,9 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using bradeto.Lib.Classes.Collections;
 using bradeto.Lib.Controls.ChemEdit.Tools;
-using bradeto.Lib.Controls.ChemEdit.Rendering.Renderers;
-using bradeto.Lib.Controls.ChemEdit.Rendering;
-using bradeto.Lib.Controls.ChemEdit.Styling;
 using bradeto.Lib.Classes.Math.Math2D;
 using bradeto.Lib.Controls.ChemEdit.ObjectData.Bonds;
-using bradeto.Lib.Controls.ChemEdit.ObjectData.Molecules;
 using bradeto.Lib.Controls.ChemEdit.ObjectData.Atoms;
-using bradeto.Lib.Controls.ChemEdit.Data;
-using bradeto.Lib.Controls.ChemEdit.Properties;
-using bradetoPropertiesResources = bradeto.Lib.Classes.Properties.Properties;
 using bradeto.Lib.Controls.ChemEdit.Storing;
 
 namespace bradeto.Lib.Controls.ChemEdit.ObjectData.Atoms

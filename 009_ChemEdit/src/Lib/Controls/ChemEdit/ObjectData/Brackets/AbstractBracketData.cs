@@ -10,6 +10,7 @@ using bradeto.Lib.Controls.ChemEdit.Shapes;
 
 namespace bradeto.Lib.Controls.ChemEdit.ObjectData.Brackets
 {
+#if DUPLICATE_BRACKETTYPES // a repeat: the full BracketTypes stands in BracketType.cs
     /// <summary>
     /// declares the bracket types
     /// </summary>
@@ -25,6 +26,7 @@ namespace bradeto.Lib.Controls.ChemEdit.ObjectData.Brackets
         /// </summary>
        NoBracket
     }
+#endif
 		
     /// <summary>
     /// declares the super-class of all bracket types

@@ -9,7 +9,7 @@ using bradeto.Lib.Classes.Properties;
 namespace bradeto.Lib.Controls.ChemEdit.Tools.TemplateTool
 	{
 	[DefaultProperty("Template")]
-  public class TemplateToolData : ToolData
+  public partial class TemplateToolData : ToolData
 		{
     // standard data
     private ObjectDataContainer template=new ObjectDataContainer();

@@ -34,8 +34,8 @@ namespace bradeto.Lib.Controls.ChemEdit.Visualization.General
 			float l0 = l.Length;
 			if (l0 <= longDottedLength) {
 				// short
-				lineActions.Add (new LineAction (LineAction.Actions.MoveTo, p1.DrawingPoint));
-				lineActions.Add (new LineAction (LineAction.Actions.LineTo, p2.DrawingPoint));
+				lineActions.Add (new LineAction (LineAction.Actions.Move, p1.DrawingPoint));
+				lineActions.Add (new LineAction (LineAction.Actions.Draw, p2.DrawingPoint));
 				return;
 			}
 
@@ -95,29 +95,29 @@ namespace bradeto.Lib.Controls.ChemEdit.Visualization.General
 				switch (dash) {
 				case 0:
 					// long dot
-					lineActions.Add (new LineAction (LineAction.Actions.MoveTo, rp.DrawingPoint));
+					lineActions.Add (new LineAction (LineAction.Actions.Move, rp.DrawingPoint));
 					PointF dp1 = rp + ld1;
 					l1 = new VectorF (p1, dp1).Length;
 					if (l1 >= l0) {
 						// draw to the end
-						lineActions.Add (new LineAction (LineAction.Actions.LineTo, p2.DrawingPoint));
+						lineActions.Add (new LineAction (LineAction.Actions.Draw, p2.DrawingPoint));
 						finish = true;
 					} else {
-						lineActions.Add (new LineAction (LineAction.Actions.LineTo, dp1.DrawingPoint));
+						lineActions.Add (new LineAction (LineAction.Actions.Draw, dp1.DrawingPoint));
 						rp = dp1;
 					}
 					break;
 				case 2:
 					// short dot
-					lineActions.Add (new LineAction (LineAction.Actions.MoveTo, rp.DrawingPoint));
+					lineActions.Add (new LineAction (LineAction.Actions.Move, rp.DrawingPoint));
 					dp1 = rp + ld2;
 					l1 = new VectorF (p1, dp1).Length;
 					if (l1 >= l0) {
 						// draw to the end
-						lineActions.Add (new LineAction (LineAction.Actions.LineTo, p2.DrawingPoint));
+						lineActions.Add (new LineAction (LineAction.Actions.Draw, p2.DrawingPoint));
 						finish = true;
 					} else {
-						lineActions.Add (new LineAction (LineAction.Actions.LineTo, dp1.DrawingPoint));
+						lineActions.Add (new LineAction (LineAction.Actions.Draw, dp1.DrawingPoint));
 						rp = dp1;
 					}
 					break;
@@ -150,29 +150,29 @@ namespace bradeto.Lib.Controls.ChemEdit.Visualization.General
 				switch (dash) {
 				case 0:
 					// long dot
-					lineActions.Add (new LineAction (LineAction.Actions.MoveTo, rp.DrawingPoint));
+					lineActions.Add (new LineAction (LineAction.Actions.Move, rp.DrawingPoint));
 					PointF dp2 = rp - ld1;
 					l2 = new VectorF (p2, dp2).Length;
 					if (l2 >= l0) {
 						// draw to the end
-						lineActions.Add (new LineAction (LineAction.Actions.LineTo, p1.DrawingPoint));
+						lineActions.Add (new LineAction (LineAction.Actions.Draw, p1.DrawingPoint));
 						finish = true;
 					} else {
-						lineActions.Add (new LineAction (LineAction.Actions.LineTo, dp2.DrawingPoint));
+						lineActions.Add (new LineAction (LineAction.Actions.Draw, dp2.DrawingPoint));
 						rp = dp2;
 					}
 					break;
 				case 2:
 					// short dot
-					lineActions.Add (new LineAction (LineAction.Actions.MoveTo, rp.DrawingPoint));
+					lineActions.Add (new LineAction (LineAction.Actions.Move, rp.DrawingPoint));
 					dp2 = rp - ld2;
 					l2 = new VectorF (p2, dp2).Length;
 					if (l2 >= l0) {
 						// draw to the end
-						lineActions.Add (new LineAction (LineAction.Actions.LineTo, p1.DrawingPoint));
+						lineActions.Add (new LineAction (LineAction.Actions.Draw, p1.DrawingPoint));
 						finish = true;
 					} else {
-						lineActions.Add (new LineAction (LineAction.Actions.LineTo, dp2.DrawingPoint));
+						lineActions.Add (new LineAction (LineAction.Actions.Draw, dp2.DrawingPoint));
 						rp = dp2;
 					}
 					break;

@@ -3,7 +3,6 @@ using System.ComponentModel;
 using System.Windows.Forms;
 using bradeto.Lib.Controls.ChemEdit.Shapes;
 using bradeto.Lib.Classes.Math.Math2D;
-using bradeto.Lib.Controls.ChemEdit.SketchElement;
 using bradeto.Lib.Controls.ChemEdit.Storing;
 
 using bradeto.Lib.Classes.Math;
@@ -25,7 +24,7 @@ namespace bradeto.Lib.Controls.ChemEdit.ObjectData.SpecialElements
         }
 
         [Browsable(false)]
-        public override bradeto.Lib.Controls.ChemEdit.SketchElement.MainObjectTypes MainObjectType
+        public override bradeto.Lib.Controls.ChemEdit.ObjectData.MainObjectTypes MainObjectType
         {
             get
             {

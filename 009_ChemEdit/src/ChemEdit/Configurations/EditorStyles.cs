@@ -1,0 +1,14 @@
+namespace bradeto.Lib.Controls.ChemEdit.Configurations
+{
+	/// <summary>
+	/// The styles the editor can behave in.
+	/// </summary>
+	public enum EditorStyles
+	{
+		Default,
+		AccordDraw,
+		ISIS,
+		ChemDraw,
+		Alamut
+	}
+}
