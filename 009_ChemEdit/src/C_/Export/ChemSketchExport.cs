@@ -1,7 +1,6 @@
 #region Using Directives
 
 
-using bradeto.Lib.Controls.ChemEdit.Api;
 using bradeto.Lib.Controls.ChemEdit.ObjectData.Containers;
 
 #endregion

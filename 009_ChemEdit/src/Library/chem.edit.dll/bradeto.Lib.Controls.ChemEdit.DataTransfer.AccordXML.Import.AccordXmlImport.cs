@@ -1563,7 +1563,7 @@ namespace bradeto.Lib.Controls.ChemEdit.DataTransfer.AccordXML.Import
 			}
 			catch(Exception Ex)
 			{
-				throw new DataTransfer.AccordXML.Import.ImportException(Ex);
+				throw new DataTransfer.ImportException(Ex);
 			}
 			if (AtomNodes.Count == 0 && CustomNodes.Count == 0)
 			{
@@ -1942,7 +1942,7 @@ namespace bradeto.Lib.Controls.ChemEdit.DataTransfer.AccordXML.Import
 			}
 			catch(XmlException Ex)
 			{
-				throw new DataTransfer.AccordXML.Import.ImportException(Ex);
+				throw new DataTransfer.ImportException(Ex);
 			}
 			AccordXmlImport ChemdrawImport = new AccordXmlImport(Document, Configuration);
 			ObjectDataContainer StructureContainer = ChemdrawImport.Import(Location);

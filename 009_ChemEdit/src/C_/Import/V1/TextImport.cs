@@ -4,7 +4,6 @@ using System;
 using System.Drawing;
 using System.Xml;
 
-using bradeto.Lib.Controls.ChemEdit.Api;
 using bradeto.Lib.Controls.ChemEdit.ObjectData;
 using bradeto.Lib.Controls.ChemEdit.ObjectData.Texts;
 
@@ -83,7 +82,7 @@ namespace bradeto.Lib.Controls.ChemEdit.DataTransfer.bradetoXML.Import.V1
 			textData.Color = CommonTypesReader.ReadColor(reader);
 			reader.ReadEndElement();
 
-			Graphics graphics = Graphics.FromHwnd(IntPtr.Zero);
+			System.Drawing.Graphics graphics = System.Drawing.Graphics.FromHwnd(IntPtr.Zero);
 			graphics.PageUnit = GraphicsUnit.Point;
 			bradeto.Lib.Drawing.TextHelpers.PrecalcedText prepText = new bradeto.Lib.Drawing.TextHelpers.PrecalcedText();
 			prepText.Set(graphics, textData.Font, 0, 0, textData.Text, bradeto.Lib.Drawing.TextHelpers.XAlignments.Left, bradeto.Lib.Drawing.TextHelpers.YAlignments.Top);

@@ -129,7 +129,7 @@ namespace bradeto.Lib.Controls.ChemEdit.DataTransfer.MDL.Export
 					// ... throw an exception;
 					throw new ExportException(ExportReasons.TooManyCrossingBonds, bracket.BracketData);
 				// Enclose single-type brackets are only allowed to have one pair of crossing bonds...
-				if (bracket.BracketData.BracketType == BracketType.Enclose && leftCBonds.Length > 1)
+				if (bracket.BracketData.BracketType == BracketTypes.Multiple && leftCBonds.Length > 1)
 					// ... throw an exprection.
 					throw new ExportException(ExportReasons.TooManyCrossingBonds, bracket.BracketData);
 			}

@@ -11,7 +11,7 @@ namespace bradeto.Lib.Controls.ChemEdit.ObjectData.Texts
 {
     // This enumeration contains the vertical alignment statuses for text control.
 	/// <summary>Defines enumeration of vertical text allignment objects.</summary>
-	public enum YAlignments : int {Top=0, Center = 1, Bottom=2}   // not undoable!
+	public enum YAlignments : int {Top=0, Center = 1, Bottom=2, Base=3}   // not undoable!
 	
 	// This enumeration contains the horizontal alignment statuses for text control.
 	/// <summary>Defines enumeration of horizontal text allignment objects.</summary>

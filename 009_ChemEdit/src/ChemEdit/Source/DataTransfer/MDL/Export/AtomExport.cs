@@ -2,7 +2,6 @@ using System;
 using bradeto.Lib.Classes.Chem.Data;
 using bradeto.Lib.Classes.Chem.Data.Atoms;
 using bradeto.Lib.Classes.Math.Math3D;
-using bradeto.Lib.Controls.ChemEdit.Exceptions;
 using bradeto.Lib.Controls.ChemEdit.ObjectData.Atoms;
 
 namespace bradeto.Lib.Controls.ChemEdit.DataTransfer.MDL.Export
@@ -119,8 +118,8 @@ namespace bradeto.Lib.Controls.ChemEdit.DataTransfer.MDL.Export
 		{
 			switch(type)
 			{
-				case QueryAtomTypes.Halogens:	return QueryAtom.Types.Halogen;
-				case QueryAtomTypes.Metals:		return QueryAtom.Types.Metal;
+				case QueryAtomTypes.Halogens:	return QueryAtom.Types.Halogens;
+				case QueryAtomTypes.Metals:		return QueryAtom.Types.Metals;
 				case QueryAtomTypes.AnyButH:	return QueryAtom.Types.AnyButH;
 				case QueryAtomTypes.AnyButHC:	return QueryAtom.Types.AnyButHC;
 			}

@@ -16,7 +16,6 @@ using bradeto.Lib.Controls.ChemEdit.ObjectData.Bonds;
 using bradeto.Lib.Controls.ChemEdit.ObjectData.Brackets;
 using bradeto.Lib.Controls.ChemEdit.ObjectData.Containers;
 using bradeto.Lib.Controls.ChemEdit.ObjectData.MetalBonds;
-using Identifiers = bradeto.Lib.Controls.ChemEdit.DataTransfer.MDL.Identifiers;
 
 namespace bradeto.Lib.Controls.ChemEdit.DataTransfer.MDL.Export {
 
@@ -195,7 +194,7 @@ namespace bradeto.Lib.Controls.ChemEdit.DataTransfer.MDL.Export {
 			switch (bracket.BracketData.BracketType) {
 
 				case BracketTypes.Formulation:
-					return new BracketedSGroupBuilder(SGroup.SGroupTypes.GenericFormulation);
+					return new BracketedSGroupBuilder(SGroup.SGroupTypes.Formulation);
 
 				case BracketTypes.Generic:
 					return new BracketedSGroupBuilder(SGroup.SGroupTypes.Generic);
@@ -207,13 +206,13 @@ namespace bradeto.Lib.Controls.ChemEdit.DataTransfer.MDL.Export {
 					return new BracketedSGroupBuilder(SGroup.SGroupTypes.Mixture);
 
 				case BracketTypes.Monomer:
-					return new BracketedSGroupBuilder(SGroup.SGroupTypes.MonomerModification);
+					return new BracketedSGroupBuilder(SGroup.SGroupTypes.Monomer);
 
 				case BracketTypes.Component:
 					return new ComponentSGroupBuilder(SGroup.SGroupTypes.Component);
 
 				case BracketTypes.Anypolymer:
-					return new ConnectivityBracketedSGroupBuilder(SGroup.SGroupTypes.AnyPolymer);
+					return new ConnectivityBracketedSGroupBuilder(SGroup.SGroupTypes.Any);
 
 				case BracketTypes.Crosslink:
 					return new ConnectivityBracketedSGroupBuilder(SGroup.SGroupTypes.Crosslink);
@@ -257,10 +256,10 @@ namespace bradeto.Lib.Controls.ChemEdit.DataTransfer.MDL.Export {
 		private CopolymerSGroup.CopolymerSubTypes Convert(CopolymerSubtypes type) {
 			switch (type) {
 				case CopolymerSubtypes.None:
-					return CopolymerSGroup.CopolymerSubTypes.Unspecified;
+					return CopolymerSGroup.CopolymerSubTypes.None;
 
 				case CopolymerSubtypes.Alternate:
-					return CopolymerSGroup.CopolymerSubTypes.Alternating;
+					return CopolymerSGroup.CopolymerSubTypes.Alternate;
 
 				case CopolymerSubtypes.Block:
 					return CopolymerSGroup.CopolymerSubTypes.Block;
@@ -269,7 +268,7 @@ namespace bradeto.Lib.Controls.ChemEdit.DataTransfer.MDL.Export {
 					return CopolymerSGroup.CopolymerSubTypes.Random;
 
 				default:
-					return CopolymerSGroup.CopolymerSubTypes.Unspecified;
+					return CopolymerSGroup.CopolymerSubTypes.None;
 			}
 		}
 

@@ -62,7 +62,7 @@ namespace bradeto.Lib.Controls.ChemEdit.DataTransfer.MDL.Import
 			{
 				ObjectData.Atoms.AtomListData atomData = ((ObjectData.Atoms.AtomListData)atomBaseData);
 				AtomList atomList = (AtomList)atom;
-				atomData.AtomListType = atomList.NotList ? ObjectData.Atoms.AtomListTypes.NotList : ObjectData.Atoms.AtomListTypes.List;
+				atomData.AtomListType = atomList.NotList ? ObjectData.Atoms.AtomListTypes.NotList : ObjectData.Atoms.AtomListTypes.NormalList;
 				ArrayList members = new ArrayList ();
 				for (int n = 0 ; n < atomList.Count ; n++)
 				{
@@ -96,19 +96,19 @@ namespace bradeto.Lib.Controls.ChemEdit.DataTransfer.MDL.Import
 		{
 			switch(atom.AtomType)
 			{
-				case Atom.AtomTypes.PSE:
+				case Atom.AtomTypes.PSEAtom:
 					return new ObjectData.Atoms.PSEAtomData ();
-				case Atom.AtomTypes.NonPSE:
+				case Atom.AtomTypes.NonPSEAtom:
 					return new ObjectData.Atoms.NonPSEAtomData ();
 				case Atom.AtomTypes.AtomList:
 					return new ObjectData.Atoms.AtomListData ();
-				case Atom.AtomTypes.Query:
+				case Atom.AtomTypes.QueryAtom:
 					return new ObjectData.Atoms.QueryAtomData ();
-				case Atom.AtomTypes.RGroup:
+				case Atom.AtomTypes.RGroupAtom:
 					return new ObjectData.Atoms.RGroupAtomData ();
-				case Atom.AtomTypes.LonePair:
+				case Atom.AtomTypes.LonePairAtom:
 					return new ObjectData.Atoms.LonePairAtomData ();
-				case Atom.AtomTypes.Star:
+				case Atom.AtomTypes.StarAtom:
 					return new ObjectData.Atoms.StarAtomData ();
 				default:
 					return null;
@@ -155,9 +155,9 @@ namespace bradeto.Lib.Controls.ChemEdit.DataTransfer.MDL.Import
 					return bradeto.Lib.Controls.ChemEdit.ObjectData.Atoms.QueryAtomTypes.Halogens;
 				case QueryAtom.Types.Metals:
 					return bradeto.Lib.Controls.ChemEdit.ObjectData.Atoms.QueryAtomTypes.Metals;
-				case QueryAtom.Types.AnyExceptH:
+				case QueryAtom.Types.AnyButH:
 					return bradeto.Lib.Controls.ChemEdit.ObjectData.Atoms.QueryAtomTypes.AnyButH;
-				case QueryAtom.Types.AnyExceptHC:
+				case QueryAtom.Types.AnyButHC:
 					return bradeto.Lib.Controls.ChemEdit.ObjectData.Atoms.QueryAtomTypes.AnyButHC;
 				default:
 					return bradeto.Lib.Controls.ChemEdit.ObjectData.Atoms.QueryAtomTypes.AnyButHC;

@@ -1,5 +1,6 @@
 using bradeto.Lib.Classes.Math.Math2D;
-using bradeto.Lib.Controls.ChemEdit.Identifiers;
+using TextBlock = bradeto.Lib.Controls.ChemEdit.DataTransfer.bradetoXML.Identifiers.TextBlock;
+using Common = bradeto.Lib.Controls.ChemEdit.DataTransfer.bradetoXML.Identifiers.Common;
 using bradeto.Lib.Controls.ChemEdit.ObjectData.Texts;
 
 namespace bradeto.Lib.Controls.ChemEdit.DataTransfer.bradetoXML.Export.V1

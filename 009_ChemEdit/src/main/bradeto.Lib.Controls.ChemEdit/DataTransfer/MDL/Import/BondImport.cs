@@ -1,7 +1,7 @@
 using System;
 
 using bradeto.Lib.Classes.Chem.Data.Bonds;
-using bradeto.Lib.Classes.Chem.Data.Extensions.ExtBond;
+using static bradeto.Lib.Classes.Chem.Data.Extensions.ExtBond;
 using bradeto.Lib.Classes.Chem.Data.MultipleGroupRemovement;
 using bradeto.Lib.Controls.ChemEdit.ObjectData.Bonds;
 
@@ -93,14 +93,14 @@ namespace bradeto.Lib.Controls.ChemEdit.DataTransfer.MDL.Import
 				{
 					switch(stereo)
 					{
-						case Bond.StereoConfigurations.Normal:
+						case Bond.StereoConfigurations.None:
 							return BondTypes.Single;
 
 						case Bond.StereoConfigurations.Up:
 							return BondTypes.SingleUp;
 
 						case Bond.StereoConfigurations.Either:
-						case Bond.StereoConfigurations.UpOrDown:
+						case Bond.StereoConfigurations.CisTrans:
 							return BondTypes.SingleEither;
 						
 						case Bond.StereoConfigurations.Down:
@@ -115,11 +115,11 @@ namespace bradeto.Lib.Controls.ChemEdit.DataTransfer.MDL.Import
 				{
 					switch(stereo)
 					{
-						case Bond.StereoConfigurations.Normal:
+						case Bond.StereoConfigurations.None:
 							return BondTypes.Double;
 
 						case Bond.StereoConfigurations.Either:
-						case Bond.StereoConfigurations.UpOrDown:
+						case Bond.StereoConfigurations.CisTrans:
 							return BondTypes.DoubleEither;
 					}
 
@@ -163,22 +163,22 @@ namespace bradeto.Lib.Controls.ChemEdit.DataTransfer.MDL.Import
 				case Bond.ReactingCenterStatuses.NoChange:
 					return ReactingCenterStati.NoChange;
 
-				case Bond.ReactingCenterStatuses.MadeOrBroken:
+				case Bond.ReactingCenterStatuses.BondMadeBroken:
 					return ReactingCenterStati.BondMadeBroken;
 
-				case Bond.ReactingCenterStatuses.OrderChanges:
+				case Bond.ReactingCenterStatuses.BondOrderChanges:
 					return ReactingCenterStati.BondOrderChanges;
 
-				case Bond.ReactingCenterStatuses.MadeOrBrokenAndOrderChanges:
+				case Bond.ReactingCenterStatuses.BondMadeBrokenAndOrderChanges:
 					return ReactingCenterStati.BondMadeBrokenAndOrderChanges;
 
-				case Bond.ReactingCenterStatuses.CenterAndMadeOrBroken:
+				case Bond.ReactingCenterStatuses.CenterAndBondMadeBroken:
 					return ReactingCenterStati.CenterAndBondMadeBroken;
 
-				case Bond.ReactingCenterStatuses.CenterAndOrderChanges:
+				case Bond.ReactingCenterStatuses.CenterAndBondOrderChanges:
 					return ReactingCenterStati.CenterAndBondOrderChanges;
 
-				case Bond.ReactingCenterStatuses.CenterAndMadeOrBrokenAndOrderChangesChanges:
+				case Bond.ReactingCenterStatuses.CenterBondMadeBrokenAndOrderChanges:
 					return ReactingCenterStati.CenterBondMadeBrokenAndOrderChanges;
 				
 				case Bond.ReactingCenterStatuses.Unmarked:

@@ -20,11 +20,11 @@ namespace bradeto.Lib.Controls.ChemEdit.DataTransfer.bradetoXML.Export.V2.Fragme
 			}
 
 			FragmentData fragmentData = (FragmentData) objectData;
-			if (fragmentData.ChiralClassification != ChiralClassifications.NoChiralClass)
+			if (fragmentData.ChiralClassification != ChiralClassifications.Unspecified)
 			{
 				writer.WriteElementString (Identifiers.FragmentData.ChiralClassification, this.GetChiralClassString (fragmentData.ChiralClassification));
 			}
-			if (fragmentData.GeometricClassification != GeometricClassifications.NoGeometricClass)
+			if (fragmentData.GeometricClassification != GeometricClassifications.Unspecified)
 			{
 				writer.WriteElementString (Identifiers.FragmentData.GeometricClassification, this.GetGeometricClassString (fragmentData.GeometricClassification));
 			}

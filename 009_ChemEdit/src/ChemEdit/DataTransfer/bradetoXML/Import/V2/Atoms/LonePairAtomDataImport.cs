@@ -1,5 +1,4 @@
 using System.Xml;
-using bradeto.Lib.Classes.Chem.Data.PSE;
 using bradeto.Lib.Classes.Math.Math2D;
 using bradeto.Lib.Controls.ChemEdit.DataTransfer.bradetoXML;
 using bradeto.Lib.Controls.ChemEdit.ObjectData;

@@ -34,13 +34,13 @@ namespace bradeto.Lib.Controls.ChemEdit.DataTransfer.MDL.Import
 
 				switch (connectivitySGroup.Connectivity)
 				{
-					case ConnectivityBracketedSGroup.Connectivities.Undefined:
+					case ConnectivityBracketedSGroup.Connectivities.EU:
 						connectableBracketData.BracketConnectivity = BracketConnectivities.EU;
 						break;
-					case ConnectivityBracketedSGroup.Connectivities.HeadToHead:
+					case ConnectivityBracketedSGroup.Connectivities.HH:
 						connectableBracketData.BracketConnectivity = BracketConnectivities.HH;
 						break;
-					case ConnectivityBracketedSGroup.Connectivities.HeadToTail:
+					case ConnectivityBracketedSGroup.Connectivities.HT:
 						connectableBracketData.BracketConnectivity = BracketConnectivities.HT;
 						break;
 				}
@@ -59,13 +59,13 @@ namespace bradeto.Lib.Controls.ChemEdit.DataTransfer.MDL.Import
 
 				switch (copolymerSGroup.CopolymerSubType)
 				{
-					case CopolymerSGroup.CopolymerSubTypes.Alternating:
+					case CopolymerSGroup.CopolymerSubTypes.Alternate:
 						copolymerBracketData.CopolymerSubtype = CopolymerSubtypes.Alternate;
 						break;
 					case CopolymerSGroup.CopolymerSubTypes.Block:
 						copolymerBracketData.CopolymerSubtype = CopolymerSubtypes.Block;
 						break;
-					case CopolymerSGroup.CopolymerSubTypes.Undefined:
+					case CopolymerSGroup.CopolymerSubTypes.None:
 						copolymerBracketData.CopolymerSubtype = CopolymerSubtypes.None;
 						break;
 					case CopolymerSGroup.CopolymerSubTypes.Random:
@@ -99,13 +99,13 @@ namespace bradeto.Lib.Controls.ChemEdit.DataTransfer.MDL.Import
 				case SGroup.SGroupTypes.Component:
 					bracketData = new ComponentBracketData();
 					break;
-				case SGroup.SGroupTypes.CopolymerSegment:
+				case SGroup.SGroupTypes.Copolymer:
 					bracketData = new CopolymerBracketData();
 					break;
-				case SGroup.SGroupTypes.MultipleGroup:
+				case SGroup.SGroupTypes.Multiple:
 					bracketData = new MultipleBracketData();
 					break;
-				case SGroup.SGroupTypes.SRUPolymer:
+				case SGroup.SGroupTypes.SRU:
 					bracketData = new SRUBracketData();
 					break;
 				case SGroup.SGroupTypes.Monomer:
@@ -128,7 +128,7 @@ namespace bradeto.Lib.Controls.ChemEdit.DataTransfer.MDL.Import
 					bracketData = new StandardBracketData();
 					((StandardBracketData)bracketData).StandardBracketType = StandardBracketTypes.Generic;
 					break;
-				case SGroup.SGroupTypes.Anypolymer:
+				case SGroup.SGroupTypes.Any:
 					bracketData = new StandardConnectableBracketData();
 					((StandardConnectableBracketData)bracketData).StandardConnectableBracketType = StandardConnectableBracketTypes.Anypolymer;
 					break;

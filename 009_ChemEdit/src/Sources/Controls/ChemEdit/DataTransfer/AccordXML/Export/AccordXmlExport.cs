@@ -3,6 +3,7 @@ using bradeto.Lib.Controls.ChemEdit.ObjectData.Bonds;
 using bradeto.Lib.Controls.ChemEdit.ObjectData.Brackets;
 using bradeto.Lib.Controls.ChemEdit.ObjectData.Containers;
 using bradeto.Lib.Controls.ChemEdit.ObjectData.Texts;
+using Properties = bradeto.Lib.Controls.ChemEdit.ObjectData.Containers.Properties;
 using System.Collections;
 
 using System.Text;

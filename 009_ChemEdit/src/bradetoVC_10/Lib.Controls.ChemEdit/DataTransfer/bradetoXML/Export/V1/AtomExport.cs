@@ -272,7 +272,7 @@ namespace bradeto.Lib.Controls.ChemEdit.DataTransfer.bradetoXML.Export.V1 {
 
         private static String GetAtomListTypeString(AtomListTypes type) {
             switch (type) {
-                case AtomListTypes.Normal:
+                case AtomListTypes.NormalList:
                     return Identifiers.AtomBlock.AtomListTypes.Normal;
                 case AtomListTypes.NotList:
                     return Identifiers.AtomBlock.AtomListTypes.NotList;

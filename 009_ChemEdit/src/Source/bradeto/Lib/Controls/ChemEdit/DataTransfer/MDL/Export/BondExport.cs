@@ -34,7 +34,7 @@ namespace bradeto.Lib.Controls.ChemEdit.DataTransfer.MDL.Export
 		public static bool CheckForExtBondType(ChemEdit.ObjectData.Bonds.BondData bondData, out ExtBond.ExtBondTypes extbondType)
 		{
 			ChemEdit.ObjectData.Bonds.BondTypes bt = bondData.BondType;
-			ExtBond.ExtBondTypes _extbondType = ExtBond.ExtBondTypes.NotSupported;
+			ExtBond.ExtBondTypes _extbondType = ExtBond.ExtBondTypes.Standard;
 
 			switch(bt)
 			{
@@ -48,7 +48,7 @@ namespace bradeto.Lib.Controls.ChemEdit.DataTransfer.MDL.Export
 			}
 
 			extbondType = _extbondType;
-			return (_extbondType!=ExtBond.ExtBondTypes.NotSupported);
+			return (_extbondType!=ExtBond.ExtBondTypes.Standard);
 		}
 
 		private static Bond.BondTopologies Convert(ChemEdit.ObjectData.Bonds.BondTopologies topology)
@@ -71,7 +71,7 @@ namespace bradeto.Lib.Controls.ChemEdit.DataTransfer.MDL.Export
 		private static void Convert(ChemEdit.ObjectData.Bonds.BondTypes bt, out Bond.BondTypes type, out Bond.StereoConfigurations stereo)
 		{
 			type = Bond.BondTypes.Single;
-			stereo = Bond.StereoConfigurations.Unknown;
+			stereo = Bond.StereoConfigurations.None;
 
 			switch(bt)
 			{
@@ -93,7 +93,7 @@ namespace bradeto.Lib.Controls.ChemEdit.DataTransfer.MDL.Export
 
 				case ChemEdit.ObjectData.Bonds.BondTypes.DoubleEither:
 					type = Bond.BondTypes.Double;
-					stereo = Bond.StereoConfigurations.CisTransEither;
+					stereo = Bond.StereoConfigurations.CisTrans;
 					break;
 
 				case ChemEdit.ObjectData.Bonds.BondTypes.Triple:
