@@ -14,6 +14,7 @@ using bradeto.Lib.Controls.ChemEdit.DataTransfer.bradetoXML;
 using bradeto.Lib.Controls.ChemEdit.DataTransfer.bradetoXML.Export;
 using bradeto.Lib.Controls.ChemEdit.DataTransfer.bradetoXML.Import;
 using bradeto.Lib.Controls.ChemEdit.DataTransfer.MDL.Export;
+using bradeto.Lib.Controls.ChemEdit.DataTransfer.MDL.Import;
 using bradeto.Lib.Controls.ChemEdit.ObjectData.Atoms;
 using bradeto.Lib.Controls.ChemEdit.ObjectData.Bonds;
 using bradeto.Lib.Controls.ChemEdit.ObjectData.Brackets;
@@ -144,6 +145,40 @@ namespace drataTix.Tests
             Assert.Contains(table.BondIDs.Cast<int>(), id => table.GetBond(id).StereoConfiguration == bradeto.Lib.Classes.Chem.Data.Bonds.Bond.StereoConfigurations.Up);
             Assert.Equal(1, table.SGroupCount);
             Assert.Contains("M  SMT", text);
+        }
+
+        [Fact]
+        public void MolfileImportThenExportKeepsTheStructure()
+        {
+            string text;
+            MolFileWriter.WriteV2000MolString(out text, MolFileExport.Export(Sketch()));
+
+            ObjectDataContainer read = MolFileImport.Import(MolFileParser.ParseMolString(text).molFile, new SketchConfiguration());
+            string again;
+            MolFileWriter.WriteV2000MolString(out again, MolFileExport.Export(read));
+
+            // the repeated atoms of the multiple group are one atom in the editor again
+            Assert.Equal(3, read.Atoms.Count);
+            Assert.Contains(read.Atoms, a => ((PSEAtomData)a).Charge == 1);
+            Assert.Contains(read.Atoms, a => ((PSEAtomData)a).Isotope == 13);
+            Assert.Contains(read.Bonds, b => b.BondType == BondTypes.SingleUp);
+            Assert.Equal(3, ((MultipleBracketData)read.Brackets.Single()).RepeatCount);
+            Assert.Equal(text.Split('\n').Skip(3), again.Split('\n').Skip(3));
+        }
+
+        [Fact]
+        public void RxnFileImportThenExportKeepsReactantsAndProducts()
+        {
+            string rxn = "$RXN\n\n  test\n\n  2  1\n$MOL\n" + SketchTests.Chain(2) + "$MOL\n" + SketchTests.Chain(1) + "$MOL\n" + SketchTests.Chain(4);
+            ObjectDataContainer read = RxnFileImport.Import(RxnFileParser.ParseRxnString(rxn).rxnFile, new SketchConfiguration(), new PointF(0, 0));
+
+            Assert.Single(read.Arrows);
+            Assert.Single(read.Plusses);
+            RxnFile written = RxnFileExport.Export(read);
+            Assert.Equal(2, written.ReactantCount);
+            Assert.Equal(1, written.ProductCount);
+            Assert.Equal(new[] { "C2H6O", "CH4O" }, new[] { written.GetReactant(0).Formula, written.GetReactant(1).Formula }.OrderBy(f => f).ToArray());
+            Assert.Equal("C4H10O", written.GetProduct(0).Formula);
         }
 
         [Fact]

@@ -1691,7 +1691,7 @@ namespace bradeto.Lib.Controls.ChemEdit
         {
             // BitmapExport exports image without a border,
             // so we set it manually to 10
-            Bitmap bm = BitmapExport.Export(container, this.Configuration, BITMAPBORDER);
+            System.Drawing.Bitmap bm = BitmapExport.Export(container, this.Configuration, BITMAPBORDER);
             bm.Save(filename, imageFormat);
         }
         #endregion

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using bradeto.Lib.Classes.Chem.Data.PSE;
 using bradeto.Lib.Classes.Math.Math2D;
 using bradeto.Lib.Controls.ChemEdit.ObjectData;
 using bradeto.Lib.Controls.ChemEdit.ObjectData.Containers;

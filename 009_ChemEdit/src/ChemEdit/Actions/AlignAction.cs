@@ -11,7 +11,6 @@ using bradeto.Lib.Controls.ChemEdit.ObjectData.MetalBonds;
 using bradeto.Lib.Controls.ChemEdit.ObjectData.Brackets;
 using bradeto.Lib.Controls.ChemEdit.ObjectData.Containers;
 using bradeto.Lib.Controls.ChemEdit.ObjectData.ReactionElements;
-using bradeto.Lib.Controls.ChemEdit.ObjectData.GraphicalObjects;
 
 namespace bradeto.Lib.Controls.ChemEdit.Actions
 {

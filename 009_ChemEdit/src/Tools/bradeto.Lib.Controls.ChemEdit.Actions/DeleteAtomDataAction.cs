@@ -3,6 +3,7 @@ using bradeto.Lib.Controls.ChemEdit.ObjectData;
 using bradeto.Lib.Controls.ChemEdit.ObjectData.Atoms;
 using bradeto.Lib.Controls.ChemEdit.ObjectData.Bonds;
 using bradeto.Lib.Controls.ChemEdit.ObjectData.MetalBonds;
+using bradeto.Lib.Controls.ChemEdit.ObjectData.Containers;
 
 namespace bradeto.Lib.Controls.ChemEdit.Actions
 {

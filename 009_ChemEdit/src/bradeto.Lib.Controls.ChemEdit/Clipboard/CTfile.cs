@@ -133,6 +133,21 @@ namespace bradeto.Lib.Controls.ChemEdit.Clipboard
 		/// Gets object data from an object data container as global memory handle.
 		/// </summary>
 		/// <returns>A IntPtr.</returns>
+		internal static MemoryStream GetCopyData(ObjectDataContainer container)
+		{
+			ObjectDataContainer     validObjectData;
+			string                  ctData;
+			if (container.Arrows.Length > 0)
+				RxnFileWriter.WriteRxnString(out ctData, RxnFileExport.Export(container, EXPORTBONDLENGTH, PointF.Null, out validObjectData));
+			else
+				MolFileWriter.WriteMolString(out ctData, MolFileExport.Export(container, EXPORTBONDLENGTH, PointF.Null, out validObjectData));
+			MemoryStream            stream  = ToCTfileFormat(ctData);
+			stream.Position                 = 0;
+			return stream;
+		}
+
+
+
 		public static IntPtr GetClipboardData(ObjectDataContainer container)
 		{
 			var handle = container.Arrows.Length > 0 ? CopyRxnToHandle(container) : CopyMolToHandle(container);

@@ -10,7 +10,6 @@ namespace bradeto.Lib.Controls.ChemEdit.Clipboard
 	using Storing;
 	using DataTransfer.bradetoXML.Export;
 	using DataTransfer.bradetoXML.Import;
-	using Identifiers;
 	using ObjectData.Containers;
 
 	internal sealed class jalviMexSketch

@@ -21,9 +21,11 @@ namespace bradeto.Lib.Controls.ChemEdit.ObjectData.Containers
 	/// The document: holds the object data of a sketch (atoms, bonds, brackets, texts, arrows,
 	/// pluses, chiral flags, metal bonds and the fragments, i.e. the connected atoms and bonds),
 	/// answers for their geometry, reactions, hot spots and formula, and tells its listeners
-	/// when object data is added, removed or replaced.
+	/// when object data is added, removed or replaced. It is object data itself, so that it is
+	/// written and read (internal clipboard format, copies) and shown as the object data of the
+	/// sketch's visual object container.
 	/// </summary>
-	public class ObjectDataContainer : IEnumerable, ICloneable
+	public class ObjectDataContainer : AbstractObjectData, IEnumerable<AbstractObjectData>, ICloneable
 	{
 		#region Fields
 
@@ -332,7 +334,7 @@ namespace bradeto.Lib.Controls.ChemEdit.ObjectData.Containers
 		#region Geometry
 
 		/// <summary>Whether any object data has a position.</summary>
-		internal bool ProvidesPositions
+		internal override bool ProvidesPositions
 		{
 			get
 			{
@@ -346,7 +348,7 @@ namespace bradeto.Lib.Controls.ChemEdit.ObjectData.Containers
 		}
 
 		/// <summary>The top left corner of the object data that has positions.</summary>
-		public PointF TopLeftPosition
+		internal override PointF TopLeftPosition
 		{
 			get
 			{
@@ -363,7 +365,7 @@ namespace bradeto.Lib.Controls.ChemEdit.ObjectData.Containers
 		}
 
 		/// <summary>The bottom right corner of the object data that has positions.</summary>
-		public PointF BottomRightPosition
+		internal override PointF BottomRightPosition
 		{
 			get
 			{
@@ -460,7 +462,7 @@ namespace bradeto.Lib.Controls.ChemEdit.ObjectData.Containers
 		}
 
 		/// <summary>Transforms all object data.</summary>
-		internal void Transform(TransformationF tm)
+		internal override void Transform(TransformationF tm)
 		{
 			foreach (AbstractObjectData objectData in objects)
 				objectData.Transform(tm);
@@ -602,26 +604,77 @@ namespace bradeto.Lib.Controls.ChemEdit.ObjectData.Containers
 
 		#region IEnumerable, ICloneable
 
-		public IEnumerator GetEnumerator()
+		public IEnumerator<AbstractObjectData> GetEnumerator()
 		{
-			return objects.ToArray().GetEnumerator();
+			return ((IEnumerable<AbstractObjectData>)objects.ToArray()).GetEnumerator();
+		}
+
+		IEnumerator IEnumerable.GetEnumerator()
+		{
+			return GetEnumerator();
 		}
 
 		/// <summary>A deep copy: the copied object data refer to each other as the originals do.</summary>
-		public object Clone()
+		public new object Clone()
 		{
-			MemoryStream stream = new MemoryStream();
-			StreamWriter streamWriter = new StreamWriter(stream);
-			ObjectDataWriter writer = new ObjectDataWriter(streamWriter);
-			foreach (AbstractObjectData objectData in objects)
-				writer.WriteObject(objectData);
-			streamWriter.Close();
+			StringWriter stringWriter = new StringWriter();
+			new ObjectDataWriter(stringWriter).WriteObject(this);
+			return new ObjectDataReader(new StringReader(stringWriter.ToString())).ReadObject();
+		}
 
-			ObjectDataReader reader = new ObjectDataReader(new StreamReader(new MemoryStream(stream.ToArray())));
-			ObjectDataContainer result = new ObjectDataContainer();
-			for (int i = 0; i < objects.Count; i++)
-				result.objects.Add(reader.ReadObject());
-			return result;
+		#endregion
+
+		#region AbstractObjectData
+
+		/// <summary>A container counts as the group of object data a fragment is.</summary>
+		public override MainObjectTypes MainObjectType
+		{
+			get { return MainObjectTypes.Fragment; }
+		}
+
+		internal override void Write(ObjectDataWriter output)
+		{
+			base.Write(output);
+			output.WriteInt(objects.Count);
+			foreach (AbstractObjectData objectData in objects)
+				output.WriteObject(objectData);
+		}
+
+		internal override void Read(ObjectDataReader input)
+		{
+			base.Read(input);
+			int count = input.ReadInt();
+			for (int i = 0; i < count; i++)
+				objects.Add(input.ReadObject());
+		}
+
+		internal override int HandleCount
+		{
+			get { return 0; }
+		}
+
+		internal override PointF GetHandlePosition(int index)
+		{
+			return PointF.Null;
+		}
+
+		internal override void SetHandlePosition(int index, PointF p)
+		{
+		}
+
+		internal override float CenterDistance(PointF p)
+		{
+			return float.MaxValue;
+		}
+
+		internal override bool IsContainedIn(IEdgeShaped shape)
+		{
+			foreach (AbstractObjectData objectData in objects)
+			{
+				if (!objectData.IsContainedIn(shape))
+					return false;
+			}
+			return true;
 		}
 
 		#endregion

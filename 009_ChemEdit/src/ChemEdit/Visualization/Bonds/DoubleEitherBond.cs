@@ -63,10 +63,10 @@ namespace bradeto.Lib.Controls.ChemEdit.Visualization.Bonds
 			this.lineActions.Clear ();
 			ConnectingInfoFront firstConnectingInfo = (ConnectingInfoFront)this.FirstConnectingInfo;
 			ConnectingInfoFront secondConnectingInfo = (ConnectingInfoFront)this.SecondConnectingInfo;
-			this.lineActions.Add (new LineAction (LineAction.Actions.MoveTo, firstConnectingInfo.Left.DrawingPoint));
-			this.lineActions.Add (new LineAction (LineAction.Actions.LineTo, secondConnectingInfo.Left.DrawingPoint));
-			this.lineActions.Add (new LineAction (LineAction.Actions.MoveTo, firstConnectingInfo.Right.DrawingPoint));
-			this.lineActions.Add (new LineAction (LineAction.Actions.LineTo, secondConnectingInfo.Right.DrawingPoint));
+			this.lineActions.Add (new LineAction (LineAction.Actions.Move, firstConnectingInfo.Left.DrawingPoint));
+			this.lineActions.Add (new LineAction (LineAction.Actions.Draw, secondConnectingInfo.Left.DrawingPoint));
+			this.lineActions.Add (new LineAction (LineAction.Actions.Move, firstConnectingInfo.Right.DrawingPoint));
+			this.lineActions.Add (new LineAction (LineAction.Actions.Draw, secondConnectingInfo.Right.DrawingPoint));
 
 		}
 		protected override void DrawBond()

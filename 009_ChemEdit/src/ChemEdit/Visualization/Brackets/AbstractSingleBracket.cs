@@ -4,7 +4,6 @@ using System.Drawing.Drawing2D;
 using bradeto.Lib.Classes.Math;
 using bradeto.Lib.Classes.Math.Math2D;
 using bradeto.Lib.Controls.ChemEdit.Configurations;
-using bradeto.Lib.Controls.ChemEdit.Regions;
 using bradeto.Lib.Controls.ChemEdit.Shapes;
 using bradeto.Lib.Drawing.DrawingHelpers;
 using bradeto.Lib.Drawing.TextHelpers;
@@ -16,25 +15,25 @@ namespace bradeto.Lib.Controls.ChemEdit.Visualization.Brackets
     internal abstract class AbstractSingleBracket
     {
         static readonly XAlignments[] topLeftXAlignments = new XAlignments[] {
-            XAlignments.Middle, XAlignments.Middle, XAlignments.Middle, XAlignments.Left, XAlignments.Left, XAlignments.Left, XAlignments.Left, XAlignments.Middle
+            XAlignments.Center, XAlignments.Center, XAlignments.Center, XAlignments.Left, XAlignments.Left, XAlignments.Left, XAlignments.Left, XAlignments.Center
         };
         static readonly YAlignments[] topLeftYAlignments = new YAlignments[] {
             YAlignments.Top, YAlignments.Bottom, YAlignments.Bottom, YAlignments.Bottom, YAlignments.Bottom, YAlignments.Top, YAlignments.Top, YAlignments.Top
         };
         static readonly XAlignments[] bottomLeftXAlignments = new XAlignments[] {
-            XAlignments.Middle, XAlignments.Middle, XAlignments.Left, XAlignments.Left, XAlignments.Left, XAlignments.Left, XAlignments.Middle, XAlignments.Middle
+            XAlignments.Center, XAlignments.Center, XAlignments.Left, XAlignments.Left, XAlignments.Left, XAlignments.Left, XAlignments.Center, XAlignments.Center
         };
         static readonly YAlignments[] bottomLeftYAlignments = new YAlignments[] {
             YAlignments.Bottom, YAlignments.Bottom, YAlignments.Bottom, YAlignments.Bottom, YAlignments.Top, YAlignments.Top, YAlignments.Top, YAlignments.Top
         };
         static readonly XAlignments[] topRightXAlignments = new XAlignments[] {
-            XAlignments.Left, XAlignments.Left, XAlignments.Middle, XAlignments.Middle, XAlignments.Middle, XAlignments.Middle, XAlignments.Left, XAlignments.Left
+            XAlignments.Left, XAlignments.Left, XAlignments.Center, XAlignments.Center, XAlignments.Center, XAlignments.Center, XAlignments.Left, XAlignments.Left
         };
         static readonly YAlignments[] topRightYAlignments = new YAlignments[] {
             YAlignments.Top, YAlignments.Top, YAlignments.Top, YAlignments.Top, YAlignments.Bottom, YAlignments.Bottom, YAlignments.Bottom, YAlignments.Bottom
         };
         static readonly XAlignments[] bottomRightXAlignments = new XAlignments[] {
-            XAlignments.Left, XAlignments.Left, XAlignments.Left, XAlignments.Middle, XAlignments.Middle, XAlignments.Middle, XAlignments.Middle, XAlignments.Left
+            XAlignments.Left, XAlignments.Left, XAlignments.Left, XAlignments.Center, XAlignments.Center, XAlignments.Center, XAlignments.Center, XAlignments.Left
         };
         static readonly YAlignments[] bottomRightYAlignments = new YAlignments[] {
             YAlignments.Bottom, YAlignments.Top, YAlignments.Top, YAlignments.Top, YAlignments.Top, YAlignments.Bottom, YAlignments.Bottom, YAlignments.Bottom

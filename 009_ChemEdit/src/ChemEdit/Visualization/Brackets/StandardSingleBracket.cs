@@ -29,13 +29,13 @@ namespace bradeto.Lib.Controls.ChemEdit.Visualization.Brackets
         private void CalculateBracketLine()
         {
             this.brackets.Clear();
-            brackets.Add(new LineAction(LineAction.Actions.MoveTo, TopIndent.DrawingPoint));
+            brackets.Add(new LineAction(LineAction.Actions.Move, TopIndent.DrawingPoint));
             
-            brackets.Add(new LineAction(LineAction.Actions.LineTo, Top.DrawingPoint));
+            brackets.Add(new LineAction(LineAction.Actions.Draw, Top.DrawingPoint));
             
-            brackets.Add(new LineAction(LineAction.Actions.LineTo, Bottom.DrawingPoint));
+            brackets.Add(new LineAction(LineAction.Actions.Draw, Bottom.DrawingPoint));
 
-            brackets.Add(new LineAction(LineAction.Actions.LineTo, BottomIndent.DrawingPoint));
+            brackets.Add(new LineAction(LineAction.Actions.Draw, BottomIndent.DrawingPoint));
         }
 
         public override void Draw()

@@ -4,7 +4,6 @@ using System.Windows.Forms;
 using bradeto.Lib.Drawing.TextHelpers;
 using Math = System.Math;
 using bradeto.Lib.Controls.ChemEdit.ObjectData.Texts;
-using bradeto.Lib.Controls.ChemEdit.ObjectData.Drawings;
 using bradeto.Lib.Classes.Math;
 using bradeto.Lib.Classes.Math.Math2D;
 using bradeto.Lib.Controls.ChemEdit.Shapes;

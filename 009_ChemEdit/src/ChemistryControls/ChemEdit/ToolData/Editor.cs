@@ -4,23 +4,10 @@ using System.Collections.Generic;
 using System.Windows.Forms;
 
 using bradeto.Lib.Classes.Math.Math2D;
-using bradeto.Lib.Controls.ChemEdit.Commands;
 using bradeto.Lib.Classes.Windows;
 using bradeto.Lib.Controls.ChemEdit.Actions;
 using bradeto.Lib.Controls.ChemEdit.Configurations;
-using bradeto.Lib.Controls.ChemEdit.Drawing;
-using bradeto.Lib.Controls.ChemEdit.ObjectData.ObjectCreation;
-using bradeto.Lib.Controls.ChemEdit.ObjectData.ObjectShapes;
 using bradeto.Lib.Controls.ChemEdit.Shapes;
-using bradeto.Lib.Controls.ChemEdit.Tools.Annotation;
-using bradeto.Lib.Controls.ChemEdit.Tools.Bracketing;
-using bradeto.Lib.Controls.ChemEdit.Tools.Highlighting;
-using bradeto.Lib.Controls.ChemEdit.Tools.Links;
-using bradeto.Lib.Controls.ChemEdit.Tools.Marking;
-using bradeto.Lib.Controls.ChemEdit.Tools.Modification;
-using bradeto.Lib.Controls.ChemEdit.Tools.Selection;
-using bradeto.Lib.Controls.ChemEdit.Tools.Structures;
-using bradeto.Lib.Controls.ChemEdit.Tools.Perspective;
 
 using PointF = bradeto.Lib.Classes.Math.Math2D.PointF;
 using Rectangle = bradeto.Lib.Controls.ChemEdit.Shapes.Rectangle;

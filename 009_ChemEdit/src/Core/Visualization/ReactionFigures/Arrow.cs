@@ -51,8 +51,8 @@ namespace bradeto.Lib.Controls.ChemEdit.Visualization.ReactionFigures {
             
             lineActions.Clear();
 
-            lineActions.Add( new LineAction( LineAction.Actions.MoveTo, p1.DrawingPoint));
-            lineActions.Add( new LineAction(  LineAction.Actions.LineTo, p2.DrawingPoint));
+            lineActions.Add( new LineAction( LineAction.Actions.Move, p1.DrawingPoint));
+            lineActions.Add( new LineAction(  LineAction.Actions.Draw, p2.DrawingPoint));
 
             headPoints[0] = p2.DrawingPoint;
             VectorF v = new VectorF(p2, p1);

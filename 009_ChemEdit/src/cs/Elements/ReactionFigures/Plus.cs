@@ -22,10 +22,10 @@ namespace bradeto.Lib.Controls.ChemEdit.Visualization.ReactionFigures
 			float l=this.Sketch.ReactionConfiguration.PlusLength;
 			bradeto.Lib.Classes.Math.Math2D.PointF p=((PlusData)ObjectData).Position;
 
-			lineActions.Add(new LineAction(LineAction.Actions.MoveTo,new System.Drawing.PointF(p.X-.5f*l,p.Y        )));
-			lineActions.Add(new LineAction(LineAction.Actions.LineTo,new System.Drawing.PointF(p.X+.5f*l,p.Y        )));
-			lineActions.Add(new LineAction(LineAction.Actions.MoveTo,new System.Drawing.PointF( p.X       ,p.Y-.5f*l)));
-			lineActions.Add(new LineAction(LineAction.Actions.LineTo,new System.Drawing.PointF( p.X       ,p.Y+.5f*l)));					
+			lineActions.Add(new LineAction(LineAction.Actions.Move,new System.Drawing.PointF(p.X-.5f*l,p.Y        )));
+			lineActions.Add(new LineAction(LineAction.Actions.Draw,new System.Drawing.PointF(p.X+.5f*l,p.Y        )));
+			lineActions.Add(new LineAction(LineAction.Actions.Move,new System.Drawing.PointF( p.X       ,p.Y-.5f*l)));
+			lineActions.Add(new LineAction(LineAction.Actions.Draw,new System.Drawing.PointF( p.X       ,p.Y+.5f*l)));					
 			}
 
 		public override void Draw()

@@ -26,7 +26,7 @@ namespace bradeto.Lib.Controls.ChemEdit.Actions
 
 		public override IEnumerable<IAction> Do()
 		{
-			DataObjectContainer dataObjectContainer = this.Target.MainDataObjectContainer;
+			ObjectData.Containers.ObjectDataContainer dataObjectContainer = this.Target.MainDataObjectContainer;
 			Stack<IEnumerable<IAction>> undoStack = new Stack<IEnumerable<IAction>>();
 
 			foreach(AbstractObjectData objectData in this.objectDataEnumeration)

@@ -1,6 +1,5 @@
 using System.Drawing;
 using bradeto.Lib.Classes.Math.Math2D;
-using bradeto.Lib.Controls.ChemEdit.Layout.Decorators;
 using bradeto.Lib.Controls.ChemEdit.Shapes;
 using bradeto.Lib.Drawing.TextHelpers;
 

@@ -40,7 +40,7 @@ namespace bradeto.Lib.Controls.ChemEdit.Visualization.Atoms.Decorators {
 		//
 		protected override void CalculateDecorator() {
 			ptText.Set(CalcGraphics, Parent.Sketch.AtomConfiguration.AdditionalFont, Decorated.Right, Decorated.BaseLine,
-				text, bradeto.Lib.Drawing.TextHelpers.XAlignments.Left, bradeto.Lib.Drawing.TextHelpers.YAlignments.Baseline);
+				text, bradeto.Lib.Drawing.TextHelpers.XAlignments.Left, bradeto.Lib.Drawing.TextHelpers.YAlignments.Base);
 		}
 		public override float TopRight { 
 			get { return ptText.BoundingRectangleF.Right; } 

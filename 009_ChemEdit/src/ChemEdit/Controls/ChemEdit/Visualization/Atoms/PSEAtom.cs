@@ -462,7 +462,7 @@ namespace bradeto.Lib.Controls.ChemEdit.Visualization.Atoms
 			if (AtomData.Charge != 0)
                 Part = new ChargeDecorator(Part, AtomData.Charge);
 
-			if (AtomData.RadicalType != RadicalTypes.RADICAL_TYPE_DEFAULT)
+			if (AtomData.RadicalType != RadicalTypes.None)
 				Part = new RadicalDecorator(Part, AtomData.RadicalType);
 
             if (AtomData.Valence != -1)
@@ -490,7 +490,7 @@ namespace bradeto.Lib.Controls.ChemEdit.Visualization.Atoms
 				Part = new ValenceDecorator(Part, AtomData.Valence);
 
 			// Zusaetzliche Radikalendecorator muss angehang werden.
-			if (AtomData.RadicalType != RadicalTypes.RADICAL_TYPE_DEFAULT)
+			if (AtomData.RadicalType != RadicalTypes.None)
 				Part = new RadicalDecorator(Part, AtomData.RadicalType);
 
 			// Zusaetzliche Wasserstoffe muessen angehangen werden.
@@ -542,7 +542,7 @@ namespace bradeto.Lib.Controls.ChemEdit.Visualization.Atoms
 				RayF r = new RayF(p, bisector);
 				PointF wall = PointF.Null;
 				// Only distance of the longest point will be taken into account.
-				if (BoundingShapeWithoutAtomMapping.RayIntersects(r, out wall))
+				if (BoundingShapeWithoutAtomMapping.RayIntersects(r, ref wall))
 				{
 					// Calc distance
 					float dist = new LineF(p, wall).Length;
@@ -574,7 +574,7 @@ namespace bradeto.Lib.Controls.ChemEdit.Visualization.Atoms
 			else if (angle >= 135 && angle < 225)
 				return XAlignments.Right;
 			else 
-				return XAlignments.Middle;
+				return XAlignments.Center;
 		}
 
 		private YAlignments GetAtomMappingYAlignment(float angle)

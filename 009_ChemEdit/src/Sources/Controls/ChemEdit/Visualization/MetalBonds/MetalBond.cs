@@ -8,9 +8,9 @@ namespace bradeto.Lib.Controls.ChemEdit.Visualization.MetalBonds
 	using bradeto.Lib.Controls.ChemEdit.ObjectData.Atoms;
 	using bradeto.Lib.Controls.ChemEdit.ObjectData.MetalBonds;
 	using bradeto.Lib.Controls.ChemEdit.Shapes;
+	using Polygon = bradeto.Lib.Controls.ChemEdit.Shapes.Polygon;
 	using bradeto.Lib.Controls.ChemEdit.Utils;
 	
-	using bradeto.Lib.Controls.ChemEdit.DrawHelpers;
 	using bradeto.Lib.Controls.ChemEdit.ObjectData;
 
 	internal class MetalBond : AbstractVisualObject

@@ -247,7 +247,7 @@ namespace bradeto.Lib.Controls.ChemEdit.Visualization.Bonds
                 case ReactingCenterStati.Center:
                     this.ptReactingCenterText.Set(
                         this.CalcGraphics, this.Sketch.BondConfiguration.ReactingCenterFont,
-                        pC.X, pC.Y, "#", XAlignments.Center, YAlignments.Middle
+                        pC.X, pC.Y, "#", XAlignments.Center, YAlignments.Center
                         );
                     this.showReactingCenterText = true;
                     break;
@@ -265,9 +265,9 @@ namespace bradeto.Lib.Controls.ChemEdit.Visualization.Bonds
                         var startPoint2 = p2 + vOrt;
                         var endPoint2 = p2 - vOrt;
                         this.reactingCenterLines.Add(new LineAction(LineAction.Actions.Move, startPoint.DrawingPoint));
-                        this.reactingCenterLines.Add(new LineAction(LineAction.Actions.Line, endPoint.DrawingPoint));
+                        this.reactingCenterLines.Add(new LineAction(LineAction.Actions.Draw, endPoint.DrawingPoint));
                         this.reactingCenterLines.Add(new LineAction(LineAction.Actions.Move, startPoint2.DrawingPoint));
-                        this.reactingCenterLines.Add(new LineAction(LineAction.Actions.Line, endPoint2.DrawingPoint));
+                        this.reactingCenterLines.Add(new LineAction(LineAction.Actions.Draw, endPoint2.DrawingPoint));
                     }
                     break;
                 case ReactingCenterStati.BondOrderChanges:
@@ -278,7 +278,7 @@ namespace bradeto.Lib.Controls.ChemEdit.Visualization.Bonds
                         var startPoint = pC + vOrt;
                         var endPoint = pC - vOrt;
                         this.reactingCenterLines.Add(new LineAction(LineAction.Actions.Move, startPoint.DrawingPoint));
-                        this.reactingCenterLines.Add(new LineAction(LineAction.Actions.Line, endPoint.DrawingPoint));
+                        this.reactingCenterLines.Add(new LineAction(LineAction.Actions.Draw, endPoint.DrawingPoint));
                     }
                     break;
                 case ReactingCenterStati.BondMadeBrokenAndOrderChanges:
@@ -299,12 +299,12 @@ namespace bradeto.Lib.Controls.ChemEdit.Visualization.Bonds
                         var endPoint3 = pC - vOrt;
 
                         this.reactingCenterLines.Add(new LineAction(LineAction.Actions.Move, startPoint3.DrawingPoint));
-                        this.reactingCenterLines.Add(new LineAction(LineAction.Actions.Line, endPoint3.DrawingPoint));
+                        this.reactingCenterLines.Add(new LineAction(LineAction.Actions.Draw, endPoint3.DrawingPoint));
 
                         this.reactingCenterLines.Add(new LineAction(LineAction.Actions.Move, startPoint.DrawingPoint));
-                        this.reactingCenterLines.Add(new LineAction(LineAction.Actions.Line, endPoint.DrawingPoint));
+                        this.reactingCenterLines.Add(new LineAction(LineAction.Actions.Draw, endPoint.DrawingPoint));
                         this.reactingCenterLines.Add(new LineAction(LineAction.Actions.Move, startPoint2.DrawingPoint));
-                        this.reactingCenterLines.Add(new LineAction(LineAction.Actions.Line, endPoint2.DrawingPoint));
+                        this.reactingCenterLines.Add(new LineAction(LineAction.Actions.Draw, endPoint2.DrawingPoint));
                     }
                     break;
                 case ReactingCenterStati.NotCenter:
@@ -321,9 +321,9 @@ namespace bradeto.Lib.Controls.ChemEdit.Visualization.Bonds
                         var endPoint = p1 - vOrt;
                         var endPoint2 = p2 - vOrt;
                         this.reactingCenterLines.Add(new LineAction(LineAction.Actions.Move, startPoint.DrawingPoint));
-                        this.reactingCenterLines.Add(new LineAction(LineAction.Actions.Line, endPoint2.DrawingPoint));
+                        this.reactingCenterLines.Add(new LineAction(LineAction.Actions.Draw, endPoint2.DrawingPoint));
                         this.reactingCenterLines.Add(new LineAction(LineAction.Actions.Move, startPoint2.DrawingPoint));
-                        this.reactingCenterLines.Add(new LineAction(LineAction.Actions.Line, endPoint.DrawingPoint));
+                        this.reactingCenterLines.Add(new LineAction(LineAction.Actions.Draw, endPoint.DrawingPoint));
                     }
                     break;
             }
@@ -349,7 +349,7 @@ namespace bradeto.Lib.Controls.ChemEdit.Visualization.Bonds
             this.showBondTopologyText = true;
             this.ptBondTopology.Set(this.CalcGraphics, this.Sketch.BondConfiguration.BondTopologyFont,
                 this.BondLine.Center.X, this.BondLine.Center.Y, topologyName,
-                XAlignments.Center, YAlignments.Middle);
+                XAlignments.Center, YAlignments.Center);
         }
 
         public sealed override void Draw()

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using bradeto.Lib.Controls.ChemEdit.ObjectData;
 using bradeto.Lib.Controls.ChemEdit.ObjectData.Atoms;
 using bradeto.Lib.Controls.ChemEdit.ObjectData.Bonds;
 using bradeto.Lib.Controls.ChemEdit.ObjectData.Containers;

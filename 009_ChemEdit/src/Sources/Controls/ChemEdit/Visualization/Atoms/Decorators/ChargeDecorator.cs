@@ -2,9 +2,7 @@ namespace bradeto.Lib.Controls.ChemEdit.Visualization.Atoms.Decorators
 {
 	using System;
 	using System.Drawing;
-	using bradeto.Lib.Controls.ScPtBox;
 	using bradeto.Lib.Controls.ChemEdit.Shapes;
-	using bradeto.Lib.Controls.ChemEdit.Exceptions;
 	using bradeto.Lib.Drawing.TextHelpers;
 	using Rectangle = bradeto.Lib.Controls.ChemEdit.Shapes.Rectangle;
 

@@ -100,8 +100,8 @@ namespace bradeto.Lib.Controls.ChemEdit.Visualization.Bonds
 					}
 
 					// add lines
-					lineActions.Add(new LineAction(LineAction.Actions.Jump, pl.DrawingPoint));
-					lineActions.Add(new LineAction(LineAction.Actions.DrawTo, pr.DrawingPoint));
+					lineActions.Add(new LineAction(LineAction.Actions.Move, pl.DrawingPoint));
+					lineActions.Add(new LineAction(LineAction.Actions.Draw, pr.DrawingPoint));
 				}
 				catch (NoIntersectionException)				{}
 

@@ -68,7 +68,7 @@ namespace bradeto.Lib.Controls.ChemEdit.Visualization.Bonds
 			PointF p3 = cfrSecond.Left;
 			PointF p4 = cfrSecond.Right;
 
-			lineActions.Add(new LineAction(LineAction.Actions.Jump, p2.DrawingPoint));
+			lineActions.Add(new LineAction(LineAction.Actions.Move, p2.DrawingPoint));
 
 			StraightLineF slLeft = new StraightLineF(p1,p3);
 			StraightLineF slRight = new StraightLineF(p1,p4);
@@ -97,9 +97,9 @@ namespace bradeto.Lib.Controls.ChemEdit.Visualization.Bonds
 					PointF pr = slHelper.Intersection(slRight);
 
 					if (bFlipFlop)
-						lineActions.Add(new LineAction(LineAction.Actions.DrawTo, pr.DrawingPoint));
+						lineActions.Add(new LineAction(LineAction.Actions.Draw, pr.DrawingPoint));
 					else
-						lineActions.Add(new LineAction(LineAction.Actions.DrawTo, pl.DrawingPoint));
+						lineActions.Add(new LineAction(LineAction.Actions.Draw, pl.DrawingPoint));
 					bFlipFlop = !bFlipFlop;
 				}
 				catch (NoIntersectionException)				{}
@@ -107,7 +107,7 @@ namespace bradeto.Lib.Controls.ChemEdit.Visualization.Bonds
 				pcheck = pcheck + vecDown;
 				fDone = new VectorF(p2,pcheck).Length;
 			}
-			lineActions.Add(new LineAction(LineAction.Actions.DrawTo, p1.DrawingPoint));
+			lineActions.Add(new LineAction(LineAction.Actions.Draw, p1.DrawingPoint));
 		}
 
 		/// <summary>

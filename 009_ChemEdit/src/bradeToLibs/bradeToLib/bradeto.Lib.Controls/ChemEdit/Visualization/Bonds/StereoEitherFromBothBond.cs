@@ -94,7 +94,7 @@ namespace bradeto.Lib.Controls.ChemEdit.Visualization.Bonds
 			PointF p5 = cfrSecond.Left;
 			PointF p6 = cfrSecond.Right;
 
-			lineActions.Add(new LineAction(LineAction.Actions.Jump, p2.DrawingPoint));
+			lineActions.Add(new LineAction(LineAction.Actions.Move, p2.DrawingPoint));
 
 			StraightLineF slLeft = new StraightLineF(p3,p6);
 			StraightLineF slRight = new StraightLineF(p4,p5);
@@ -123,9 +123,9 @@ namespace bradeto.Lib.Controls.ChemEdit.Visualization.Bonds
 					PointF pr = slHelper.Intersection(slRight);
 
 					if (bFlipFlop)
-						lineActions.Add(new LineAction(LineAction.Actions.DrawTo, pr.DrawingPoint));
+						lineActions.Add(new LineAction(LineAction.Actions.Draw, pr.DrawingPoint));
 					else
-						lineActions.Add(new LineAction(LineAction.Actions.DrawTo, pl.DrawingPoint));
+						lineActions.Add(new LineAction(LineAction.Actions.Draw, pl.DrawingPoint));
 					bFlipFlop = !bFlipFlop;
 				}
 				catch (NoIntersectionException)				{}
@@ -133,7 +133,7 @@ namespace bradeto.Lib.Controls.ChemEdit.Visualization.Bonds
 				pcheck = pcheck + vecDown;
 				fDone = new VectorF(p2,pcheck).Length;
 			}
-			lineActions.Add(new LineAction(LineAction.Actions.DrawTo, p1.DrawingPoint));
+			lineActions.Add(new LineAction(LineAction.Actions.Draw, p1.DrawingPoint));
 		}
 
 		/// <summary>

@@ -43,7 +43,7 @@ namespace bradeto.Lib.Controls.ChemEdit.Visualization.Atoms.Decorators
 		/// </summary>
 		protected override void CalculateDecorator()
 		{
-			ptValence.Set(CalcGraphics, Parent.Sketch.AtomConfiguration.ValenceFont, Decorated.TopRight, Decorated.TopLine, valenceText, XAlignments.left, YAlignments.bottom);
+			ptValence.Set(CalcGraphics, Parent.Sketch.AtomConfiguration.ValenceFont, Decorated.TopRight, Decorated.TopLine, valenceText, XAlignments.Left, YAlignments.Bottom);
 		}
 
 		/// <summary>

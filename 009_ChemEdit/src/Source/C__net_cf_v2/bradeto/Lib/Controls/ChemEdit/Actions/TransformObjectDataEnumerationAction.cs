@@ -5,7 +5,6 @@ using bradeto.Lib.Classes.Math.Math2D;
 using bradeto.Lib.Drawing;
 using bradeto.Lib.Controls.ChemEdit.ObjectData;
 using bradeto.Lib.Controls.ChemEdit.ObjectData.Atoms;
-using bradeto.Lib.Controls.ChemEdit.ObjectData.Lines;
 using bradeto.Lib.Controls.ChemEdit.ObjectData.Texts;
 
 namespace bradeto.Lib.Controls.ChemEdit.Actions

@@ -1,0 +1,28 @@
+using bradeto.Lib.Controls.ChemEdit.ObjectData.Bonds;
+using bradeto.Lib.Controls.ChemEdit.Visualization.Atoms;
+using bradeto.Lib.Controls.ChemEdit.Visualization.General;
+
+namespace bradeto.Lib.Controls.ChemEdit.Visualization.Bonds
+{
+	/// <summary>
+	/// Representation of a single bond: one solid line.
+	/// </summary>
+	internal class SingleBond : AbstractSingleBond
+	{
+		private ILineDrawing lineDrawing = new SolidLineDrawing();
+
+		/// <summary>
+		/// Create.
+		/// </summary>
+		/// <param name="owner">Owner of the bond</param>
+		/// <param name="bondData">Data of the bond</param>
+		/// <param name="firstAtom">First atom</param>
+		/// <param name="secondAtom">Second atom</param>
+		public SingleBond(Sketch owner, BondData bondData, AbstractAtom firstAtom, AbstractAtom secondAtom)
+			: base(owner, bondData, firstAtom, secondAtom)
+		{
+		}
+
+		protected override ILineDrawing LineDrawing { get { return this.lineDrawing; } }
+	}
+}
