@@ -21,7 +21,7 @@ namespace bradeto.Lib.Controls.ChemEdit.Shapes {
         }
 
         public LineF GetEdge(int index) {
-            return default(LineF);
+            return null;
         }
 
         public Rectangle BoundingRectangle {

@@ -3,13 +3,18 @@ using bradeto.Lib.Controls.ChemEdit.ObjectData.Containers;
 using bradeto.Lib.Controls.ChemEdit.ObjectData.Bonds;
 
 namespace bradeto.Lib.Controls.ChemEdit.Tools.TemplateTool {
+#if DUPLICATE_TEMPLATE // a repeat: the other half of TemplateToolData holds the template
     [DefaultProperty("BridgeBondData")]
+#endif
     public partial class TemplateToolData : ToolData {
+#if DUPLICATE_TEMPLATE
         private ObjectDataContainer template;
+#endif
         private BondData bridgeBondData = new BondData();
 
         private float bridgeBondLength = 22.5f;
 
+#if DUPLICATE_TEMPLATE
         [Browsable(false)]
         public ObjectDataContainer Template {
             get {
@@ -23,6 +28,7 @@ namespace bradeto.Lib.Controls.ChemEdit.Tools.TemplateTool {
                 template = value;
             }
         }
+#endif
 
         [Category("Tool data")]
         [Description("The data to use for bond bridges.")]

@@ -2,7 +2,6 @@ using System.Windows.Forms;
 using bradeto.Lib.Classes.Math.Math2D;
 using bradeto.Lib.Controls.ChemEdit.Actions;
 using bradeto.Lib.Controls.ChemEdit.ObjectData.ReactionElements;
-using bradeto.Lib.Controls.ChemEdit.Sketching;
 
 namespace bradeto.Lib.Controls.ChemEdit.Tools.PlusTool
 {

@@ -4,6 +4,7 @@ using System.Windows.Forms;
 using bradeto.Lib.Classes.Math.Math2D;
 using bradeto.Lib.Controls.ChemEdit.ObjectData;
 using bradeto.Lib.Controls.ChemEdit.Shapes;
+using Point = System.Drawing.Point;
 
 namespace bradeto.Lib.Controls.ChemEdit.Tools.SelectTool
 {

@@ -4,7 +4,7 @@ using System.Collections.Generic;
 using System.Drawing;
 using System.Windows.Forms;
 using bradeto.Lib.Classes.Math.Math2D;
-using bradeto.Lib.Controls.ChemEdit.Sketch;
+using static bradeto.Lib.Controls.ChemEdit.Sketch;
 using bradeto.Lib.Controls.ChemEdit.Tools.SelectTool.Handles;
 using PointF = bradeto.Lib.Classes.Math.Math2D.PointF;
 

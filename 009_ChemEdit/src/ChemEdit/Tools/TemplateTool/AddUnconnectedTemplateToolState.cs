@@ -9,6 +9,7 @@ using bradeto.Lib.Controls.ChemEdit.ObjectData.Containers;
 using bradeto.Lib.Controls.ChemEdit.Shapes;
 using bradeto.Lib.Controls.ChemEdit.Utils;
 using PointF = bradeto.Lib.Classes.Math.Math2D.PointF;
+using Point = System.Drawing.Point;
 
 namespace bradeto.Lib.Controls.ChemEdit.Tools.TemplateTool
 {

@@ -1,8 +1,6 @@
 using bradeto.Lib.Classes.Math.Math2D;
 using bradeto.Lib.Drawing.TextHelpers;
-using bradeto.Lib.Controls.ChemEdit.Elements;
 using bradeto.Lib.Controls.ChemEdit.Shapes;
-using bradeto.Lib.Controls.ChemEdit.Tools.CommonTool;
 using bradeto.Lib.Controls.ChemEdit.Utils;
 using bradeto.Lib.Controls.ChemEdit.Visualization.Atoms;
 using bradeto.Lib.Controls.ChemEdit.Visualization.Atoms.Decorators;

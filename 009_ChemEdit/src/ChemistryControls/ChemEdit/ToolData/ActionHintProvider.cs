@@ -1,11 +1,8 @@
 using bradeto.Lib.Controls.ChemEdit.Shapes;
 using bradeto.Lib.Controls.ChemEdit.Tools;
-using bradeto.Lib.Controls.ChemEdit.Commands;
-using bradeto.Lib.Classes.Chem.Validation;
 using bradeto.Lib.Classes.Chem.Data;
 using bradeto.Lib.Controls.ChemEdit.ObjectData.Texts;
 using bradeto.Lib.Controls.ChemEdit.ObjectData;
-using bradeto.Lib.Controls.ChemEdit.ObjectData.ObjectHandles;
 
 namespace bradeto.Lib.Controls.ChemEdit.Tools
 {

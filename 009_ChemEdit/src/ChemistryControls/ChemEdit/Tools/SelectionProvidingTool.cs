@@ -1,6 +1,5 @@
 using bradeto.Lib.Controls.ChemEdit.ObjectData.Containers;
 using bradeto.Lib.Controls.ChemEdit.ObjectData;
-using bradeto.Lib.Controls.ChemEdit.ObjectData.ObjectHandles;
 using bradeto.Lib.Controls.ChemEdit.Selections;
 using bradeto.Lib.Classes.Math.Math2D;
 

@@ -4,23 +4,15 @@ using System.Windows.Forms;
 
 using bradeto.Lib.Controls.ChemEdit.Shapes;
 using bradeto.Lib.Classes.Math.Math2D;
-using bradeto.Lib.Controls.ChemEdit.Commands;
 using bradeto.Lib.Controls.ChemEdit.ObjectData;
-using bradeto.Lib.Controls.ChemEdit.ObjectData.Containers.General;
-using bradeto.Lib.Controls.ChemEdit.ObjectData.Forms;
-using bradeto.Lib.Controls.ChemEdit.ImportExport;
 using bradeto.Lib.Controls.ChemEdit.Actions;
-using bradeto.Lib.Controls.ChemEdit.ObjectData.Chem;
 using bradeto.Lib.Controls.ChemEdit.ObjectData.Texts;
-using bradeto.Lib.Classes.Chem.Licensing;
 
 using bradeto.Lib.Controls.ChemEdit.Selections;
 using bradeto.Lib.Controls.ChemEdit.ObjectData.Containers;
 
 using bradeto.Lib.Controls.ChemEdit.Configurations;
 
-using bradeto.Lib.Controls.ChemEdit.Spectroscopy;
-using bradeto.Lib.Controls.ChemEdit.Reporting;
 
 using PointF = bradeto.Lib.Classes.Math.Math2D.PointF;
 using Rectangle = bradeto.Lib.Controls.ChemEdit.Shapes.Rectangle;

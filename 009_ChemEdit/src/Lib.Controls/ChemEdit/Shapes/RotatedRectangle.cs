@@ -157,7 +157,7 @@ namespace bradeto.Lib.Controls.ChemEdit.Shapes
                 case 3:
                     return new LineF(BottomLeft, TopLeft);
             }
-            return default(LineF);
+            return null;
         }
 
         private PointF GetPoint(int index)

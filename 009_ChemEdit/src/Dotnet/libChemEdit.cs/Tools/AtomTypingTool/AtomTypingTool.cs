@@ -271,7 +271,7 @@ namespace bradeto.Lib.Controls.ChemEdit.Tools.AtomTypingTool
         OnAtomTypingEnded(AtomTypeArgs);
 
         Editor.FireUserActionPerformedEvent();
-        Editor.FireToolEvent(new ToolEventEventArgs(Tools.AtomTypingTool, ToolEventTypes.Unspecified));
+        Editor.FireToolEvent(new ToolEventEventArgs(Tools.AtomTypingTool, ToolEventTypes.Unspecified, null));
       }
       finally
       {

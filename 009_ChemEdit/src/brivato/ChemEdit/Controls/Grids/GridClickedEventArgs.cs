@@ -2,6 +2,8 @@ using System;
 
 namespace bradeto.Lib.Controls.ChemEdit.Grids
 {
+	public delegate void GridClickedEventHandler(object sender, GridClickedEventArgs e);
+
 	/// <summary>
 	/// Arguments of GridClicked-events.
 	/// </summary>

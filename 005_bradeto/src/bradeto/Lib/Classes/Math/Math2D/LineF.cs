@@ -7,7 +7,7 @@ namespace bradeto.Lib.Classes.Math.Math2D
 	/// (the float twin of <see cref="Line"/>).
 	/// </summary>
 	[Serializable()]
-	public struct LineF
+	public class LineF : System.ICloneable
 	{
 		/// <summary>
 		/// First point.
@@ -23,7 +23,12 @@ namespace bradeto.Lib.Classes.Math.Math2D
 		private	VectorF	v;
 
 		/// <summary>
-		/// Initializes a new instance of the <see cref="LineF"/> struct.
+		/// Initializes a new instance of the <see cref="LineF"/> class.
+		/// </summary>
+		public LineF() : this( new PointF(0,0), new PointF(1,0) ) {}
+
+		/// <summary>
+		/// Initializes a new instance of the <see cref="LineF"/> class.
 		/// </summary>
 		public LineF( PointF p1, PointF p2 )
 		{
@@ -34,17 +39,17 @@ namespace bradeto.Lib.Classes.Math.Math2D
 		}
 
 		/// <summary>
-		/// Initializes a new instance of the <see cref="LineF"/> struct.
+		/// Initializes a new instance of the <see cref="LineF"/> class.
 		/// </summary>
 		public LineF( PointF p, VectorF v ) : this( p, p+v ) {}
 
 		/// <summary>
-		/// Initializes a new instance of the <see cref="LineF"/> struct.
+		/// Initializes a new instance of the <see cref="LineF"/> class.
 		/// </summary>
 		public LineF( PointF p, VectorF v, float length ) : this( p, v.LengthVector( length ) ) {}
 
 		/// <summary>
-		/// Initializes a new instance of the <see cref="LineF"/> struct.
+		/// Initializes a new instance of the <see cref="LineF"/> class.
 		/// </summary>
 		public LineF( float x1, float y1, float x2, float y2 ) : this( new PointF( x1,y1 ), new PointF( x2,y2 ) ) {}
 
@@ -196,7 +201,7 @@ namespace bradeto.Lib.Classes.Math.Math2D
 		/// </summary>
 		public override bool Equals(object obj)
 		{
-			if( !(obj is LineF) ) return false;
+			if( obj==null || obj.GetType()!=GetType() ) return false;
 
 			LineF l = (LineF)obj;
 			return l.p1.Equals( p1 )
@@ -210,5 +215,17 @@ namespace bradeto.Lib.Classes.Math.Math2D
 		{
 			return p1.GetHashCode() ^ p2.GetHashCode();
 		}
-	} // struct LineF
+
+		/// <summary>
+		/// ICloneable member <see cref="ICloneable"/>
+		/// </summary>
+		public object Clone()
+		{
+			LineF l = (LineF) System.Activator.CreateInstance( GetType() );
+			l.p1 = p1;
+			l.p2 = p2;
+			l.v = v;
+			return l;
+		}
+	} // class LineF
 } // namespace Math.Math2D

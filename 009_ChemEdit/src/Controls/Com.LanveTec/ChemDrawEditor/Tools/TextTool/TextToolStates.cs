@@ -11,6 +11,7 @@ using bradeto.Lib.Controls.ChemEdit.ObjectData.Texts;
 using bradeto.Lib.Controls.ChemEdit.Shapes;
 using bradeto.Lib.Controls.ChemEdit.Visualization.Atoms;
 using PointF = bradeto.Lib.Classes.Math.Math2D.PointF;
+using Point = System.Drawing.Point;
 
 namespace bradeto.Lib.Controls.ChemEdit.Tools.TextTool
 {

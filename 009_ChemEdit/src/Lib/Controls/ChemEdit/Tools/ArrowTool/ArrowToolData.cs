@@ -1,9 +1,6 @@
 using System.ComponentModel;
 using bradeto.Lib.Controls.ChemEdit.Tools;
 using bradeto.Lib.Controls.ChemEdit.Tools.ArrowTool;
-using bradeto.Lib.Controls.ChemEdit.Rendering;
-using bradeto.Lib.Controls.ChemEdit.Rendering.Renderers;
-using bradeto.Lib.Controls.ChemEdit.Styling;
 using bradeto.Lib.Classes.Math.Math2D;
 using bradeto.Lib.Classes.Properties;
 using bradeto.Lib.Classes.Windows;

@@ -1,6 +1,5 @@
 using System;
 using System.Resources;
-using bradeto.Lib.Controls.ChemEdit.Properties;
 
 namespace bradeto.Lib.Controls.ChemEdit.Tools.AtomTypingTool
 {

@@ -1,7 +1,4 @@
 using bradeto.Lib.Controls.ChemEdit.Tools;
-using bradeto.Lib.Controls.ChemEdit.Rendering.Renderers;
-using bradeto.Lib.Controls.ChemEdit.Rendering;
-using bradeto.Lib.Controls.ChemEdit.Styling;
 using bradeto.Lib.Controls.ChemEdit.ObjectData;
 using bradeto.Lib.Classes.Math.Math2D;
 

@@ -174,7 +174,7 @@ namespace bradeto.Lib.Controls.ChemEdit.Tools.TemplateTool
 
 			// check wheather there are heteroatoms and relation to the element carbon
 			bool isFirstHetero=false;
-			if(bondDataFirstAtom.AtomType==AtomTypes.PseAtom && templateFirstAtom.AtomType==AtomTypes.PseAtom)
+			if(bondDataFirstAtom.AtomType==AtomTypes.PSEAtom && templateFirstAtom.AtomType==AtomTypes.PSEAtom)
 				{
 				PSEAtomData downCasted_bondDataFirstAtom=(PSEAtomData)bondDataFirstAtom;
 				PSEAtomData downCasted_templateFirstAtom=(PSEAtomData)templateFirstAtom;
@@ -197,7 +197,7 @@ namespace bradeto.Lib.Controls.ChemEdit.Tools.TemplateTool
 
 			// check wheather there are heteroatoms and relation to the element carbon
 			bool isSecondHetero=false;
-			if(bondDataSecondAtom.AtomType==AtomTypes.PseAtom && templateSecondAtom.AtomType==AtomTypes.PseAtom)
+			if(bondDataSecondAtom.AtomType==AtomTypes.PSEAtom && templateSecondAtom.AtomType==AtomTypes.PSEAtom)
 				{
 				PSEAtomData downCasted_bondDataSecondAtom=(PSEAtomData)bondDataSecondAtom;
 				PSEAtomData downCasted_templateSecondAtom=(PSEAtomData)templateSecondAtom;

@@ -19,7 +19,7 @@ namespace bradeto.Lib.Controls.ChemEdit.Tools.TemplateTool
 			this.ToolData = new TemplateToolData();
 		}
 
-		public override DrawingTool.Tools ToolType { get { return DrawingTool.Tools.TemplateTool; } }
+		public override Tools ToolType { get { return Tools.TemplateTool; } }
 
 		internal TemplateToolData TemplateToolData { get { return (TemplateToolData) this.ToolData; } }
 

@@ -1,7 +1,6 @@
 using System.Resources;
 using System.ComponentModel;
 using System.Windows.Forms;
-using bradeto.Lib.Controls.ChemEdit.Sketcher;
 using bradeto.Lib.Classes.Math.Math2D;
 using bradeto.Lib.Controls.ChemEdit.Storing;
 using bradeto.Lib.Controls.ChemEdit.ObjectData.Atoms;
@@ -9,7 +8,6 @@ using bradeto.Lib.Classes.Collections;
 using bradeto.Lib.Controls.ChemEdit.ObjectData.Bonds;
 using bradeto.Lib.Controls.ChemEdit.ObjectData;
 using bradeto.Lib.Classes.Chem.Data;
-using bradeto.Lib.Controls.ChemEdit.Rendering;
 using bradeto.Lib.Controls.ChemEdit.ObjectData.MetalBonds;
 using bradeto.Lib.Classes.Chem;
 

@@ -5,6 +5,7 @@ using bradeto.Lib.Controls.ChemEdit.Shapes;
 using System.Drawing;
 using System.Windows.Forms;
 using PointF = bradeto.Lib.Classes.Math.Math2D.PointF;
+using Point = System.Drawing.Point;
 
 namespace bradeto.Lib.Controls.ChemEdit.Tools.RubberTool
 {

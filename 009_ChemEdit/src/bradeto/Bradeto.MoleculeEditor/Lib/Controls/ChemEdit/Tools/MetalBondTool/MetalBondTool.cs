@@ -15,6 +15,7 @@ using bradeto.Lib.Drawing;
 using bradeto.Lib.Classes.Math;
 using bradeto.Lib.Classes.Math.Math2D;
 using PointF = bradeto.Lib.Classes.Math.Math2D.PointF;
+using DrawingHelpers = bradeto.Lib.Drawing.DrawingHelpers;
 
 namespace bradeto.Lib.Controls.ChemEdit.Tools.MetalBondTool
 {

@@ -217,8 +217,8 @@ namespace bradeto.Lib.Controls.ChemEdit.Tools.TemplateTool
 			//Jetzt den tollen atomsymbol hetero flag soll recht mögliche
 			//gesetzt werden
 			bool setHetero = false;
-			if (atomData.AtomType == AtomTypes.PSE 
-					&& hs.AtomType == AtomTypes.PSE)
+			if (atomData.AtomType == AtomTypes.PSEAtom 
+					&& hs.AtomType == AtomTypes.PSEAtom)
 			{
 				PSEAtomData hsPSE = (PSEAtomData) atomData;
 				PSEAtomData tmPSE = (PSEAtomData) hs;
