@@ -254,5 +254,30 @@ namespace bradeto.Lib.Drawing.DrawingHelpers
 
 
 
+	
+		/// <summary>
+		/// Transforms points from device to page space, as g.TransformPoints does. libgdiplus
+		/// (Mono off Windows) leaves them as they are; there the page unit is applied here.
+		/// </summary>
+		public static void TransformDeviceToPage(Graphics g, PointF[] points)
+		{
+			g.TransformPoints(CoordinateSpace.Page, CoordinateSpace.Device, points);
+			if (System.Environment.OSVersion.Platform == System.PlatformID.Win32NT)
+				return;
+			float unitsPerInch;
+			switch (g.PageUnit)
+			{
+				case GraphicsUnit.Point: unitsPerInch = 72; break;
+				case GraphicsUnit.Millimeter: unitsPerInch = 25.4F; break;
+				case GraphicsUnit.Inch: unitsPerInch = 1; break;
+				case GraphicsUnit.Document: unitsPerInch = 300; break;
+				default: return;
+			}
+			for (int i = 0; i < points.Length; i++)
+			{
+				points[i].X *= unitsPerInch / g.DpiX;
+				points[i].Y *= unitsPerInch / g.DpiY;
+			}
+		}
 	}
 }

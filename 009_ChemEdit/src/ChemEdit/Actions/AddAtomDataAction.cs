@@ -8,7 +8,7 @@ namespace bradeto.Lib.Controls.ChemEdit.Actions
 	internal class AddAtomDataAction : AbstractAction
 	{
 		/*
-		 * Purpose: Adds an atom to the sketch, in a fragment of its own unless its fragment is there.
+		 * Purpose: Adds an atom to the sketch, with its fragment (a new one if it has none).
 		 *
 		 * Undo:	Do: Adds the atom (and its new fragment)
 		 *			Recall: Deletes the atom (which removes the emptied fragment)
@@ -34,12 +34,14 @@ namespace bradeto.Lib.Controls.ChemEdit.Actions
 			undoStack.Push(new IAction[] { new DeleteAtomDataAction(this.Target, this.atomData) });
 
 			FragmentData fragment = this.atomData.Fragment;
-			if (fragment == null || !this.Target.MainDataObjectContainer.Contains(fragment))
+			if (fragment == null)
 			{
 				fragment = new FragmentData();
 				new AddFragmentDataAction(this.Target, fragment).Do();
 				new AlterAtomFragmentAction(this.Target, this.atomData, fragment).Do();
 			}
+			else
+				new AddFragmentDataAction(this.Target, fragment).Do();
 
 			return AbstractAction.FlatUndoStack(undoStack);
 		}

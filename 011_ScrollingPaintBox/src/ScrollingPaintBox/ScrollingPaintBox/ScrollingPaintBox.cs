@@ -120,25 +120,73 @@ namespace bradeto.Lib.Controls
 		const int SIF_ALL				=(SIF_RANGE | SIF_PAGE | SIF_POS | SIF_TRACKPOS);
 
 
-		[DllImport("User32.dll")]		
-		private static extern bool GetScrollInfo		( IntPtr hwnd,		// handle of window with scroll bar
+		[DllImport("User32.dll", EntryPoint = "GetScrollInfo")]		
+		private static extern bool GetScrollInfoUser32		( IntPtr hwnd,		// handle of window with scroll bar
 														  int fnBar,		// type of scroll bar
 														  ref SCROLLINFO lpsi	// address of structure with scroll parameters
 													      );
 
-		[DllImport("User32.dll")]		
-		private static extern int	ScrollWindowEx		( IntPtr hWnd, int dx, int dy, IntPtr prcScroll, IntPtr prcClip, IntPtr hrgnUpdate, IntPtr prcUpdate, int flags );
+		[DllImport("User32.dll", EntryPoint = "ScrollWindowEx")]		
+		private static extern int	ScrollWindowExUser32		( IntPtr hWnd, int dx, int dy, IntPtr prcScroll, IntPtr prcClip, IntPtr hrgnUpdate, IntPtr prcUpdate, int flags );
 
-		[DllImport("User32.dll")]		
-		private static extern int	SetScrollInfo		( IntPtr hwnd,		// handle of window with scroll bar
+		[DllImport("User32.dll", EntryPoint = "SetScrollInfo")]		
+		private static extern int	SetScrollInfoUser32		( IntPtr hwnd,		// handle of window with scroll bar
 														  int fnBar,		// scroll bar flag
 														  ref SCROLLINFO lpsi,	// address of structure with new scroll parameters
 														  bool fRedraw 	// redraw flag
 														  );
 
-		[DllImport("User32.dll")]		
-		private static extern bool	PostMessage		( IntPtr hWnd, int uMsg, int wParam, int lParam
+		[DllImport("User32.dll", EntryPoint = "PostMessage")]		
+		private static extern bool	PostMessageUser32		( IntPtr hWnd, int uMsg, int wParam, int lParam
 													  ); 
+
+		// Mono has no user32 outside Windows: there the scroll bars' data are kept here, and a
+		// scroll repaints the control.
+		private static readonly bool user32 = Environment.OSVersion.Platform == PlatformID.Win32NT;
+		private readonly SCROLLINFO[] scrollInfos = new SCROLLINFO[2];
+
+		private bool GetScrollInfo(IntPtr hwnd, int fnBar, ref SCROLLINFO lpsi)
+		{
+			if (user32)
+				return GetScrollInfoUser32(hwnd, fnBar, ref lpsi);
+			int mask = lpsi.fMask;
+			lpsi = this.scrollInfos[fnBar];
+			lpsi.fMask = mask;
+			lpsi.nTrackPos = lpsi.nPos;
+			return true;
+		}
+
+		private int SetScrollInfo(IntPtr hwnd, int fnBar, ref SCROLLINFO lpsi, bool fRedraw)
+		{
+			if (user32)
+				return SetScrollInfoUser32(hwnd, fnBar, ref lpsi, fRedraw);
+			SCROLLINFO info = this.scrollInfos[fnBar];
+			if ((lpsi.fMask & SIF_RANGE) != 0)
+			{
+				info.nMin = lpsi.nMin;
+				info.nMax = lpsi.nMax;
+			}
+			if ((lpsi.fMask & SIF_PAGE) != 0)
+				info.nPage = lpsi.nPage;
+			if ((lpsi.fMask & SIF_POS) != 0)
+				info.nPos = lpsi.nPos;
+			info.nPos = Math.Max(info.nMin, Math.Min(info.nPos, info.nMax - Math.Max(info.nPage - 1, 0)));
+			this.scrollInfos[fnBar] = info;
+			return info.nPos;
+		}
+
+		private int ScrollWindowEx(IntPtr hWnd, int dx, int dy, IntPtr prcScroll, IntPtr prcClip, IntPtr hrgnUpdate, IntPtr prcUpdate, int flags)
+		{
+			if (user32)
+				return ScrollWindowExUser32(hWnd, dx, dy, prcScroll, prcClip, hrgnUpdate, prcUpdate, flags);
+			this.Invalidate();
+			return 1;
+		}
+
+		private bool PostMessage(IntPtr hWnd, int uMsg, int wParam, int lParam)
+		{
+			return !user32 || PostMessageUser32(hWnd, uMsg, wParam, lParam);
+		}
 
 		private ScrolledEventHandler	onScrolled;
 		private ScrollingEventHandler	onScrolling;
@@ -464,9 +512,8 @@ namespace bradeto.Lib.Controls
 			PointF[] points = new PointF[2];
 			points[0] = new PointF(0,0);
 			points[1] = new PointF(1,1);
-			this.calcGraphics.TransformPoints(
-				CoordinateSpace.Page,
-				CoordinateSpace.Device,
+			bradeto.Lib.Drawing.DrawingHelpers.UnitConverter.TransformDeviceToPage(
+				this.calcGraphics,
 				points
 				);
 			this.device2Page = new bradeto.Lib.Classes.Math.Math2D.TransformationF();

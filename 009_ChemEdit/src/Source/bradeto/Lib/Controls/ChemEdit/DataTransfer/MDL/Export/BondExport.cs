@@ -10,7 +10,7 @@ namespace bradeto.Lib.Controls.ChemEdit.DataTransfer.MDL.Export
 		{ }
 
 		#region Export
-		public static Bond Export(ChemEdit.ObjectData.Bonds.BondData bondData)
+		public static Bond Export(ObjectData.Bonds.BondData bondData)
 		{
 			// create bond
 			Bond b = new Bond();
@@ -31,18 +31,18 @@ namespace bradeto.Lib.Controls.ChemEdit.DataTransfer.MDL.Export
 			return b;
 		}
 
-		public static bool CheckForExtBondType(ChemEdit.ObjectData.Bonds.BondData bondData, out ExtBond.ExtBondTypes extbondType)
+		public static bool CheckForExtBondType(ObjectData.Bonds.BondData bondData, out ExtBond.ExtBondTypes extbondType)
 		{
-			ChemEdit.ObjectData.Bonds.BondTypes bt = bondData.BondType;
+			ObjectData.Bonds.BondTypes bt = bondData.BondType;
 			ExtBond.ExtBondTypes _extbondType = ExtBond.ExtBondTypes.Standard;
 
 			switch(bt)
 			{
-				case ChemEdit.ObjectData.Bonds.BondTypes.Quadruple:
+				case ObjectData.Bonds.BondTypes.Quadruple:
 					_extbondType = ExtBond.ExtBondTypes.Quadruple;
 					break;
 
-				case ChemEdit.ObjectData.Bonds.BondTypes.Dative:
+				case ObjectData.Bonds.BondTypes.Dative:
 					_extbondType = ExtBond.ExtBondTypes.Dative;
 					break;
 			}
@@ -51,126 +51,126 @@ namespace bradeto.Lib.Controls.ChemEdit.DataTransfer.MDL.Export
 			return (_extbondType!=ExtBond.ExtBondTypes.Standard);
 		}
 
-		private static Bond.BondTopologies Convert(ChemEdit.ObjectData.Bonds.BondTopologies topology)
+		private static Bond.BondTopologies Convert(ObjectData.Bonds.BondTopologies topology)
 		{
 			switch(topology)
 			{
-				case ChemEdit.ObjectData.Bonds.BondTopologies.Either:
+				case ObjectData.Bonds.BondTopologies.Either:
 					return Bond.BondTopologies.Either;
 
-				case ChemEdit.ObjectData.Bonds.BondTopologies.Ring:
+				case ObjectData.Bonds.BondTopologies.Ring:
 					return Bond.BondTopologies.Ring;
 
-				case ChemEdit.ObjectData.Bonds.BondTopologies.Chain:
+				case ObjectData.Bonds.BondTopologies.Chain:
 					return Bond.BondTopologies.Chain;
 			}
 
 			return Bond.BondTopologies.Either;
 		}
 
-		private static void Convert(ChemEdit.ObjectData.Bonds.BondTypes bt, out Bond.BondTypes type, out Bond.StereoConfigurations stereo)
+		private static void Convert(ObjectData.Bonds.BondTypes bt, out Bond.BondTypes type, out Bond.StereoConfigurations stereo)
 		{
 			type = Bond.BondTypes.Single;
 			stereo = Bond.StereoConfigurations.None;
 
 			switch(bt)
 			{
-				case ChemEdit.ObjectData.Bonds.BondTypes.SingleUp:
+				case ObjectData.Bonds.BondTypes.SingleUp:
 					stereo = Bond.StereoConfigurations.Up;
 					break;
 
-				case ChemEdit.ObjectData.Bonds.BondTypes.SingleDown:
+				case ObjectData.Bonds.BondTypes.SingleDown:
 					stereo = Bond.StereoConfigurations.Down;
 					break;
 
-				case ChemEdit.ObjectData.Bonds.BondTypes.SingleEither:
+				case ObjectData.Bonds.BondTypes.SingleEither:
 					stereo = Bond.StereoConfigurations.Either;
 					break;
 
-				case ChemEdit.ObjectData.Bonds.BondTypes.Double:
+				case ObjectData.Bonds.BondTypes.Double:
 					type = Bond.BondTypes.Double;
 					break;
 
-				case ChemEdit.ObjectData.Bonds.BondTypes.DoubleEither:
+				case ObjectData.Bonds.BondTypes.DoubleEither:
 					type = Bond.BondTypes.Double;
 					stereo = Bond.StereoConfigurations.CisTrans;
 					break;
 
-				case ChemEdit.ObjectData.Bonds.BondTypes.Triple:
+				case ObjectData.Bonds.BondTypes.Triple:
 					type = Bond.BondTypes.Triple;
 					break;
 
-				case ChemEdit.ObjectData.Bonds.BondTypes.Quadruple:
+				case ObjectData.Bonds.BondTypes.Quadruple:
 					type = Bond.BondTypes.Triple;
 					break;
 
-				case ChemEdit.ObjectData.Bonds.BondTypes.Dative:
+				case ObjectData.Bonds.BondTypes.Dative:
 					type = Bond.BondTypes.Single;
 					break;
 
-				case ChemEdit.ObjectData.Bonds.BondTypes.Aromatic:
+				case ObjectData.Bonds.BondTypes.Aromatic:
 					type = Bond.BondTypes.Aromatic;
 					break;
 
-				case ChemEdit.ObjectData.Bonds.BondTypes.SingleOrAromatic:
+				case ObjectData.Bonds.BondTypes.SingleOrAromatic:
 					type = Bond.BondTypes.SingleOrAromatic;
 					break;
 
-				case ChemEdit.ObjectData.Bonds.BondTypes.DoubleOrAromatic:
+				case ObjectData.Bonds.BondTypes.DoubleOrAromatic:
 					type = Bond.BondTypes.DoubleOrAromatic;
 					break;
 
-				case ChemEdit.ObjectData.Bonds.BondTypes.SingleOrDouble:
+				case ObjectData.Bonds.BondTypes.SingleOrDouble:
 					type = Bond.BondTypes.SingleOrDouble;
 					break;
 
-				case ChemEdit.ObjectData.Bonds.BondTypes.Any:
+				case ObjectData.Bonds.BondTypes.Any:
 					type = Bond.BondTypes.Any;
 					break;
 
-				case ChemEdit.ObjectData.Bonds.BondTypes.Single:
-				case ChemEdit.ObjectData.Bonds.BondTypes.SingleUpFromBoth:
-				case ChemEdit.ObjectData.Bonds.BondTypes.SingleDownFromBoth:
-				case ChemEdit.ObjectData.Bonds.BondTypes.SingleEitherFromBoth:
-				case ChemEdit.ObjectData.Bonds.BondTypes.SingleUpHollow:
-				case ChemEdit.ObjectData.Bonds.BondTypes.SingleDownFromBothDashed:
-				case ChemEdit.ObjectData.Bonds.BondTypes.DoublePureUnknown:
+				case ObjectData.Bonds.BondTypes.Single:
+				case ObjectData.Bonds.BondTypes.SingleUpFromBoth:
+				case ObjectData.Bonds.BondTypes.SingleDownFromBoth:
+				case ObjectData.Bonds.BondTypes.SingleEitherFromBoth:
+				case ObjectData.Bonds.BondTypes.SingleUpHollow:
+				case ObjectData.Bonds.BondTypes.SingleDownFromBothDashed:
+				case ObjectData.Bonds.BondTypes.DoublePureUnknown:
 					break;
 			}
 		}
 
-		private static Bond.ReactingCenterStatuses Convert(ChemEdit.ObjectData.Bonds.ReactingCenterStati status)
+		private static Bond.ReactingCenterStatuses Convert(ObjectData.Bonds.ReactingCenterStati status)
 		{
 			switch(status)
 			{
-				case ChemEdit.ObjectData.Bonds.ReactingCenterStati.BondMadeBroken:
+				case ObjectData.Bonds.ReactingCenterStati.BondMadeBroken:
 					return Bond.ReactingCenterStatuses.BondMadeBroken;
 
-				case ChemEdit.ObjectData.Bonds.ReactingCenterStati.BondMadeBrokenAndOrderChanges:
+				case ObjectData.Bonds.ReactingCenterStati.BondMadeBrokenAndOrderChanges:
 					return Bond.ReactingCenterStatuses.BondMadeBrokenAndOrderChanges;
 
-				case ChemEdit.ObjectData.Bonds.ReactingCenterStati.BondOrderChanges:
+				case ObjectData.Bonds.ReactingCenterStati.BondOrderChanges:
 					return Bond.ReactingCenterStatuses.BondOrderChanges;
 
-				case ChemEdit.ObjectData.Bonds.ReactingCenterStati.Center:
+				case ObjectData.Bonds.ReactingCenterStati.Center:
 					return Bond.ReactingCenterStatuses.Center;
 
-				case ChemEdit.ObjectData.Bonds.ReactingCenterStati.CenterAndBondMadeBroken:
+				case ObjectData.Bonds.ReactingCenterStati.CenterAndBondMadeBroken:
 					return Bond.ReactingCenterStatuses.CenterAndBondMadeBroken;
 
-				case ChemEdit.ObjectData.Bonds.ReactingCenterStati.CenterAndBondOrderChanges:
+				case ObjectData.Bonds.ReactingCenterStati.CenterAndBondOrderChanges:
 					return Bond.ReactingCenterStatuses.CenterAndBondOrderChanges;
 
-				case ChemEdit.ObjectData.Bonds.ReactingCenterStati.CenterBondMadeBrokenAndOrderChanges:
+				case ObjectData.Bonds.ReactingCenterStati.CenterBondMadeBrokenAndOrderChanges:
 					return Bond.ReactingCenterStatuses.CenterBondMadeBrokenAndOrderChanges;
 
-				case ChemEdit.ObjectData.Bonds.ReactingCenterStati.NoChange:
+				case ObjectData.Bonds.ReactingCenterStati.NoChange:
 					return Bond.ReactingCenterStatuses.NoChange;
 
-				case ChemEdit.ObjectData.Bonds.ReactingCenterStati.NotCenter:
+				case ObjectData.Bonds.ReactingCenterStati.NotCenter:
 					return Bond.ReactingCenterStatuses.NotCenter;
 
-				case ChemEdit.ObjectData.Bonds.ReactingCenterStati.Unmarked:
+				case ObjectData.Bonds.ReactingCenterStati.Unmarked:
 					return Bond.ReactingCenterStatuses.Unmarked;
 			}
 

@@ -1,0 +1,176 @@
+using System;
+using System.Drawing;
+using System.IO;
+using System.Reflection;
+using System.Windows.Forms;
+using bradeto.Lib.Controls.ChemEdit;
+using bradeto.Lib.Controls.ChemEdit.DataTransfer;
+using bradeto.Lib.Controls.ChemEdit.ObjectData.Containers;
+using bradeto.Lib.Controls.ChemEdit.Tools;
+using Xunit;
+using Editor = bradeto.Lib.Controls.ChemEdit.ChemEdit;
+using PointF = bradeto.Lib.Classes.Math.Math2D.PointF;
+
+namespace drataTix.Tests
+{
+    // 009's ChemEdit control in a form: import and export, tools driven by the mouse, undo and
+    // redo, the clipboard, saving, zoom, flip and align.
+    public class ChemEditTests
+    {
+        internal static Editor Shown()
+        {
+            Form form = new Form { ClientSize = new Size(600, 400) };
+            Editor editor = new Editor { Dock = DockStyle.Fill };
+            form.Controls.Add(editor);
+            form.Show();
+            Application.DoEvents();
+            return editor;
+        }
+
+        // a user's mouse event, through the control's own handler
+        internal static void Mouse(Control control, string handler, MouseButtons button, System.Drawing.Point p, int clicks = 1)
+        {
+            control.GetType().GetMethod(handler, BindingFlags.Instance | BindingFlags.NonPublic)
+                .Invoke(control, new object[] { new MouseEventArgs(button, clicks, p.X, p.Y, 0) });
+        }
+
+        internal static void Drag(Control control, System.Drawing.Point from, System.Drawing.Point to)
+        {
+            Mouse(control, "OnMouseMove", MouseButtons.None, from);
+            Mouse(control, "OnMouseDown", MouseButtons.Left, from);
+            Mouse(control, "OnMouseMove", MouseButtons.Left, new System.Drawing.Point((from.X + to.X) / 2, (from.Y + to.Y) / 2));
+            Mouse(control, "OnMouseMove", MouseButtons.Left, to);
+            Mouse(control, "OnMouseUp", MouseButtons.Left, to);
+        }
+
+        private static ObjectDataContainer Model(Editor editor)
+        {
+            return editor.GetMainDataObjectContainerCopy();
+        }
+
+        [Fact]
+        public void ImportedMolfileIsExportedBack()
+        {
+            Editor editor = Shown();
+            editor.ImportString(SketchTests.Chain(3), ImportableFormats.MolFile, false);
+            Assert.False(editor.Modified);
+            Assert.False(editor.IsEmpty);
+
+            Sketch back = SketchTests.Open(editor.ExportString(ExportableFormats.MolFile));
+            Assert.Equal("C3H8O", back.Formula);
+            Assert.Equal(3, back.MainDataObjectContainer.BondCount);
+        }
+
+        [Fact]
+        public void ToolsEditByMouseAndUndoRedoTellTheirAvailability()
+        {
+            Editor editor = Shown();
+            int toolChanges = 0, undoChanges = 0, redoChanges = 0;
+            editor.ActiveToolChanged += delegate { toolChanges++; };
+            editor.UndoAvailableChanged += delegate { undoChanges++; };
+            editor.RedoAvailableChanged += delegate { redoChanges++; };
+
+            editor.ActiveTool = Tools.AtomTool;
+            Assert.Equal(1, toolChanges);
+            Mouse(editor, "OnMouseMove", MouseButtons.None, new System.Drawing.Point(100, 100));
+            Mouse(editor, "OnMouseDown", MouseButtons.Left, new System.Drawing.Point(100, 100));
+            Mouse(editor, "OnMouseUp", MouseButtons.Left, new System.Drawing.Point(100, 100));
+            Assert.Single(Model(editor).Atoms);
+            Assert.True(editor.UndoAvailable);
+            Assert.True(editor.Modified);
+
+            editor.ActiveTool = Tools.BondTool;
+            Drag(editor, new System.Drawing.Point(300, 200), new System.Drawing.Point(360, 200));
+            Assert.Equal(3, Model(editor).Atoms.Count);
+            Assert.Equal(1, Model(editor).BondCount);
+
+            editor.Undo();
+            Assert.Single(Model(editor).Atoms);
+            Assert.True(editor.RedoAvailable);
+            editor.Undo();
+            Assert.True(editor.IsEmpty);
+            Assert.False(editor.UndoAvailable);
+            Assert.False(editor.Modified);
+            editor.Redo();
+            Assert.Single(Model(editor).Atoms);
+            Assert.True(undoChanges >= 2);
+            Assert.True(redoChanges >= 1);
+        }
+
+        [Fact]
+        public void CopyThenPasteDoublesAFragment()
+        {
+            Editor editor = Shown();
+            editor.ImportString(SketchTests.Chain(2), ImportableFormats.MolFile, false);
+            Assert.False(editor.CopyAvailable);
+            editor.SelectAll();
+            Assert.True(editor.CopyAvailable);
+            editor.Copy();
+            Assert.True(editor.PasteAvailable);
+            editor.Paste(new PointF(200, 200));
+            Assert.Equal(2, Model(editor).Fragments.Count);
+            Assert.Equal(6, Model(editor).Atoms.Count);
+            editor.Undo();
+            Assert.Single(Model(editor).Fragments);
+        }
+
+        [Fact]
+        public void SaveWritesSketchMolfileAndPicture()
+        {
+            Editor editor = Shown();
+            editor.ImportString(SketchTests.Chain(2), ImportableFormats.MolFile, true);
+            Assert.True(editor.Modified);
+            string folder = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(folder);
+
+            editor.Save(Path.Combine(folder, "a.ecsk"), ExportableFormats.jalviMexSketch, true, false);
+            Assert.False(editor.Modified);
+            editor.Save(Path.Combine(folder, "a.mol"), ExportableFormats.MolFile, true, false);
+            editor.Save(Path.Combine(folder, "a.png"), ExportableFormats.Png, false, false);
+
+            Sketch sketch = new Sketch(new bradeto.Lib.Controls.ChemEdit.Configurations.SketchConfiguration());
+            sketch.Open(Path.Combine(folder, "a.ecsk"), ImportableFormats.jalviMexSketch);
+            Assert.Equal("C2H6O", sketch.Formula);
+            sketch.Open(Path.Combine(folder, "a.mol"), ImportableFormats.MolFile);
+            Assert.Equal("C2H6O", sketch.Formula);
+            using (Bitmap png = new Bitmap(Path.Combine(folder, "a.png")))
+                Assert.True(png.Width > 10);
+            Directory.Delete(folder, true);
+        }
+
+        [Fact]
+        public void ScalePercentChangeIsAskedAndCanBeRefused()
+        {
+            Editor editor = Shown();
+            float asked = 0;
+            editor.ScalePercentChanged += (s, e) => { asked = e.ScalePercent; e.Accept = e.ScalePercent < 500; };
+            editor.ScalePercent = 200;
+            Assert.Equal(200, asked);
+            Assert.Equal(200, editor.ScalePercent, 3);
+            editor.ScalePercent = 800;
+            Assert.Equal(800, asked);
+            Assert.Equal(200, editor.ScalePercent, 3);
+        }
+
+        [Fact]
+        public void FlipMirrorsAndAlignPlacesTheFragmentsInARow()
+        {
+            Editor editor = Shown();
+            editor.ImportString(SketchTests.Chain(2), ImportableFormats.MolFile, false);
+            ObjectDataContainer before = Model(editor);
+            editor.Flip(Editor.FlipAction.FlipVertical);
+            ObjectDataContainer after = Model(editor);
+            Assert.Equal(before.Atoms[1].Position.Y - before.Atoms[0].Position.Y, after.Atoms[0].Position.Y - after.Atoms[1].Position.Y, 3);
+            Assert.Equal(before.Atoms[1].Position.X, after.Atoms[1].Position.X, 3);
+            editor.Undo();
+            Assert.Equal(before.Atoms[0].Position, Model(editor).Atoms[0].Position);
+
+            editor.PasteContainer(before, new PointF(300, 300));
+            editor.Align();
+            ObjectDataContainer aligned = Model(editor);
+            Assert.Equal(50, aligned.TopLeftPosition.X, 3);
+            Assert.Equal(aligned.Atoms[0].Position.Y, aligned.Atoms[3].Position.Y, 3);
+            Assert.True(aligned.Atoms[3].Position.X > aligned.Atoms[2].Position.X);
+        }
+    }
+}
