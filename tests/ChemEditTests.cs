@@ -11,6 +11,9 @@ using Xunit;
 using Editor = bradeto.Lib.Controls.ChemEdit.ChemEdit;
 using PointF = bradeto.Lib.Classes.Math.Math2D.PointF;
 
+// Windows Forms under Mono take one thread at a time: the test classes run one after another.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
 namespace drataTix.Tests
 {
     // 009's ChemEdit control in a form: import and export, tools driven by the mouse, undo and
