@@ -20,6 +20,9 @@ namespace bradeto.Lib.Controls.ChemEdit.Visualization.Fragments
 		/// <summary>Fragments are calculated after their atoms and bonds.</summary>
 		public override int CalculationOrder { get { return 3; } }
 
+		/// <summary>The mouse picks a fragment's atoms and bonds, never the fragment (its center distance is the least).</summary>
+		public override IEdgeShaped AboveShape { get { return new EmptyShape(); } }
+
 		public override IEdgeShaped BoundingShape
 		{
 			get

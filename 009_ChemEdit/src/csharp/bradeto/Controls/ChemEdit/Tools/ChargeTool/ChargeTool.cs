@@ -113,6 +113,8 @@ namespace bradeto.Lib.Controls.ChemEdit.Tools.ChargeTool
 				else
 					Highlight = null;
 			}
+			else
+				Highlight = null;
         }
     }
 }
