@@ -14,6 +14,7 @@ namespace bradeto.Lib.Controls.ChemEdit
 		Bmp,
 		Jpeg,
 		Png,
-		Gif
+		Gif,
+		None
 	}
 }

@@ -8,6 +8,7 @@ namespace bradeto.Lib.Controls.ChemEdit
 		MolFile,
 		RxnFile,
 		bradetoAccordXml,
-		jalviMexSketch
+		jalviMexSketch,
+		None
 	}
 }

@@ -27,10 +27,10 @@ namespace bradeto.app.chem.editor.PropertiesInternal
 				case AtomTypes.AtomList:
 					atomData = new AtomListData();
 					break;
-				case AtomTypes.NonPSE:
+				case AtomTypes.NonPSEAtom:
 					atomData = new NonPSEAtomData();
 					break;
-				case AtomTypes.Query:
+				case AtomTypes.QueryAtom:
 					atomData = new QueryAtomData();
 					break;
 				case AtomTypes.RGroup:
@@ -39,7 +39,7 @@ namespace bradeto.app.chem.editor.PropertiesInternal
 				case AtomTypes.LonePair:
 					atomData = new LonePairAtomData();
 					break;
-				case AtomTypes.Star:
+				case AtomTypes.StarAtom:
 					atomData = new StarAtomData();
 					break;
 				default: //case AtomData.AtomTypes.PSE
@@ -129,7 +129,7 @@ namespace bradeto.app.chem.editor.PropertiesInternal
 				pseSymbols.Add(PSE.GetAtomSymbol(pse));
 			}
 			string[] pseSymbolsStr = (string[])pseSymbols.ToArray(typeof(string));
-			string prefix = (atomList.AtomListType == bradeto.Lib.Controls.ChemEdit.ObjectData.Atoms.AtomListTypes.NOT) ? "NOT" : "";
+			string prefix = (atomList.AtomListType == bradeto.Lib.Controls.ChemEdit.ObjectData.Atoms.AtomListTypes.NotList) ? "NOT" : "";
 			return prefix + "[" + String.Join(",", pseSymbolsStr) + "]";
 		}
 
@@ -141,10 +141,10 @@ namespace bradeto.app.chem.editor.PropertiesInternal
 				throw new ParseException();
 			}
 			if (s[0] == '[') {
-				result.AtomListType = AtomListTypes.normal;
+				result.AtomListType = AtomListTypes.NormalList;
 				s = s.Substring(1);
 			} else if (s.Length >= 6 && s.Substring(0, 4).ToUpper() == "NOT[") {
-				result.AtomListType = AtomListTypes.NOT;
+				result.AtomListType = AtomListTypes.NotList;
 				s = s.Substring(4);
 			} else {
 				throw new ParseException();

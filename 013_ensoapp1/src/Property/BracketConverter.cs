@@ -33,57 +33,57 @@ namespace bradeto.app.chem.editor.PropertiesInternal
 					bracketData = new MultipleBracketData();
 					break;
 
-				case BracketTypes.StandardConnectable_SmallCurly:
+				case BracketTypes.Anypolymer:
 					StandardConnectableBracketData scBracket = new StandardConnectableBracketData();
-					scBracket.StandardConnectableBracketType = StandardConnectableBracketTypes.SmallCurly;
+					scBracket.StandardConnectableBracketType = StandardConnectableBracketTypes.Anypolymer;
 					bracketData = scBracket;
 					break;
 
-				case BracketTypes.StandardConnectable_SmallRound:
+				case BracketTypes.Crosslink:
 					StandardConnectableBracketData connBracket1 = new StandardConnectableBracketData();
-					connBracket1.StandardConnectableBracketType = StandardConnectableBracketTypes.SmallRound;
+					connBracket1.StandardConnectableBracketType = StandardConnectableBracketTypes.Crosslink;
 					bracketData = connBracket1;
 					break;
 
-				case BracketTypes.StandardConnectable_SmallSquare:
+				case BracketTypes.Graft:
 					StandardConnectableBracketData connBracket2 = new StandardConnectableBracketData();
-					connBracket2.StandardConnectableBracketType = StandardConnectableBracketTypes.SmallSquare;
+					connBracket2.StandardConnectableBracketType = StandardConnectableBracketTypes.Graft;
 					bracketData = connBracket2;
 					break;
 
-				case BracketTypes.StandardConnectable_Theta:
+				case BracketTypes.Modification:
 					StandardConnectableBracketData connBracket3 = new StandardConnectableBracketData();
-					connBracket3.StandardConnectableBracketType = StandardConnectableBracketTypes.SmallTheta;
+					connBracket3.StandardConnectableBracketType = StandardConnectableBracketTypes.Modification;
 					bracketData = connBracket3;
 					break;
 
-				case BracketTypes.Standard_HugeCurly:
+				case BracketTypes.Monomer:
 					StandardBracketData stdBracket3 = new StandardBracketData();
-					stdBracket3.StandardBracketType = StandardBracketTypes.HugeCurly;
+					stdBracket3.StandardBracketType = StandardBracketTypes.Monomer;
 					bracketData = stdBracket3;
 					break;
 
-				case BracketTypes.Standard_HugeRound:
+				case BracketTypes.Mer:
 					StandardBracketData stdBracket4 = new StandardBracketData();
-					stdBracket4.StandardBracketType = StandardBracketTypes.HugeRound;
+					stdBracket4.StandardBracketType = StandardBracketTypes.Mer;
 					bracketData = stdBracket4;
 					break;
 
-				case BracketTypes.Standard_HugeSquare:
+				case BracketTypes.Mixture:
 					StandardBracketData stdBracket1 = new StandardBracketData();
-					stdBracket1.StandardBracketType = StandardBracketTypes.HugeSquare;
+					stdBracket1.StandardBracketType = StandardBracketTypes.Mixture;
 					bracketData = stdBracket1;
 					break;
 
-				case BracketTypes.Standard_HugeSquareQuery:
+				case BracketTypes.Formulation:
 					StandardBracketData stdBracket2 = new StandardBracketData();
-					stdBracket2.StandardBracketType = StandardBracketTypes.HugeSquareQuery;
+					stdBracket2.StandardBracketType = StandardBracketTypes.Formulation;
 					bracketData = stdBracket2;
 					break;
 
-				case BracketTypes.Standard:
+				case BracketTypes.Generic:
 					StandardBracketData stdBracket0 = new StandardBracketData();
-					stdBracket0.StandardBracketType = StandardBracketTypes.Standard;
+					stdBracket0.StandardBracketType = StandardBracketTypes.Generic;
 					bracketData = stdBracket0;
 					break;
 

@@ -7,8 +7,6 @@ using System.IO;
 using System.Windows.Forms;
 
 using bradeto.app.chem.editor.Resources;
-using bradeto.app.chem.editor.Dialogs;
-using bradeto.Lib.Controls.Actions;
 using bradeto.Lib.Controls.ChemEdit.ContextMenu;
 using bradeto.Lib.Controls.ChemEdit.Selections;
 using bradeto.Lib.Controls.ChemEdit.Tools;
@@ -16,7 +14,6 @@ using bradeto.Lib.Controls.ChemEdit.Tools.BondTool;
 using bradeto.Lib.Controls.ChemEdit.Tools.SelectTool;
 using bradeto.Lib.Controls.ChemEdit.Tools.TemplateTool;
 using bradeto.Lib.Controls.ChemEdit.ObjectData;
-using bradeto.Lib.Controls.ChemEdit.ObjectData.ObjectDataItemExtensions;
 using bradeto.Lib.Controls.ChemEdit.ObjectData.Containers;
 using bradeto.Lib.Controls.ChemEdit.ObjectData.Atoms;
 using bradeto.Lib.Controls.ChemEdit.ObjectData.Bonds;
@@ -236,7 +233,7 @@ namespace bradeto.app.chem.editor
     private void InitChemEdit()
     {
       // ChemEdit
-      SelectTool.SelectToolData selectToolData = new SelectTool.SelectToolData();
+      bradeto.Lib.Controls.ChemEdit.Tools.SelectTool.SelectToolData selectToolData = new bradeto.Lib.Controls.ChemEdit.Tools.SelectTool.SelectToolData();
 
       this.chemEdit = new bradeto.Lib.Controls.ChemEdit.ChemEdit();
       this.chemEdit.ActiveToolData = selectToolData;
@@ -319,27 +316,27 @@ namespace bradeto.app.chem.editor
     {
       switch (e.EventType)
       {
-        case ToolEventTypes.AtomSelected:
+        case ToolEventTypes.TemplateAdded:
           {
             if (AppSettings.Instance.SwitchFromTemplateToSelect)
             {
-              this.chemEdit.ActiveTool = Tools.Select;
+              this.chemEdit.ActiveTool = Tools.SelectTool;
             }
             e.Handled = true;
           }
           break;
 
-        case ToolEventTypes.ObjectSelectionRetained:
+        case ToolEventTypes.MouseUp:
           {
-            if (e.SendingTool == Tools.Bond
+            if (e.SendingTool == Tools.BondTool
               && AppSettings.Instance.SwitchFromBondToSelect)
             {
-              this.chemEdit.ActiveTool = Tools.Select;
+              this.chemEdit.ActiveTool = Tools.SelectTool;
             }
-            if (e.SendingTool == Tools.Atom
+            if (e.SendingTool == Tools.AtomTool
               && AppSettings.Instance.SwitchFromAtomToSelect)
             {
-              this.chemEdit.ActiveTool = Tools.Select;
+              this.chemEdit.ActiveTool = Tools.SelectTool;
             }
             e.Handled = true;
           }
@@ -352,7 +349,7 @@ namespace bradeto.app.chem.editor
           }
           break;
 
-        case ToolEventTypes.ExecutePSESelector:
+        case ToolEventTypes.PSESelector:
           {
             e.Handled = this.HandleExecutePSESelector(e.Hint);
           }
@@ -382,7 +379,7 @@ namespace bradeto.app.chem.editor
         }
         if (count == 1 && item != null)
         {
-          this.chemEdit.ActiveTool = Tools.AtomProperties;
+          this.chemEdit.ActiveTool = Tools.AtomTypingTool;
           this.chemEdit.PerformToolAction(item);
         }
       }
@@ -584,7 +581,7 @@ namespace bradeto.app.chem.editor
       }
 
       // enable reaction arrows action
-      action = this.actions.GetAction(Tools.AddReactionArrows);
+      action = this.actions.GetAction(Tools.MappingTool);
       if (action != null)
       {
         action.Enabled = this.chemEdit.IsReaction();
@@ -613,20 +610,20 @@ namespace bradeto.app.chem.editor
 
       switch (this.chemEdit.ActiveTool)
       {
-        case Tools.Select:
-        case Tools.DynamicBond:
+        case Tools.SelectTool:
+        case Tools.SelectMoleculeTool:
           this.SetupPanel();
           break;
-        case Tools.Atom:
+        case Tools.AtomTool:
           if (this.ignoreAtomToolChangedEvent == false)
           {
             this.CheckActiveAtomButton();
           }
           break;
-        case Tools.Bond:
+        case Tools.BondTool:
           this.CheckActiveBondButton();
           break;
-        case Tools.Template:
+        case Tools.TemplateTool:
           {
             int templateIndex = this.templateGrid.SelectedCellIndex;
             if (templateIndex >= 0)
@@ -665,7 +662,7 @@ namespace bradeto.app.chem.editor
     private void CheckActiveAtomButton()
     {
       object btn = null;
-      AbstractAtomBaseData atomBase = ((AtomTool.AtomToolData)this.chemEdit.ActiveToolData).StandardAtomData;
+      AbstractAtomBaseData atomBase = ((bradeto.Lib.Controls.ChemEdit.Tools.AtomTool.AtomToolData)this.chemEdit.ActiveToolData).StandardAtomData;
       if (atomBase is PSEAtomData)
       {
         int selAtom = ((PSEAtomData)atomBase).Atom.PSEIndex;
@@ -693,10 +690,10 @@ namespace bradeto.app.chem.editor
       {
         switch (((QueryAtomData)atomBase).QueryAtomType)
         {
-          case QueryAtomTypes.A: btn = this.toolBtnAtomA; break;
-          case QueryAtomTypes.Q: btn = this.toolBtnAtomQ; break;
-          case QueryAtomTypes.X: btn = this.toolBtnAtomX; break;
-          case QueryAtomTypes.M: btn = this.toolBtnAtomM; break;
+          case QueryAtomTypes.AnyButH: btn = this.toolBtnAtomA; break;
+          case QueryAtomTypes.AnyButHC: btn = this.toolBtnAtomQ; break;
+          case QueryAtomTypes.Halogens: btn = this.toolBtnAtomX; break;
+          case QueryAtomTypes.Metals: btn = this.toolBtnAtomM; break;
         }
       }
       if (atomBase is AtomListData)
@@ -710,7 +707,7 @@ namespace bradeto.app.chem.editor
 
     private void CheckActiveBondButton()
     {
-      BondData bondData = ((BondTool.BondToolData)this.chemEdit.ActiveToolData).StandardBondData;
+      BondData bondData = ((bradeto.Lib.Controls.ChemEdit.Tools.BondTool.BondToolData)this.chemEdit.ActiveToolData).StandardBondData;
       this.CheckBondToolbarButton(bondData.BondType);
     }
 

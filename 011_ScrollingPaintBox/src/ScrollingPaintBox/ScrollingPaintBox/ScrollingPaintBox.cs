@@ -195,8 +195,8 @@ namespace bradeto.Lib.Controls
 		private Point					lastPosition	= Point.Empty;
 		private GraphicsUnit			pageUnit		= GraphicsUnit.Pixel;
 		private float					scaleFactor		= 1f;
-		private Math2D.TransformationF	device2Page;
-		private Math2D.TransformationF	page2Device;
+		private Math2D.TransformationF	device2Page		= new Math2D.TransformationF();	// identity until the calculation graphics is set up (Mono sizes the control while creating its handle)
+		private Math2D.TransformationF	page2Device		= new Math2D.TransformationF();
 		private RectangleF				boundingBox		= RectangleF.Empty;
 
 		protected ScrollingPaintBox()

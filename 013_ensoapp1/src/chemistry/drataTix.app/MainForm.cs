@@ -16,19 +16,17 @@ using System.Windows.Forms;
 using System.Resources;
 using System.Diagnostics.CodeAnalysis;
 
-using bradeto.Lib.Classes.Drawing;
 using bradeto.Lib.Classes.Properties;
 using bradeto.Lib.Classes.Math;
 using bradeto.Lib.Classes.Windows;
 using bradeto.Lib.Controls.ChemEdit;
 using bradeto.Lib.Controls.ChemEdit.Grids;
 using bradeto.Lib.Controls.ChemEdit.Tools;
-using bradeto.Lib.Controls.ChemEdit.Objects;
+using bradeto.Lib.Controls.ChemEdit.Tools.TemplateTool;
 using bradeto.Lib.Controls.ChemEdit.DataTransfer;
-using bradeto.Lib.Controls.PSE;
+using bradeto.Lib.Controls.PSEControl;
 using bradeto.Lib.Classes;
 using bradeto.Lib.Classes.Chem.Data;
-using bradeto.Lib.Classes.Chem.Data.Readers;
 using bradeto.Lib.Classes.Chem.Data.Writers;
 using bradeto.app.chem.editor.Files;
 
@@ -94,9 +92,9 @@ namespace bradeto.app.chem.editor
 
         private void templateGrid_TemplateChanged(object sender, System.EventArgs e)
         {
-            if (this.chemEdit.ActiveTool == Tools.Template)
+            if (this.chemEdit.ActiveTool == Tools.TemplateTool)
             {
-                TemplateTool.TemplateToolData tdata = (TemplateTool.TemplateToolData)this.chemEdit.ActiveToolData;
+                bradeto.Lib.Controls.ChemEdit.Tools.TemplateTool.TemplateToolData tdata = (bradeto.Lib.Controls.ChemEdit.Tools.TemplateTool.TemplateToolData)this.chemEdit.ActiveToolData;
                 tdata.Template = this.templateGrid.SelectedTemplate;
                 int idx = this.templateGrid.SelectedCellIndex;
                 if (idx >= 0)
@@ -264,19 +262,19 @@ namespace bradeto.app.chem.editor
                 if ((FileInfo == null) || string.IsNullOrEmpty(FileInfo.FileName))
                     return true;
 
-                if (FileInfo.Format == FileFormat.Unknown)
+                if (FileInfo.Format == FileTypes.Unknown)
                     return false;
 
                 ExportableFormats EF = FileFormats.GetStandardExportFormat(FileInfo.Format);
 
-                if (EF == ExportableFormats.NotSupported)
+                if (EF == ExportableFormats.None)
                 {
                     if (FileFormats.NeedsAccordForExport(FileInfo.Format))
                     {
                         if (!this.ExportAccord(FileInfo.FileName, FileInfo.Format))
                             return false;
 
-                        chemEdit.Save(FileInfo.FileName, ExportableFormats.NotSupported, true, AppSettings.Instance.PruneUndo);
+                        chemEdit.Save(FileInfo.FileName, ExportableFormats.None, true, AppSettings.Instance.PruneUndo);
 
                         this.FCurrentFile = FileInfo;
                         this.ResetTitleBar();
@@ -331,7 +329,7 @@ namespace bradeto.app.chem.editor
 
                         break;
                     }
-                    case ExportableFormats.CKD:
+                    case ExportableFormats.jalviMexSketch:
                     {
                         this.chemEdit.Save(FileInfo.FileName, EF, true, AppSettings.Instance.PruneUndo);
 
@@ -671,8 +669,8 @@ namespace bradeto.app.chem.editor
             if (e.Cancel)
                 return;
 
-            if ((this.RunEmbedded) && (c != null))
-              c(this);
+            if ((this.RunEmbedded) && (this.OnBeforeClose != null))
+              this.OnBeforeClose(this, EventArgs.Empty);
 
             if (!WasShown)
                 return;
@@ -1021,7 +1019,7 @@ namespace bradeto.app.chem.editor
         {
             try
             {
-              if (this.f == null)
+              if (this.OnCopy == null)
               {
                 this.chemEdit.Cut();
               }
@@ -1029,7 +1027,7 @@ namespace bradeto.app.chem.editor
               {
                 string data = this.GetCopyData();
 
-                this.f(this, data);
+                this.OnCopy(this, data);
                 this.chemEdit.Delete();
               }
             }

@@ -9,33 +9,9 @@ namespace bradeto.app.chem.editor {
   using System.Drawing.Text;
   using System.Windows.Forms;
 
-  using bradeto.chem.data;
-  using bradeto.chem;
-  using bradeto.chem.data.bond;
-  using bradeto.coll;
-  using bradeto.math;
-  using bradeto.collection;
-  using bradeto.drawing;
-  using bradeto.collections;
-  using bradeto.chem.template;
-  using bradeto.chem.atom;
-  using bradeto.fmt;
-  using bradeto.chem.data.elements;
-  using bradeto.chem.data.formatter;
-  using bradeto.chem.model;
-  using bradeto.drawing.model;
-  using bradeto.chem.data.model;
-  using bradeto.chem.structure;
-  using bradeto.chem.template.model;
-  using bradeto.chem.renderer;
-  using bradeto.chem.bond;
-  using bradeto.property;
-  using bradeto.chem.controls;
   using System.Diagnostics.CodeAnalysis;
   using System.Resources;
   using System.Runtime.CompilerServices;
-  using bradeto.app.chem.editor.resource;
-  using bradeto.enumeration;
   #endregion
 
   /// <summary>

@@ -12,27 +12,18 @@ using System.IO;
 using System.IO.Compression;
 using System.Drawing.Printing;
 
-using bradeto.Lib.Binary;
-using bradeto.Lib.Exceptions;
 using bradeto.Lib.Classes;
-using bradeto.Lib.Classes.MinMax;
 using bradeto.Lib.Classes.Math;
-using bradeto.Lib.Classes.MathEvaluator;
-using bradeto.Lib.Classes.Text;
 using bradeto.Lib.Classes.Windows;
 using bradeto.Lib.Classes.Chem.Data;
-using bradeto.Lib.Classes.IntDefaultValues;
 using bradeto.Lib.Classes.Properties;
 using bradeto.Lib.Controls.ChemEdit.Tools;
-using bradeto.Lib.Controls.ChemEdit.History;
 using bradeto.Lib.Controls.ChemEdit;
 using bradeto.Lib.Controls.ChemEdit.DataTransfer;
-using bradeto.Lib.Controls.PSE;
-using bradeto.Lib.Classes.Streams;
+using bradeto.Lib.Controls.PSEControl;
 using System.Text;
 using System.Runtime.CompilerServices;
 using bradeto.app.chem.editor.Files;
-using bradeto.app.chem.editor.ClipboardWrapper;
 
 
 namespace bradeto.app.chem.editor
@@ -396,7 +387,7 @@ namespace bradeto.app.chem.editor
             FCurrentFile = null;
 
             // Activate the selection tool.
-            chemEdit.ActiveTool = Tools.Selector;
+            chemEdit.ActiveTool = Tools.SelectTool;
 
             // update title of window
             ResetTitleBar();
@@ -960,7 +951,7 @@ namespace bradeto.app.chem.editor
         private bool ImportAccord(bradeto.app.chem.editor.Files.FileFormatInfo File, out string ChemData, out ImportableFormats ResultFormat)
         {
             ChemData = string.Empty;
-            ResultFormat = ImportableFormats.Jalvimex;
+            ResultFormat = ImportableFormats.jalviMexSketch;
 
             if (!FileFormats.NeedsAccordForImport(File.Format))
                 return false;
@@ -977,7 +968,7 @@ namespace bradeto.app.chem.editor
 
             File.Format = mAccordStreamType;
             ChemData = mXmlChemData;
-            ResultFormat = ImportableFormats.AccordXmlChemistry;
+            ResultFormat = ImportableFormats.bradetoAccordXml;
 
             return true;
         }
@@ -986,7 +977,7 @@ namespace bradeto.app.chem.editor
         {
             if (FAccord == null)
                 return false;
-            string mBradetoXmlContent = chemEdit.ExportString(ExportableFormats.Jalvimex);
+            string mBradetoXmlContent = chemEdit.ExportString(ExportableFormats.jalviMexSketch);
 
             bool mAccordResult = FAccord.ExportFromAccordXmlChemistry(FileName, Format, mBradetoXmlContent);
             if (!mAccordResult)
@@ -1088,7 +1079,7 @@ namespace bradeto.app.chem.editor
                     ShowAccordError();
                 return false;
             }
-            chemEdit.ImportString(mDecodedXml, ImportableFormats.AccordXmlChemistry, true);
+            chemEdit.ImportString(mDecodedXml, ImportableFormats.bradetoAccordXml, true);
             return true;
         }
 
@@ -1160,7 +1151,7 @@ namespace bradeto.app.chem.editor
                 }
             }
             // Else: Accord succeeded: import resulting Accord XML chemistry.
-            chemEdit.ImportString(mCleanedFile, ImportableFormats.AccordXmlChemistry, true, Location);
+            chemEdit.ImportString(mCleanedFile, ImportableFormats.bradetoAccordXml, true, Location);
             return true;
         }
 

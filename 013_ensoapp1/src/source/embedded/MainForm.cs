@@ -98,7 +98,7 @@ namespace bradeto.app.chem.editor
 
         private void action_HotspotTool(object sender, EventArgs e)
         {
-            this.chemEdit.ActiveTool = Tools.Hotspot;
+            this.chemEdit.ActiveTool = Tools.HotSpotTool;
             this.SetupPanel();
         }
 
@@ -108,7 +108,7 @@ namespace bradeto.app.chem.editor
 
         private void action_AtomTool(object sender, EventArgs e)
         {
-            this.chemEdit.ActiveTool = Tools.Atom;
+            this.chemEdit.ActiveTool = Tools.AtomTool;
             this.SetupPanel();
         }
 
@@ -118,7 +118,7 @@ namespace bradeto.app.chem.editor
 
         private void action_BondTool(object sender, EventArgs e)
         {
-            this.chemEdit.ActiveTool = Tools.Bond;
+            this.chemEdit.ActiveTool = Tools.BondTool;
             this.SetupPanel();
         }
 
@@ -128,7 +128,7 @@ namespace bradeto.app.chem.editor
 
         private void action_BracketTool(object sender, EventArgs e)
         {
-            this.chemEdit.ActiveTool = Tools.Bracket;
+            this.chemEdit.ActiveTool = Tools.BracketTool;
             this.SetupPanel();
         }
 
@@ -138,7 +138,7 @@ namespace bradeto.app.chem.editor
 
         private void action_ChainTool(object sender, EventArgs e)
         {
-            this.chemEdit.ActiveTool = Tools.Chain;
+            this.chemEdit.ActiveTool = Tools.ChainTool;
             this.SetupPanel();
         }
 
@@ -148,7 +148,7 @@ namespace bradeto.app.chem.editor
 
         private void action_TextTool(object sender, EventArgs e)
         {
-            this.chemEdit.ActiveTool = Tools.Text;
+            this.chemEdit.ActiveTool = Tools.TextTool;
             this.SetupPanel();
         }
 
@@ -158,7 +158,7 @@ namespace bradeto.app.chem.editor
 
         private void action_PlusTool(object sender, EventArgs e)
         {
-            this.chemEdit.ActiveTool = Tools.Plus;
+            this.chemEdit.ActiveTool = Tools.PlusTool;
             this.SetupPanel();
         }
 
@@ -168,7 +168,7 @@ namespace bradeto.app.chem.editor
 
         private void action_ArrowTool(object sender, EventArgs e)
         {
-            this.chemEdit.ActiveTool = Tools.Arrow;
+            this.chemEdit.ActiveTool = Tools.ArrowTool;
             this.SetupPanel();
         }
 
@@ -178,7 +178,7 @@ namespace bradeto.app.chem.editor
 
         private void action_MetalBondTool(object sender, EventArgs e)
         {
-            this.chemEdit.ActiveTool = Tools.MetalBond;
+            this.chemEdit.ActiveTool = Tools.MetalBondTool;
             this.SetupPanel();
         }
 
@@ -188,7 +188,7 @@ namespace bradeto.app.chem.editor
 
         private void action_MappingTool(object sender, EventArgs e)
         {
-            this.chemEdit.ActiveTool = Tools.Mapping;
+            this.chemEdit.ActiveTool = Tools.MappingTool;
             this.SetupPanel();
         }
 
@@ -198,7 +198,7 @@ namespace bradeto.app.chem.editor
 
         private void action_RubberTool(object sender, EventArgs e)
         {
-            this.chemEdit.ActiveTool = Tools.Rubber;
+            this.chemEdit.ActiveTool = Tools.RubberTool;
             this.SetupPanel();
         }
 
@@ -208,7 +208,7 @@ namespace bradeto.app.chem.editor
 
         private void action_SelectMoleculeTool(object sender, EventArgs e)
         {
-            this.chemEdit.ActiveTool = Tools.MoleculeSelect;
+            this.chemEdit.ActiveTool = Tools.SelectMoleculeTool;
             this.SetupPanel();
         }
 
@@ -218,7 +218,7 @@ namespace bradeto.app.chem.editor
 
         private void action_SelectTool(object sender, EventArgs e)
         {
-            this.chemEdit.ActiveTool = Tools.Select;
+            this.chemEdit.ActiveTool = Tools.SelectTool;
             this.SetupPanel();
         }
 
@@ -228,7 +228,7 @@ namespace bradeto.app.chem.editor
 
         private void action_TemplateTool(object sender, EventArgs e)
         {
-            this.chemEdit.ActiveTool = Tools.Template;
+            this.chemEdit.ActiveTool = Tools.TemplateTool;
             this.SetupPanel(PanelShowAction.Show);
         }
 
@@ -340,7 +340,7 @@ namespace bradeto.app.chem.editor
         {
             AtomListData atomlistdata = new AtomListData();
 
-            this.chemEdit.ActiveTool = Tools.Atom;
+            this.chemEdit.ActiveTool = Tools.AtomTool;
             ((AtomToolData)this.chemEdit.ActiveToolData).StandardAtomData = atomlistdata;
             this.SetupPanel();
             this.CheckAtomToolbarButton(this.toolBtnAtomList);
@@ -352,7 +352,7 @@ namespace bradeto.app.chem.editor
 
         private void action_AtomA(object sender, EventArgs e)
         {
-            this.ActivateQueryAtom(QueryAtomTypes.A);
+            this.ActivateQueryAtom(QueryAtomTypes.AnyButH);
             this.CheckAtomToolbarButton(this.toolBtnAtomA);
         }
 
@@ -362,7 +362,7 @@ namespace bradeto.app.chem.editor
 
         private void action_AtomQ(object sender, EventArgs e)
         {
-            this.ActivateQueryAtom(QueryAtomTypes.Q);
+            this.ActivateQueryAtom(QueryAtomTypes.AnyButHC);
             this.CheckAtomToolbarButton(this.toolBtnAtomQ);
         }
 
@@ -372,7 +372,7 @@ namespace bradeto.app.chem.editor
 
         private void action_AtomX(object sender, EventArgs e)
         {
-            this.ActivateQueryAtom(QueryAtomTypes.X);
+            this.ActivateQueryAtom(QueryAtomTypes.Halogens);
             this.CheckAtomToolbarButton(this.toolBtnAtomX);
         }
 
@@ -382,7 +382,7 @@ namespace bradeto.app.chem.editor
 
         private void action_AtomM(object sender, EventArgs e)
         {
-            this.ActivateQueryAtom(QueryAtomTypes.Met);
+            this.ActivateQueryAtom(QueryAtomTypes.Metals);
             this.CheckAtomToolbarButton(this.toolBtnAtomM);
         }
 
@@ -442,8 +442,8 @@ namespace bradeto.app.chem.editor
 
         private void action_BondStereoUp(object sender, EventArgs e)
         {
-            this.ActivateBond(BondTypes.StereoUp);
-            this.CheckBondToolbarButton(BondTypes.StereoUp);
+            this.ActivateBond(BondTypes.SingleUp);
+            this.CheckBondToolbarButton(BondTypes.SingleUp);
         }
 
         #endregion
@@ -452,8 +452,8 @@ namespace bradeto.app.chem.editor
 
         private void action_BondStereoUpHollow(object sender, EventArgs e)
         {
-            this.ActivateBond(BondTypes.StereoUpHollow);
-            this.CheckBondToolbarButton(BondTypes.StereoUpHollow);
+            this.ActivateBond(BondTypes.SingleUpHollow);
+            this.CheckBondToolbarButton(BondTypes.SingleUpHollow);
         }
 
         #endregion
@@ -462,8 +462,8 @@ namespace bradeto.app.chem.editor
 
         private void action_BondStereoUpFromBoth(object sender, EventArgs e)
         {
-            this.ActivateBond(BondTypes.StereoUpFromBoth);
-            this.CheckBondToolbarButton(BondTypes.StereoUpFromBoth);
+            this.ActivateBond(BondTypes.SingleUpFromBoth);
+            this.CheckBondToolbarButton(BondTypes.SingleUpFromBoth);
         }
 
         #endregion
@@ -472,8 +472,8 @@ namespace bradeto.app.chem.editor
 
         private void action_BondStereoDown(object sender, EventArgs e)
         {
-            this.ActivateBond(BondTypes.StereoDown);
-            this.CheckBondToolbarButton(BondTypes.StereoDown);
+            this.ActivateBond(BondTypes.SingleDown);
+            this.CheckBondToolbarButton(BondTypes.SingleDown);
         }
 
         #endregion
@@ -482,8 +482,8 @@ namespace bradeto.app.chem.editor
 
         private void action_BondStereoDownFromBoth(object sender, EventArgs e)
         {
-            this.ActivateBond(BondTypes.StereoDownFromBoth);
-            this.CheckBondToolbarButton(BondTypes.StereoDownFromBoth);
+            this.ActivateBond(BondTypes.SingleDownFromBoth);
+            this.CheckBondToolbarButton(BondTypes.SingleDownFromBoth);
         }
 
         #endregion
@@ -492,8 +492,8 @@ namespace bradeto.app.chem.editor
 
         private void action_BondStereoDownFromBothDashed(object sender, EventArgs e)
         {
-            this.ActivateBond(BondTypes.StereoDownFromBothDashed);
-            this.CheckBondToolbarButton(BondTypes.StereoDownFromBothDashed);
+            this.ActivateBond(BondTypes.SingleDownFromBothDashed);
+            this.CheckBondToolbarButton(BondTypes.SingleDownFromBothDashed);
         }
 
         #endregion
@@ -502,8 +502,8 @@ namespace bradeto.app.chem.editor
 
         private void action_BondStereoEither(object sender, EventArgs e)
         {
-            this.ActivateBond(BondTypes.StereoEither);
-            this.CheckBondToolbarButton(BondTypes.StereoEither);
+            this.ActivateBond(BondTypes.SingleEither);
+            this.CheckBondToolbarButton(BondTypes.SingleEither);
         }
 
         #endregion
@@ -512,8 +512,8 @@ namespace bradeto.app.chem.editor
 
         private void action_BondStereoEitherFromBoth(object sender, EventArgs e)
         {
-            this.ActivateBond(BondTypes.StereoEitherFromBoth);
-            this.CheckBondToolbarButton(BondTypes.StereoEitherFromBoth);
+            this.ActivateBond(BondTypes.SingleEitherFromBoth);
+            this.CheckBondToolbarButton(BondTypes.SingleEitherFromBoth);
         }
 
         #endregion
@@ -562,8 +562,8 @@ namespace bradeto.app.chem.editor
 
         private void action_BondSingleDouble(object sender, EventArgs e)
         {
-            this.ActivateBond(BondTypes.SingleDouble);
-            this.CheckBondToolbarButton(BondTypes.SingleDouble);
+            this.ActivateBond(BondTypes.SingleOrDouble);
+            this.CheckBondToolbarButton(BondTypes.SingleOrDouble);
         }
 
         #endregion
@@ -572,8 +572,8 @@ namespace bradeto.app.chem.editor
 
         private void action_BondDoubleTriple(object sender, EventArgs e)
         {
-            this.ActivateBond(BondTypes.DoubleTriple);
-            this.CheckBondToolbarButton(BondTypes.DoubleTriple);
+            this.ActivateBond(BondTypes.DoubleOrTriple);
+            this.CheckBondToolbarButton(BondTypes.DoubleOrTriple);
         }
 
         #endregion
@@ -582,8 +582,8 @@ namespace bradeto.app.chem.editor
 
         private void action_BondSingleAromatic(object sender, EventArgs e)
         {
-            this.ActivateBond(BondTypes.SingleAromatic);
-            this.CheckBondToolbarButton(BondTypes.SingleAromatic);
+            this.ActivateBond(BondTypes.SingleOrAromatic);
+            this.CheckBondToolbarButton(BondTypes.SingleOrAromatic);
         }
 
         #endregion
@@ -592,8 +592,8 @@ namespace bradeto.app.chem.editor
 
         private void action_BondDoubleAromatic(object sender, EventArgs e)
         {
-            this.ActivateBond(BondTypes.DoubleAromatic);
-			this.CheckBondToolbarButton(BondTypes.DoubleAromatic);
+            this.ActivateBond(BondTypes.DoubleOrAromatic);
+			this.CheckBondToolbarButton(BondTypes.DoubleOrAromatic);
         }
 
         #endregion
@@ -602,7 +602,7 @@ namespace bradeto.app.chem.editor
 
         private void action_IncAtomCharge(object sender, EventArgs e)
         {
-            this.chemEdit.ActiveTool = Tools.IncAtomCharge;
+            this.chemEdit.ActiveTool = Tools.ChargeIncreaseTool;
             this.SetupPanel();
         }
 
@@ -612,7 +612,7 @@ namespace bradeto.app.chem.editor
 
         private void action_DecAtomCharge(object sender, EventArgs e)
         {
-            this.chemEdit.ActiveTool = Tools.DecAtomCharge;
+            this.chemEdit.ActiveTool = Tools.ChargeDecreaseTool;
             this.SetupPanel();
         }
 
@@ -622,7 +622,7 @@ namespace bradeto.app.chem.editor
 
         private void action_BondTopologyRing(object sender, EventArgs e)
         {
-            this.chemEdit.ActiveTool = Tools.BondTopology;
+            this.chemEdit.ActiveTool = Tools.BondTopologyTool;
             ((BondTopologyToolData)this.chemEdit.ActiveToolData).TargetTopology = BondTopologies.Ring;
             this.CheckActiveBondTopologyButton();
             this.SetupPanel();
@@ -634,7 +634,7 @@ namespace bradeto.app.chem.editor
 
         private void action_BondTopologyChain(object sender, EventArgs e)
         {
-            this.chemEdit.ActiveTool = Tools.BondTopology;
+            this.chemEdit.ActiveTool = Tools.BondTopologyTool;
             ((BondTopologyToolData)this.chemEdit.ActiveToolData).TargetTopology = BondTopologies.Chain;
             this.CheckActiveBondTopologyButton();
             this.SetupPanel();
@@ -642,7 +642,7 @@ namespace bradeto.app.chem.editor
 
         private void CheckActiveBondTopologyButton()
         {
-            if (this.chemEdit.ActiveTool != Tools.BondTopology)
+            if (this.chemEdit.ActiveTool != Tools.BondTopologyTool)
                 return;
 
             BondTopologyToolData ttd = (BondTopologyToolData)this.chemEdit.ActiveToolData;
@@ -764,7 +764,7 @@ namespace bradeto.app.chem.editor
 
         private void action_ViewHydrogensOff(object sender, EventArgs e)
         {
-			this.SetToolBtnHydrogenDisplayImage(HydrogenDisplayModes.Off);
+			this.SetToolBtnHydrogenDisplayImage(HydrogenDisplayModes.ShowNone);
         }
 
         #endregion
@@ -773,7 +773,7 @@ namespace bradeto.app.chem.editor
 
         private void action_ViewHydrogensHetero(object sender, EventArgs e)
         {
-			this.SetToolBtnHydrogenDisplayImage(HydrogenDisplayModes.Hetero);
+			this.SetToolBtnHydrogenDisplayImage(HydrogenDisplayModes.ShowHetero);
         }
 
         #endregion
@@ -782,7 +782,7 @@ namespace bradeto.app.chem.editor
 
         private void action_ViewHydrogensTerminal(object sender, EventArgs e)
         {
-			this.SetToolBtnHydrogenDisplayImage(HydrogenDisplayModes.Terminal);
+			this.SetToolBtnHydrogenDisplayImage(HydrogenDisplayModes.ShowTerminal);
         }
 
         #endregion
@@ -791,7 +791,7 @@ namespace bradeto.app.chem.editor
 
         private void action_ViewHydrogensHeteroTerminal(object sender, EventArgs e)
         {
-			this.SetToolBtnHydrogenDisplayImage(HydrogenDisplayModes.HeteroTerminal);
+			this.SetToolBtnHydrogenDisplayImage(HydrogenDisplayModes.ShowHeteroTerminal);
         }
 
         #endregion
@@ -800,7 +800,7 @@ namespace bradeto.app.chem.editor
 
         private void action_ViewHydrogensAll(object sender, EventArgs e)
         {
-			this.SetToolBtnHydrogenDisplayImage(HydrogenDisplayModes.All);
+			this.SetToolBtnHydrogenDisplayImage(HydrogenDisplayModes.ShowAll);
         }
 
         #endregion
@@ -814,19 +814,19 @@ namespace bradeto.app.chem.editor
 		{
 			switch (HydrogenDisplay)
 			{
-				case HydrogenDisplayModes.Off:
+				case HydrogenDisplayModes.ShowNone:
 					this.toolBtnViewHydrogens.Image = this.toolStripMnuHydrogensOff.Image;
 					break;
-				case HydrogenDisplayModes.Hetero:
+				case HydrogenDisplayModes.ShowHetero:
 					this.toolBtnViewHydrogens.Image = this.toolStripMnuHydrogensHetero.Image;
 					break;
-				case HydrogenDisplayModes.Terminal:
+				case HydrogenDisplayModes.ShowTerminal:
 					this.toolBtnViewHydrogens.Image = this.toolStripMnuHydrogensTerminal.Image;
 					break;
-				case HydrogenDisplayModes.HeteroTerminal:
+				case HydrogenDisplayModes.ShowHeteroTerminal:
 					this.toolBtnViewHydrogens.Image = this.toolStripMnuHydrogensHeteroTerminal.Image;
 					break;
-				case HydrogenDisplayModes.All:
+				case HydrogenDisplayModes.ShowAll:
 					this.toolBtnViewHydrogens.Image = this.toolStripMnuHydrogensAll.Image;
 					break;
 			}
@@ -979,7 +979,7 @@ namespace bradeto.app.chem.editor
 			atomdata.Atom.PSEIndex = number;
 
 			this.ignoreAtomToolChangedEvent = true;
-			this.chemEdit.ActiveTool = Tools.Atom;
+			this.chemEdit.ActiveTool = Tools.AtomTool;
 			this.ignoreAtomToolChangedEvent = false;
 			((AtomToolData)this.chemEdit.ActiveToolData).StandardAtomData = atomdata;
 
@@ -991,7 +991,7 @@ namespace bradeto.app.chem.editor
 			QueryAtomData qad = new QueryAtomData();
 			qad.QueryAtomType = type;
 
-			this.chemEdit.ActiveTool = Tools.Atom;
+			this.chemEdit.ActiveTool = Tools.AtomTool;
 			((AtomToolData)this.chemEdit.ActiveToolData).StandardAtomData = qad;
 			this.SetupPanel();
 		}
@@ -1008,7 +1008,7 @@ namespace bradeto.app.chem.editor
 
 		private void ActivateBond(BondTypes bondtype)
 		{
-			this.chemEdit.ActiveTool = Tools.Bond;
+			this.chemEdit.ActiveTool = Tools.BondTool;
 			((BondToolData)this.chemEdit.ActiveToolData).StandardBondData.BondType = bondtype;
 			this.SetupPanel();
 		}

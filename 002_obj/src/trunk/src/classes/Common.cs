@@ -394,7 +394,7 @@ namespace bradeto.Lib.Classes
     public static string AddBackslash(string Data)
     {
       if (Valid(Data))
-        if (Data[Data.Length-1] != '\\') Data += '\\';
+        if (Data[Data.Length-1] != System.IO.Path.DirectorySeparatorChar) Data += System.IO.Path.DirectorySeparatorChar;
 
     return Data;
     }
@@ -402,7 +402,7 @@ namespace bradeto.Lib.Classes
     public static string RemoveBackslash(string Data)
     {
       if (Valid(Data))
-        if (Data[Data.Length-1] == '\\')
+        if (Data[Data.Length-1] == System.IO.Path.DirectorySeparatorChar)
           Data = Data.Remove(Data.Length-1, 1);
 
     return Data;

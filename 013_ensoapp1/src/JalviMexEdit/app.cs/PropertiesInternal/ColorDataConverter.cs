@@ -4,7 +4,7 @@ using System.ComponentModel.Design.Serialization;
 using System.Drawing;
 using System.Globalization;
 using System.Resources;
-using bradeto.Lib.Controls.ChemEdit.ObjectData.AbstractObjectData;
+using static bradeto.Lib.Controls.ChemEdit.ObjectData.AbstractObjectData;
 
 namespace bradeto.app.chem.editor.PropertiesInternal
 {

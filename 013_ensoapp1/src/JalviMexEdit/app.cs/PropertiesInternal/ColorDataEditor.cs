@@ -5,7 +5,7 @@ using System.Drawing.Design;
 using System.ComponentModel.Design;
 using System.Drawing;
 using System.Windows.Forms.Design;
-using bradeto.Lib.Controls.ChemEdit.ObjectData.AbstractObjectData;
+using static bradeto.Lib.Controls.ChemEdit.ObjectData.AbstractObjectData;
 
 namespace bradeto.app.chem.editor.PropertiesInternal
 {

@@ -1,5 +1,5 @@
 using System.ComponentModel;
-using bradeto.Lib.Controls.ChemEdit.ObjectData.AbstractObjectData;
+using static bradeto.Lib.Controls.ChemEdit.ObjectData.AbstractObjectData;
 using bradeto.Lib.Classes.Properties;
 
 namespace bradeto.app.chem.editor.PropertiesInternal

@@ -5,7 +5,7 @@ using System.Drawing.Design;
 using System.ComponentModel;
 using System.ComponentModel.Design;
 
-using bradeto.Lib.Controls.ChemEdit.ObjectData.Texts.MultiTextData;
+using static bradeto.Lib.Controls.ChemEdit.ObjectData.Texts.MultiTextData;
 
 namespace bradeto.app.chem.editor.PropertiesInternal
 {

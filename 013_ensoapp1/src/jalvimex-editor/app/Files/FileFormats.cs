@@ -275,27 +275,27 @@ namespace bradeto.app.chem.editor.Files
                     break;
 
                 case FileTypes.Bitmap:
-                    Result = ExportableFormats.ImageBitmap;
+                    Result = ExportableFormats.Bmp;
                     break;
 
                 case FileTypes.EnhancedMetafile:
-                    Result = ExportableFormats.ImageEMF;
+                    Result = ExportableFormats.EnhancedMetafile;
                     break;
 
                 case FileTypes.Gif:
-                    Result = ExportableFormats.ImageGIF;
+                    Result = ExportableFormats.Gif;
                     break;
 
                 case FileTypes.Jpeg:
-                    Result = ExportableFormats.ImageJPEG;
+                    Result = ExportableFormats.Jpeg;
                     break;
 
                 case FileTypes.Png:
-                    Result = ExportableFormats.ImagePNG;
+                    Result = ExportableFormats.Png;
                     break;
 
                 case FileTypes.WindowsMetafile:
-                    Result = ExportableFormats.ImageWMF;
+                    Result = ExportableFormats.WindowsMetafile;
                     break;
             }
             return Result;

@@ -1,40 +1,24 @@
 namespace bradeto.app.chem.editor
 {
-    using Chem.Data.Atoms;
     using bradeto.Lib.Classes;
-    using bradeto.Lib.Classes.Drawing;
-    using bradeto.Lib.Classes.Printing;
     using bradeto.Lib.Classes.Properties;
     using bradeto.Lib.Classes.Windows;
     using bradeto.Lib.Controls.ChemEdit;
     using bradeto.Lib.Controls.ChemEdit.Configurations;
     using bradeto.Lib.Controls.ChemEdit.ObjectData.Atoms;
-    using bradeto.Lib.Controls.ChemEdit.ObjectData.Atoms.PSEAtomData;
+    using static bradeto.Lib.Controls.ChemEdit.ObjectData.Atoms.PSEAtomData;
     using bradeto.Lib.Controls.ChemEdit.ObjectData.Atoms.Properties;
     using bradeto.Lib.Controls.ChemEdit.ObjectData.Bonds;
     using bradeto.Lib.Controls.ChemEdit.ObjectData.Brackets;
     using bradeto.Lib.Controls.ChemEdit.ObjectData.Containers;
     using bradeto.Lib.Controls.ChemEdit.ObjectData.Containers.Properties;
     using bradeto.Lib.Controls.ChemEdit.ObjectData.Texts;
-    using bradeto.Lib.Controls.ChemEdit.SketchComponents;
-    using bradeto.Lib.Controls.ChemEdit.SketchComponents.SketchItems;
     using bradeto.Lib.Controls.ChemEdit.Tools;
-    using bradeto.Lib.Controls.EditPanel;
-    using bradeto.Lib.Controls.EditPanel.Search;
-    using bradeto.Lib.Controls.EditPanel.Storage;
-    using bradeto.Lib.Controls.EditPanel.TemplatePanel;
-    using bradeto.Lib.Controls.GradientControl;
-    using bradeto.Lib.Controls.PSE;
-    using bradeto.Lib.Controls.Settings;
+    using bradeto.Lib.Controls.ChemEdit.Tools.TemplateTool;
+    using bradeto.Lib.Controls.PSEControl;
 
-    using bradeto.app.chem.editor.FormulaPanelV1;
     using bradeto.app.chem.editor.Formula;
 
-    using bradeto.app.chem.editor.Common.References;
-    using bradeto.app.chem.editor.Common.Settings;
-    using bradeto.app.chem.editor.Interfaces;
-    using bradeto.app.chem.editor.Source;
-    using bradeto.app.chem.editor.Source.Miscellaneous;
     using PropertiesInternal;
     using System;
     using System.Collections;
@@ -69,9 +53,9 @@ namespace bradeto.app.chem.editor
             this.WasShown = true;
             if (AppSettings.Instance.IsAccordDraw && this.FAccordError.Length > 0)
             {
-                if (this.SplashScreen != null)
+                if (MainForm.SplashScreen != null)
                 {
-                    this.SplashScreen.Hide();
+                    MainForm.SplashScreen.Hide();
                 }
                 Application.DoEvents();
                 Messages.ShowError(this.FAccordError);
@@ -82,7 +66,7 @@ namespace bradeto.app.chem.editor
             }
             else
             {
-                this.HideSplashScreen();
+                MainForm.HideSplashScreen();
                 this.AppActivated();
             }
 
@@ -119,7 +103,7 @@ namespace bradeto.app.chem.editor
             }
             catch (Exception ex)
             {
-                this.HideSplashScreen();
+                MainForm.HideSplashScreen();
                 Messages.ShowError("Error.Initialize", ex);
                 throw new Exception("Cannot continue uninitialized");
             }
@@ -277,13 +261,13 @@ namespace bradeto.app.chem.editor
             this.toolStripComboScale.Items.Add("200%");
             this.toolStripComboScale.Items.Add("300%");
             this.toolStripComboScale.Items.Add("400%");
-            this.toolStripComboScale.Items.Add(this.StringResources.Get("Scaling.FitWidth"));
-            this.toolStripComboScale.Items.Add(this.StringResources.Get("Scaling.FitContent"));
+            this.toolStripComboScale.Items.Add(StringResources.Get("Scaling.FitWidth"));
+            this.toolStripComboScale.Items.Add(StringResources.Get("Scaling.FitContent"));
 
             if (this.chemEdit.ViewMode == ChemEdit.ViewModes.Layout)
             {
-                this.toolStripComboScale.Items.Add(this.StringResources.Get("Scaling.PageWidth"));
-                this.toolStripComboScale.Items.Add(this.StringResources.Get("Scaling.FullPage"));
+                this.toolStripComboScale.Items.Add(StringResources.Get("Scaling.PageWidth"));
+                this.toolStripComboScale.Items.Add(StringResources.Get("Scaling.FullPage"));
             }
 
             this.ShowCurrentScaling();
@@ -429,7 +413,7 @@ namespace bradeto.app.chem.editor
                 return;
             }
             this.chemEdit.ActiveTool = Tools.TemplateTool;
-            if ((AppSettings.Instance.SilentTemplateSelect == SettingsBool.False) || this.PanelVisible)
+            if ((AppSettings.Instance.SilentTemplateSelect == Common.Settings.SettingsBool.False) || this.PanelVisible)
             {
                 this.SetupPanel(PanelShowAction.ShowNotSave);
             }
@@ -487,21 +471,21 @@ namespace bradeto.app.chem.editor
         private void showHydrogensToolStripMenuItem_DropDownOpening(object sender, EventArgs e)
         {
             HydrogenDisplayModes hdm = this.chemEdit.SketchConfiguration.AtomConfiguration.HydrogenDisplayMode;
-            this.menuViewHydrogensOff.Checked = hdm == HydrogenDisplayModes.None;
-            this.menuViewHydrogensHetero.Checked = hdm == HydrogenDisplayModes.Hetero;
-            this.menuViewHydrogensTerminal.Checked = hdm == HydrogenDisplayModes.Terminal;
-            this.menuViewHydrogensHeteroTerminal.Checked = hdm == HydrogenDisplayModes.HeteroTerminal;
-            this.menuViewHydrogensAll.Checked = hdm == HydrogenDisplayModes.All;
+            this.menuViewHydrogensOff.Checked = hdm == HydrogenDisplayModes.ShowNone;
+            this.menuViewHydrogensHetero.Checked = hdm == HydrogenDisplayModes.ShowHetero;
+            this.menuViewHydrogensTerminal.Checked = hdm == HydrogenDisplayModes.ShowTerminal;
+            this.menuViewHydrogensHeteroTerminal.Checked = hdm == HydrogenDisplayModes.ShowHeteroTerminal;
+            this.menuViewHydrogensAll.Checked = hdm == HydrogenDisplayModes.ShowAll;
         }
 
         private void toolBtnViewHydrogens_DropDownOpening(object sender, EventArgs e)
         {
             HydrogenDisplayModes hdm = this.chemEdit.SketchConfiguration.AtomConfiguration.HydrogenDisplayMode;
-            this.toolStripMnuHydrogensOff.Checked = hdm == HydrogenDisplayModes.None;
-            this.toolStripMnuHydrogensHetero.Checked = hdm == HydrogenDisplayModes.Hetero;
-            this.toolStripMnuHydrogensTerminal.Checked = hdm == HydrogenDisplayModes.Terminal;
-            this.toolStripMnuHydrogensHeteroTerminal.Checked = hdm == HydrogenDisplayModes.HeteroTerminal;
-            this.toolStripMnuHydrogensAll.Checked = hdm == HydrogenDisplayModes.All;
+            this.toolStripMnuHydrogensOff.Checked = hdm == HydrogenDisplayModes.ShowNone;
+            this.toolStripMnuHydrogensHetero.Checked = hdm == HydrogenDisplayModes.ShowHetero;
+            this.toolStripMnuHydrogensTerminal.Checked = hdm == HydrogenDisplayModes.ShowTerminal;
+            this.toolStripMnuHydrogensHeteroTerminal.Checked = hdm == HydrogenDisplayModes.ShowHeteroTerminal;
+            this.toolStripMnuHydrogensAll.Checked = hdm == HydrogenDisplayModes.ShowAll;
         }
 
         private void panelCloseButton_Click(object sender, EventArgs e)

@@ -18,6 +18,7 @@ namespace bradeto.Lib.Controls.ChemEdit.ObjectData.Bonds
 		BondMadeBrokenAndOrderChanges,
 		CenterAndBondMadeBroken,
 		CenterAndBondOrderChanges,
-		CenterBondMadeBrokenAndOrderChanges
+		CenterBondMadeBrokenAndOrderChanges,
+		NumberOfReactingCenterStatis // the count of stati; stands for none
 	}
 }

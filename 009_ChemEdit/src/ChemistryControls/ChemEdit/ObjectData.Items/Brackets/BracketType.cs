@@ -29,7 +29,8 @@ namespace bradeto.Lib.Controls.ChemEdit.ObjectData.Brackets
 		Mixture, 
 		Formulation, 
 		Anypolymer, 
-		Generic
+		Generic,
+		NumberOfBrackets // the count of bracket types; stands for none
 	}
 
     /// <summary>This enumeration duplicates some BracketTypes members describing some

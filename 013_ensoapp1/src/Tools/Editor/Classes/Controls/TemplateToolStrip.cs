@@ -5,6 +5,7 @@ using System.Collections;
 using System.IO;
 using bradeto.Lib.Controls.ChemEdit;
 using bradeto.Lib.Controls.ChemEdit.Configurations;
+using bradeto.Lib.Controls.ChemEdit.Tools.TemplateTool;
 
 
 namespace bradeto.app.chem.editor

@@ -91,7 +91,7 @@ namespace bradeto.app.chem.editor
         public void DoUpdate()
         {
             sketch.Clear();
-            sketch.Open(filename, ImportableFormats.Chemistry);
+            sketch.Open(filename, ImportableFormats.jalviMexSketch);
 
             String ftxt = sketch.ExtractFirstText();
 
@@ -171,8 +171,8 @@ namespace bradeto.app.chem.editor
 
             RectangleF sc = sketch.BoundingRectangle;
             Rectangle destRect = new Rectangle(0, 0, 15, 15);
-            Matrix tr = Scaler.GetTransformation(sc, destRect, Scaler.ScaleModes.KeepAspectRatio, 0, 0,
-                Scaler.XAlignments.Middle, Scaler.YAlignments.Middle);
+            Matrix tr = Scaler.GetTransformation(sc, destRect, Scaler.ScaleModes.Fit, 0, 0,
+                Scaler.XAlignments.Center, Scaler.YAlignments.Center);
 
             g.MultiplyTransform(tr);
             g.SmoothingMode = SmoothingMode.AntiAlias;

@@ -8,7 +8,6 @@ using System.Threading;
 using System.Windows.Forms;
 
 using bradeto.app.chem.editor.Files;
-using bradeto.app.chem.editor.Properties;
 
 namespace bradeto.app.chem.editor
 {
@@ -343,10 +342,10 @@ namespace bradeto.app.chem.editor
       if (AppSettings.Instance.IsAccordDraw)
       {
         bradeto.Lib.Controls.ChemEdit.Configurations.EditorStyle.Current.Style =
-          bradeto.Lib.Controls.ChemEdit.Configurations.EditorStyles.Simple;
-        this.Icon = Resources.AccordDraw;
+          bradeto.Lib.Controls.ChemEdit.Configurations.EditorStyles.AccordDraw;
+        this.Icon = Properties.Resources.AccordDraw;
       }
-      else this.Icon = Resources.drataTix;
+      else this.Icon = Properties.Resources.drataTix;
 
       // some initialization of the GUI
       this.menuAbort.Visible = false;
@@ -355,6 +354,7 @@ namespace bradeto.app.chem.editor
 
       // intercept application events
       System.Windows.Forms.Application.Idle += new EventHandler(OnIdle);
+      if (Environment.OSVersion.Platform == PlatformID.Win32NT) // user32's clipboard viewer chain: Windows only
       nextClipboardViewer =
         new IntPtr(bradeto.Lib.Classes.Windows.WinAPI.SetClipboardViewer((int)this.Handle));
 
@@ -376,7 +376,7 @@ namespace bradeto.app.chem.editor
 
       // property panel position from settings (after property panel position and style is fixed)
       SetupPropertyPanelDock(AppSettings.Instance.PropertyPanelDock);
-      if (AppSettings.Instance.PropertyPanelDock == enum_PropertyPanelDock.Left)
+      if (AppSettings.Instance.PropertyPanelDock == LeftRight.Left)
         splitContainer.SplitterDistance = pPanelWidth;
       else
         splitContainer.SplitterDistance = splitContainer.ClientSize.Width -
