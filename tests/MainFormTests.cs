@@ -1,0 +1,178 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Reflection;
+using System.Windows.Forms;
+using bradeto.app.chem.editor;
+using bradeto.Lib.Controls.ChemEdit;
+using bradeto.Lib.Controls.ChemEdit.Configurations;
+using Xunit;
+using Editor = bradeto.Lib.Controls.ChemEdit.ChemEdit;
+
+namespace drataTix.Tests
+{
+    // 013's main window, made as Program makes it: opening, saving, new, errors, and the
+    // menu items and buttons joined to their actions.
+    public class MainFormTests
+    {
+        private const BindingFlags Private = BindingFlags.Instance | BindingFlags.NonPublic;
+
+        // MainForm names its thread, as the program's one thread: each test runs on a thread of its own.
+        internal static void OnOwnThread(System.Action body)
+        {
+            Exception failure = null;
+            System.Threading.Thread thread = new System.Threading.Thread(() =>
+            {
+                try { body(); }
+                catch (Exception e) { failure = e; }
+            });
+            thread.SetApartmentState(System.Threading.ApartmentState.STA);
+            thread.Start();
+            thread.Join();
+            if (failure != null)
+                throw new Exception(failure.Message, failure);
+        }
+
+        internal static MainForm Started()
+        {
+            MainForm.InitSettingsAndLanguage(false);
+            MainForm form = new MainForm();
+            form.Show();
+            Application.DoEvents();
+            return form;
+        }
+
+        internal static T Field<T>(MainForm form, string name)
+        {
+            return (T)typeof(MainForm).GetField(name, Private).GetValue(form);
+        }
+
+        // Runs an action that shows a modal dialog, answers the dialog and gives its caption.
+        internal static string Answered(MainForm form, DialogResult answer, System.Action action)
+        {
+            string caption = null;
+            Timer timer = new Timer { Interval = 100 };
+            timer.Tick += delegate
+            {
+                foreach (Form open in Application.OpenForms)
+                {
+                    if (open != form && open.Visible && open.Modal)
+                    {
+                        caption = open.Text;
+                        open.DialogResult = answer;
+                        timer.Stop();
+                        return;
+                    }
+                }
+            };
+            timer.Start();
+            action();
+            timer.Stop();
+            return caption;
+        }
+
+        private static string Temp(string name, string text = null)
+        {
+            string folder = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(folder);
+            string file = Path.Combine(folder, name);
+            if (text != null)
+                File.WriteAllText(file, text);
+            return file;
+        }
+
+        private static string Formula(Editor editor)
+        {
+            return Sketch.GetFormula(editor.GetMainDataObjectContainerCopy());
+        }
+
+        [Fact]
+        public void OpenedMolfileIsSavedAsMolfileAndSketchThatReadBack()
+        {
+            OnOwnThread(() =>
+            {
+                MainForm form = Started();
+                Editor editor = Field<Editor>(form, "chemEdit");
+                form.OpenFileInternal(Temp("ethanol.mol", SketchTests.Chain(2)));
+                Assert.Equal("C2H6O", Formula(editor));
+                Assert.False(editor.Modified);
+
+                foreach (string name in new[] { "copy.mol", "copy.ecsk" })
+                {
+                    string file = Temp(name);
+                    typeof(MainForm).GetMethod("SaveInternal", Private, null, new[] { typeof(string) }, null).Invoke(form, new object[] { file });
+                    Sketch sketch = new Sketch(new SketchConfiguration());
+                    sketch.Open(file, name.EndsWith(".mol") ? ImportableFormats.MolFile : ImportableFormats.jalviMexSketch);
+                    Assert.Equal("C2H6O", sketch.Formula);
+                }
+                form.Close();
+            });
+        }
+
+        [Fact]
+        public void NewAsksAboutUnsavedChangesThenClears()
+        {
+            OnOwnThread(() =>
+            {
+                MainForm form = Started();
+                Editor editor = Field<Editor>(form, "chemEdit");
+                editor.ImportString(SketchTests.Chain(3), ImportableFormats.MolFile, true);
+                Assert.True(editor.Modified);
+                ToolStripMenuItem menuNew = Field<ToolStripMenuItem>(form, "menuNew");
+
+                Assert.NotNull(Answered(form, DialogResult.Cancel, menuNew.PerformClick));
+                Assert.Equal("C3H8O", Formula(editor));
+                Assert.NotNull(Answered(form, DialogResult.No, menuNew.PerformClick));
+                Assert.True(editor.IsEmpty);
+                form.Close();
+            });
+        }
+
+        [Fact]
+        public void MissingOrMalformedFileShowsAnErrorAndKeepsTheSketch()
+        {
+            OnOwnThread(() =>
+            {
+                MainForm form = Started();
+                Editor editor = Field<Editor>(form, "chemEdit");
+                form.OpenFileInternal(Temp("ethanol.mol", SketchTests.Chain(2)));
+
+                string missing = Answered(form, DialogResult.OK, () => form.OpenFileInternal(Temp("missing.mol")));
+                string malformed = Answered(form, DialogResult.OK, () => form.OpenFileInternal(Temp("bad.mol", "\n\n\n  x  y  0  0\nnot a molfile\n")));
+                Assert.Equal(GlobalStrings.ApplicationName, missing);
+                Assert.Equal(GlobalStrings.ApplicationName, malformed);
+                Assert.Equal("C2H6O", Formula(editor));
+                form.Close();
+            });
+        }
+
+        [Fact]
+        public void MenuItemsAndButtonsAreJoinedToTheirActions()
+        {
+            OnOwnThread(() =>
+            {
+                MainForm form = Started();
+                Editor editor = Field<Editor>(form, "chemEdit");
+
+                Field<ToolStripButton>(form, "toolBtnAtomTool").PerformClick();
+                Assert.Equal(bradeto.Lib.Controls.ChemEdit.Tools.Tools.AtomTool, editor.ActiveTool);
+                Field<ToolStripMenuItem>(form, "menuBondDouble").PerformClick();
+                Assert.Equal(bradeto.Lib.Controls.ChemEdit.Tools.Tools.BondTool, editor.ActiveTool);
+                Assert.True(Field<ToolStripButton>(form, "toolBtnBondDouble").Checked);
+
+                editor.ImportString(SketchTests.Chain(2), ImportableFormats.MolFile, true);
+                Field<ToolStripButton>(form, "toolBtnUndo").PerformClick();
+                Assert.True(editor.IsEmpty);
+                // the items of New, Open, Save and Undo belong to the actions that hold their handlers
+                Actions actions = Field<Actions>(form, "actions");
+                foreach (string name in new[] { "New", "Open", "Save", "Undo" })
+                {
+                    var items = (List<ToolStripItem>)typeof(bradeto.app.chem.editor.Action).GetField("items", Private).GetValue(actions.GetAction(name));
+                    Assert.Contains(Field<ToolStripItem>(form, "menu" + name), items);
+                    Assert.Contains(Field<ToolStripItem>(form, "toolBtn" + name), items);
+                }
+                form.Close();
+            });
+        }
+    }
+}
