@@ -35,6 +35,8 @@ namespace drataTix.Tests
 
         internal static MainForm Started()
         {
+            // the program makes one main window: Mono keeps the message filters of the earlier tests' windows
+            ((System.Collections.IList)typeof(Application).GetField("message_filters", BindingFlags.Static | BindingFlags.NonPublic)?.GetValue(null))?.Clear();
             MainForm.InitSettingsAndLanguage(false);
             MainForm form = new MainForm();
             form.Show();
@@ -50,6 +52,12 @@ namespace drataTix.Tests
         // Runs an action that shows a modal dialog, answers the dialog and gives its caption.
         internal static string Answered(MainForm form, DialogResult answer, System.Action action)
         {
+            return Answered(form, dialog => dialog.DialogResult = answer, action);
+        }
+
+        // Runs an action that shows a modal dialog, lets the user's part act on it and gives its caption.
+        internal static string Answered(MainForm form, Action<Form> user, System.Action action)
+        {
             string caption = null;
             Timer timer = new Timer { Interval = 100 };
             timer.Tick += delegate
@@ -58,9 +66,9 @@ namespace drataTix.Tests
                 {
                     if (open != form && open.Visible && open.Modal)
                     {
-                        caption = open.Text;
-                        open.DialogResult = answer;
                         timer.Stop();
+                        caption = open.Text;
+                        user(open);
                         return;
                     }
                 }

@@ -10,6 +10,7 @@ using bradeto.Lib.Controls.ChemEdit;
 using bradeto.Lib.Controls.ChemEdit.DataTransfer;
 using bradeto.Lib.Controls.ChemEdit.ObjectData.Bonds;
 using bradeto.Lib.Controls.ChemEdit.Tools;
+using bradeto.Lib.Controls.ChemEdit.Tools.TemplateTool;
 using bradeto.app.chem.editor.Files;
 
 namespace bradeto.app.chem.editor
@@ -209,15 +210,25 @@ namespace bradeto.app.chem.editor
                 toolStrip.Visible = AppSettings.Instance.QueryFeatures;
         }
 
-        /// <summary>Reads the template folders anew into the template toolbars.</summary>
-        private void SetupTemplateToolbar(bool show)
+        /// <summary>
+        /// Reads the template folders anew into the template toolbars and the side panel's folder
+        /// list, keeping the chosen folder; with select, the first folder is chosen when none is.
+        /// </summary>
+        private void SetupTemplateToolbar(bool select)
         {
+            object chosen = this.toolComboTemplateDir.SelectedItem;
             this.templateToolbars = null;
+            this.toolComboTemplateDir.Items.Clear();
             foreach (ToolStrip toolStrip in this.GetAvailableToolbars())
             {
-                if (toolStrip is TemplateToolStrip && show)
-                    toolStrip.Visible = true;
+                TemplateToolStrip templates = toolStrip as TemplateToolStrip;
+                if (templates != null)
+                    this.toolComboTemplateDir.Items.Add(new TemplateComboboxItem(templates.FullName, templates.TemplateType == TemplateTypes.Private));
             }
+            if (chosen != null && this.toolComboTemplateDir.Items.Contains(chosen))
+                this.toolComboTemplateDir.SelectedItem = chosen;
+            else if (select && this.toolComboTemplateDir.Items.Count > 0)
+                this.toolComboTemplateDir.SelectedIndex = 0;
         }
 
         #endregion
@@ -246,6 +257,8 @@ namespace bradeto.app.chem.editor
 
             if (this.chemEdit.ActiveTool == Tools.TemplateTool)
             {
+                if (this.toolComboTemplateDir.Items.Count == 0)
+                    this.SetupTemplateToolbar(true);
                 this.AddPropertyGrid(false);
                 this.AddPanelProperties(false);
                 this.SetupPanelToolbar(false);

@@ -131,13 +131,41 @@ namespace bradeto.Lib.Classes.Windows {
 		#region user32
 
 		/// <summary>Sends a message to a window and waits until it is processed.</summary>
-		[DllImport("user32.dll", CharSet = CharSet.Auto)]
-		public static extern int SendMessage(IntPtr hWnd, int Msg, IntPtr wParam, IntPtr lParam);
+		public static int SendMessage(IntPtr hWnd, int Msg, IntPtr wParam, IntPtr lParam)
+		{
+			if (Environment.OSVersion.Platform == PlatformID.Win32NT)
+				return SendMessageUser32(hWnd, Msg, wParam, lParam);
+			return (int)(IntPtr)MonoWindowMessage("SendMessage", hWnd, Msg, wParam, lParam);
+		}
 
 		/// <summary>Places a message in the message queue of a window's thread and returns.</summary>
-		[DllImport("user32.dll", CharSet = CharSet.Auto, SetLastError = true)]
+		public static bool PostMessage(IntPtr hWnd, int Msg, IntPtr wParam, IntPtr lParam)
+		{
+			if (Environment.OSVersion.Platform == PlatformID.Win32NT)
+				return PostMessageUser32(hWnd, Msg, wParam, lParam);
+			return (bool)MonoWindowMessage("PostMessage", hWnd, Msg, wParam, lParam);
+		}
+
+		[DllImport("user32.dll", EntryPoint = "SendMessage", CharSet = CharSet.Auto)]
+		private static extern int SendMessageUser32(IntPtr hWnd, int Msg, IntPtr wParam, IntPtr lParam);
+
+		[DllImport("user32.dll", EntryPoint = "PostMessage", CharSet = CharSet.Auto, SetLastError = true)]
 		[return: MarshalAs(UnmanagedType.Bool)]
-		public static extern bool PostMessage(IntPtr hWnd, int Msg, IntPtr wParam, IntPtr lParam);
+		private static extern bool PostMessageUser32(IntPtr hWnd, int Msg, IntPtr wParam, IntPtr lParam);
+
+		/// <summary>
+		/// Off Windows, Mono's Windows Forms keep the windows' messages themselves (class XplatUI):
+		/// a message to a window of this program goes there.
+		/// </summary>
+		private static object MonoWindowMessage(string method, IntPtr hWnd, int Msg, IntPtr wParam, IntPtr lParam)
+		{
+			System.Reflection.Assembly forms = typeof(System.Windows.Forms.Control).Assembly;
+			Type msgType = forms.GetType("System.Windows.Forms.Msg");
+			System.Reflection.MethodInfo send = forms.GetType("System.Windows.Forms.XplatUI").GetMethod(method,
+				System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic,
+				null, new Type[] { typeof(IntPtr), msgType, typeof(IntPtr), typeof(IntPtr) }, null);
+			return send.Invoke(null, new object[] { hWnd, Enum.ToObject(msgType, Msg), wParam, lParam });
+		}
 
 		/// <summary>Retrieves the device context of the entire window, non-client area included.</summary>
 		[DllImport("user32.dll")]

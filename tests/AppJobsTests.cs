@@ -1,0 +1,163 @@
+using System;
+using System.Drawing;
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using bradeto.app.chem.editor;
+using bradeto.Lib.Controls.ChemEdit;
+using bradeto.Lib.Controls.ChemEdit.Configurations;
+using bradeto.Lib.Controls.ChemEdit.Grids;
+using bradeto.Lib.Controls.ChemEdit.ObjectData.Atoms;
+using bradeto.Lib.Controls.ChemEdit.ObjectData.Containers;
+using bradeto.Lib.Controls.ChemEdit.Tools;
+using Xunit;
+using static drataTix.Tests.MainFormTests;
+using Editor = bradeto.Lib.Controls.ChemEdit.ChemEdit;
+
+namespace drataTix.Tests
+{
+    // 013's jobs from the main window's menus, buttons and dialogs: zoom, flip, the periodic
+    // table, settings and templates.
+    public class AppJobsTests
+    {
+        private static Editor Opened(MainForm form)
+        {
+            Editor editor = Field<Editor>(form, "chemEdit");
+            editor.ImportString(SketchTests.Chain(2), ImportableFormats.MolFile, false);
+            return editor;
+        }
+
+        [Fact]
+        public void ZoomTo200PercentDoublesTheScaleAndFlipMirrorsTheStructure()
+        {
+            OnOwnThread(() =>
+            {
+                MainForm form = Started();
+                Editor editor = Opened(form);
+                editor.ScalePercent = 100;
+                ToolStripComboBox zoom = Field<ToolStripComboBox>(form, "toolStripComboScale");
+                zoom.SelectedItem = "200%";
+                typeof(MainForm).GetMethod("toolStripComboScale_DropDownClosed", BindingFlags).Invoke(form, new object[] { zoom, EventArgs.Empty });
+                Application.DoEvents();
+                Assert.Equal(200f, editor.ScalePercent, 3);
+                Assert.Equal(2f, editor.ScaleFactor, 3);
+
+                ObjectDataContainer before = editor.GetMainDataObjectContainerCopy();
+                Field<ToolStripMenuItem>(form, "menuFlipHorizontal").PerformClick();
+                ObjectDataContainer after = editor.GetMainDataObjectContainerCopy();
+                float sum = before.Atoms[0].Position.X + before.Atoms[2].Position.X;
+                Assert.Equal(sum - before.Atoms[1].Position.X, after.Atoms[1].Position.X, 2);
+                Assert.Equal(before.Atoms[2].Position.X, after.Atoms[0].Position.X, 2);
+                editor.ResetModifiedFlag();
+                form.Close();
+            });
+        }
+
+        private const System.Reflection.BindingFlags BindingFlags = System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic;
+
+        [Fact]
+        public void ElementChosenInThePeriodicTableBecomesTheAtomToolsElement()
+        {
+            OnOwnThread(() =>
+            {
+                MainForm form = Started();
+                Editor editor = Field<Editor>(form, "chemEdit");
+                ToolStripButton pse = Field<ToolStripButton>(form, "toolBtnAtomPSE");
+                Answered(form, table => Clicked(table.Controls.OfType<Control>().SelectMany(Descendants).OfType<CheckBox>().First(b => b.Text == "N")), pse.PerformClick);
+                Assert.Equal(Tools.AtomTool, editor.ActiveTool);
+                Assert.Equal(7, ((PSEAtomData)((bradeto.Lib.Controls.ChemEdit.Tools.AtomTool.AtomToolData)editor.ActiveToolData).StandardAtomData).Atom.PSEIndex);
+                form.Close();
+            });
+        }
+
+        private static void Clicked(Control control)
+        {
+            typeof(Control).GetMethod("OnClick", BindingFlags).Invoke(control, new object[] { EventArgs.Empty });
+        }
+
+        private static System.Collections.Generic.IEnumerable<Control> Descendants(Control control)
+        {
+            return new[] { control }.Concat(control.Controls.OfType<Control>().SelectMany(Descendants));
+        }
+
+        [Fact]
+        public void SettingsWithAnotherHydrogenDisplayChangeWhatTheEditorShows()
+        {
+            OnOwnThread(() =>
+            {
+                MainForm form = Started();
+                Editor editor = Opened(form);
+                editor.SketchConfiguration.AtomConfiguration.HydrogenDisplayMode = HydrogenDisplayModes.ShowNone;
+                editor.Recalculate();
+                int before = Dark(Shown(editor));
+
+                Answered(form, dialog =>
+                {
+                    ((SettingsDlg)dialog).Settings.SketchConfig.AtomConfiguration.HydrogenDisplayMode = HydrogenDisplayModes.ShowAll;
+                    dialog.DialogResult = DialogResult.OK;
+                }, Field<ToolStripMenuItem>(form, "menuSettings").PerformClick);
+
+                Assert.Equal(HydrogenDisplayModes.ShowAll, editor.SketchConfiguration.AtomConfiguration.HydrogenDisplayMode);
+                int after = Dark(Shown(editor));
+                Assert.NotEqual(before, after);
+                form.Close();
+            });
+        }
+
+        // the picture of the editor's sketch, drawn as the editor draws it
+        private static Bitmap Shown(Editor editor)
+        {
+            string file = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".png");
+            editor.Save(file, ExportableFormats.Png, false, false);
+            Bitmap picture = new Bitmap(new MemoryStream(File.ReadAllBytes(file)));
+            File.Delete(file);
+            return picture;
+        }
+
+        private static int Dark(Bitmap picture)
+        {
+            int count = 0;
+            for (int x = 0; x < picture.Width; x++)
+                for (int y = 0; y < picture.Height; y++)
+                    if (picture.GetPixel(x, y).GetBrightness() < 0.5f)
+                        count++;
+            return count;
+        }
+
+        [Fact]
+        public void TemplateAddedToAFolderIsListedInTheGridAndPlacedOnTheCanvas()
+        {
+            OnOwnThread(() =>
+            {
+                MainForm.InitSettingsAndLanguage(false);
+                string folder = Path.Combine(AppSettings.Instance.PrivateTemplates, "Test" + Guid.NewGuid().ToString("N"));
+                Directory.CreateDirectory(folder);
+                Sketch propanol = SketchTests.Open(SketchTests.Chain(3));
+                propanol.SetFirstText("Propanol");
+                propanol.Save(Path.Combine(folder, "01-Propanol.ecsk"), ExportableFormats.jalviMexSketch);
+                try
+                {
+                    MainForm form = Started();
+                    Editor editor = Field<Editor>(form, "chemEdit");
+                    Field<ToolStripButton>(form, "toolBtnTemplateTool").PerformClick();
+                    ToolStripComboBox folders = Field<ToolStripComboBox>(form, "toolComboTemplateDir");
+                    folders.SelectedItem = folders.Items.Cast<object>().First(item => item.ToString() == Path.GetFileName(folder));
+                    TemplateGrid grid = Field<TemplateGrid>(form, "templateGrid");
+                    Assert.Equal(Path.Combine(folder, "01-Propanol.ecsk"), grid.GetFileName(0));
+
+                    grid.SelectedCellIndex = 0;
+                    ChemEditTests.Mouse(editor, "OnMouseMove", MouseButtons.None, new Point(150, 150));
+                    ChemEditTests.Mouse(editor, "OnMouseDown", MouseButtons.Left, new Point(150, 150));
+                    ChemEditTests.Mouse(editor, "OnMouseUp", MouseButtons.Left, new Point(150, 150));
+                    Assert.Equal("C3H8O", Sketch.GetFormula(editor.GetMainDataObjectContainerCopy()));
+                    editor.ResetModifiedFlag();
+                    form.Close();
+                }
+                finally
+                {
+                    Directory.Delete(folder, true);
+                }
+            });
+        }
+    }
+}
