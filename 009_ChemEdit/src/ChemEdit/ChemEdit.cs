@@ -808,11 +808,16 @@ namespace bradeto.Lib.Controls.ChemEdit
 			return sketch.GetMainDataObjectContainerCopy();
 		}
 
-		/// <summary>Puts the changes of a property dialog into the sketch (undoable).</summary>
+		/// <summary>
+		/// Puts the changes of a property dialog into the sketch (undoable). The changed copy now
+		/// being part of the sketch, a selection holding it is told anew, with copies of its own.
+		/// </summary>
 		public void ApplyChanges(ObjectDataItem item)
 		{
-			if (item.Changed)
-				PerformUserAction(new AlterObjectDataAction(sketch, item.OriginalObjectData, item.ObjectData));
+			if (!item.Changed)
+				return;
+			PerformUserAction(new AlterObjectDataAction(sketch, item.OriginalObjectData, item.ObjectData));
+			OnSelectionChanged();
 		}
 
 		public void CopyObjectDataItem(ObjectDataItem item)

@@ -8,6 +8,7 @@ using System.Windows.Forms;
 using bradeto.Lib.Classes.Properties;
 using bradeto.Lib.Controls.ChemEdit;
 using bradeto.Lib.Controls.ChemEdit.DataTransfer;
+using bradeto.Lib.Controls.ChemEdit.ObjectData;
 using bradeto.Lib.Controls.ChemEdit.ObjectData.Bonds;
 using bradeto.Lib.Controls.ChemEdit.Tools;
 using bradeto.Lib.Controls.ChemEdit.Tools.TemplateTool;
@@ -118,6 +119,8 @@ namespace bradeto.app.chem.editor
 
         private void action_Open(object sender, EventArgs e)
         {
+            if (this.EnsureModifiedSaved())
+                return;
             FileFormatInfo file = FileDialogs.OpenChemistry();
             if (file != null)
                 this.OpenFileInternal(file.FileName);
@@ -128,14 +131,11 @@ namespace bradeto.app.chem.editor
         #region Open and import
 
         /// <summary>
-        /// Opens a chemistry file into the editor, in place of the current sketch (which is asked
-        /// to be saved first). A file that cannot be read leaves the sketch as it was.
+        /// Opens a chemistry file into the editor, in place of the current sketch (the callers ask
+        /// to save it first). A file that cannot be read leaves the sketch as it was.
         /// </summary>
         internal void OpenFileInternal(string FileName)
         {
-            if (this.EnsureModifiedSaved())
-                return;
-
             string data;
             ImportableFormats format;
             if (!this.ReadChemistryFile(FileName, out data, out format))
@@ -235,7 +235,10 @@ namespace bradeto.app.chem.editor
 
         #region Panels
 
-        /// <summary>Shows the side panel for the active tool, as the settings keep it.</summary>
+        /// <summary>
+        /// Shows the side panel, as the settings keep it: the selected objects' properties while the
+        /// select tool has a selection, else the active tool's.
+        /// </summary>
         private void SetupPanel()
         {
             this.SetupPanel(PanelShowAction.DontCare);
@@ -264,8 +267,92 @@ namespace bradeto.app.chem.editor
                 this.SetupPanelToolbar(false);
                 this.AddTemplateGrid(true);
             }
+            else if (this.SelectionShown)
+                this.ShowSelectionProperties();
             else
                 this.ShowToolProperties();
+        }
+
+        // the kinds of objects each filter button of the panel's toolbar shows
+        private Dictionary<ToolStripItem, MainObjectTypes[]> FilterKinds
+        {
+            get
+            {
+                Dictionary<ToolStripItem, MainObjectTypes[]> kinds = new Dictionary<ToolStripItem, MainObjectTypes[]>();
+                kinds[this.toolBtnFilterAtoms] = new MainObjectTypes[] { MainObjectTypes.Atom };
+                kinds[this.toolBtnFilterBonds] = new MainObjectTypes[] { MainObjectTypes.Bond };
+                kinds[this.toolBtnFilterBrackets] = new MainObjectTypes[] { MainObjectTypes.Bracket };
+                kinds[this.toolbtnFilterText] = new MainObjectTypes[] { MainObjectTypes.Text };
+                kinds[this.toolBtnFilterMetalBonds] = new MainObjectTypes[] { MainObjectTypes.MetalBond };
+                kinds[this.toolBtnFilterFragments] = new MainObjectTypes[] { MainObjectTypes.Fragment };
+                kinds[this.toolBtnFilterCommon] = new MainObjectTypes[] { MainObjectTypes.Arrow, MainObjectTypes.Plus, MainObjectTypes.ChiralFlag };
+                return kinds;
+            }
+        }
+
+        /// <summary>Whether the select tool has a selection whose properties the panel shows.</summary>
+        private bool SelectionShown
+        {
+            get
+            {
+                return (this.chemEdit.ActiveTool == Tools.SelectTool || this.chemEdit.ActiveTool == Tools.SelectMoleculeTool)
+                    && this.selection != null && this.selection.GetEnumerator().MoveNext();
+            }
+        }
+
+        /// <summary>
+        /// The selected objects the panel shows: those of the kinds whose filter buttons are
+        /// checked or, when none is, all but the fragments (which come with each selected atom).
+        /// </summary>
+        private List<ObjectDataItem> FilteredSelection()
+        {
+            List<MainObjectTypes> shown = new List<MainObjectTypes>();
+            foreach (KeyValuePair<ToolStripItem, MainObjectTypes[]> filter in this.FilterKinds)
+            {
+                if (((ToolStripButton)filter.Key).Checked)
+                    shown.AddRange(filter.Value);
+            }
+            List<ObjectDataItem> items = new List<ObjectDataItem>();
+            foreach (ObjectDataItem item in this.selection)
+            {
+                MainObjectTypes kind = item.ObjectData.MainObjectType;
+                if (shown.Count == 0 ? kind != MainObjectTypes.Fragment : shown.Contains(kind))
+                    items.Add(item);
+            }
+            return items;
+        }
+
+        /// <summary>
+        /// Shows the properties of the selected objects, one bag each: the grid shows those they
+        /// have in common, and a value changed there goes to each of them.
+        /// </summary>
+        private void ShowSelectionProperties()
+        {
+            AddTemplateGrid(false);
+            List<PropertyBag> bags = new List<PropertyBag>();
+            foreach (ObjectDataItem item in this.FilteredSelection())
+            {
+                PropertyBag mBag = new PropertyBag(propTypeConverters, propTypeEditors, propFilterOptions);
+                mBag.addObject(item.ObjectData);
+                if (mBag.Properties.Count == 0)
+                    continue;
+                mBag.PropertyRefreshHandler += new PropertyRefreshEventHandler(propertyBag_Refresh);
+                mBag.PropertyTranslateHandler += new PropertyTranslateEventHandler(propertyBag_Translate);
+                bags.Add(mBag);
+            }
+            if (bags.Count == 0)
+            {
+                ShowNoPropertiesAvailable();
+                // the filter buttons stay, so that other kinds can be chosen
+                SetupPanelToolbar(true);
+                return;
+            }
+            propertyGrid.SelectedObjects = bags.ToArray();
+
+            propertyGrid.ExpandAllGridItems();
+            AddPanelProperties(false);
+            AddPropertyGrid(true);
+            SetupPanelToolbar(true);
         }
 
         /// <summary>The part of the side panel under its title and toolbar.</summary>
@@ -366,9 +453,24 @@ namespace bradeto.app.chem.editor
                 e.Text = text;
         }
 
-        /// <summary>A tool property changed in the grid: the tool draws with it from now on.</summary>
+        /// <summary>
+        /// A property changed in the grid: a tool draws with it from now on; the selected objects
+        /// it changed are changed in the sketch (undoably).
+        /// </summary>
         private void propertyGrid_ValueChanged(object s, PropertyValueChangedEventArgs e)
         {
+            if (this.SelectionShown)
+            {
+                // applying a change tells of a new selection, which is shown anew
+                List<ObjectDataItem> changed = new List<ObjectDataItem>();
+                foreach (ObjectDataItem item in this.selection)
+                {
+                    if (item.Changed)
+                        changed.Add(item);
+                }
+                foreach (ObjectDataItem item in changed)
+                    this.chemEdit.ApplyChanges(item);
+            }
             this.chemEdit.Focus();
         }
 

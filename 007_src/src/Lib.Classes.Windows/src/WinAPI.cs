@@ -265,8 +265,20 @@ namespace bradeto.Lib.Classes.Windows {
 		#region shell32
 
 		/// <summary>Copies, moves, renames or deletes file system objects.</summary>
-		[DllImport("shell32.dll", CharSet = CharSet.Auto)]
-		public static extern int SHFileOperation(ref SHFILEOPSTRUCT lpFileOp);
+		public static int SHFileOperation(ref SHFILEOPSTRUCT lpFileOp)
+		{
+			if (Environment.OSVersion.Platform == PlatformID.Win32NT)
+				return SHFileOperationShell32(ref lpFileOp);
+			// elsewhere there is no recycle bin to send to: a delete removes the files
+			if (lpFileOp.wFunc != FO_DELETE)
+				return 1;
+			foreach (string file in lpFileOp.pFrom.Split(new char[] { '\0' }, StringSplitOptions.RemoveEmptyEntries))
+				System.IO.File.Delete(file);
+			return 0;
+		}
+
+		[DllImport("shell32.dll", EntryPoint = "SHFileOperation", CharSet = CharSet.Auto)]
+		private static extern int SHFileOperationShell32(ref SHFILEOPSTRUCT lpFileOp);
 
 		#endregion
 	}

@@ -392,6 +392,7 @@ namespace bradeto.app.chem.editor {
       this.toolBtnFilterMetalBonds.DisplayStyle = System.Windows.Forms.ToolStripItemDisplayStyle.Image;
       resources.ApplyResources(this.toolBtnFilterMetalBonds, "toolBtnFilterMetalBonds");
       this.toolBtnFilterMetalBonds.Name = "toolBtnFilterMetalBonds";
+      this.toolBtnFilterMetalBonds.Click += new System.EventHandler(this.propertyGridToolBar_ButtonClicked);
       // 
       // toolBtnFilterCommon
       // 

@@ -357,6 +357,13 @@ namespace bradeto.app.chem.editor
       if (Environment.OSVersion.Platform == PlatformID.Win32NT) // user32's clipboard viewer chain: Windows only
       nextClipboardViewer =
         new IntPtr(bradeto.Lib.Classes.Windows.WinAPI.SetClipboardViewer((int)this.Handle));
+      else // elsewhere the clipboard is looked at once a second instead
+      {
+        System.Windows.Forms.Timer clipboardTimer = new System.Windows.Forms.Timer();
+        clipboardTimer.Interval = 1000;
+        clipboardTimer.Tick += new EventHandler(pasteAvailableChanged);
+        clipboardTimer.Start();
+      }
 
       // create Accord Manager
       if (AppSettings.Instance.IsAccordDraw)
