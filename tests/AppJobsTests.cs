@@ -89,7 +89,7 @@ namespace drataTix.Tests
                 Editor editor = Opened(form);
                 editor.SketchConfiguration.AtomConfiguration.HydrogenDisplayMode = HydrogenDisplayModes.ShowNone;
                 editor.Recalculate();
-                int before = Dark(Shown(editor));
+                int before = SketchTests.DarkPixels(Shown(editor));
 
                 Answered(form, dialog =>
                 {
@@ -98,7 +98,7 @@ namespace drataTix.Tests
                 }, Field<ToolStripMenuItem>(form, "menuSettings").PerformClick);
 
                 Assert.Equal(HydrogenDisplayModes.ShowAll, editor.SketchConfiguration.AtomConfiguration.HydrogenDisplayMode);
-                int after = Dark(Shown(editor));
+                int after = SketchTests.DarkPixels(Shown(editor));
                 Assert.NotEqual(before, after);
                 form.Close();
             });
@@ -114,15 +114,6 @@ namespace drataTix.Tests
             return picture;
         }
 
-        private static int Dark(Bitmap picture)
-        {
-            int count = 0;
-            for (int x = 0; x < picture.Width; x++)
-                for (int y = 0; y < picture.Height; y++)
-                    if (picture.GetPixel(x, y).GetBrightness() < 0.5f)
-                        count++;
-            return count;
-        }
 
         [Fact]
         public void TemplateAddedToAFolderIsListedInTheGridAndPlacedOnTheCanvas()

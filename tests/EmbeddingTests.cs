@@ -18,11 +18,6 @@ namespace drataTix.Tests
     {
         private const BindingFlags Private = BindingFlags.Instance | BindingFlags.NonPublic;
 
-        private static string Formula(Editor editor)
-        {
-            return Sketch.GetFormula(editor.GetMainDataObjectContainerCopy());
-        }
-
         [Fact]
         public void HostOpensAFileAndUpdateAndExitHandsTheEditBack()
         {

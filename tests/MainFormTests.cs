@@ -89,7 +89,7 @@ namespace drataTix.Tests
             return file;
         }
 
-        private static string Formula(Editor editor)
+        internal static string Formula(Editor editor)
         {
             return Sketch.GetFormula(editor.GetMainDataObjectContainerCopy());
         }

@@ -19,11 +19,6 @@ namespace drataTix.Tests
     {
         private const System.Reflection.BindingFlags Private = System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic;
 
-        private static string Formula(Editor editor)
-        {
-            return Sketch.GetFormula(editor.GetMainDataObjectContainerCopy());
-        }
-
         private static void Call(MainForm form, string handler, params object[] arguments)
         {
             typeof(MainForm).GetMethod(handler, Private).Invoke(form, arguments);
@@ -90,12 +85,7 @@ namespace drataTix.Tests
                         Rectangle bounds = new Rectangle(0, 0, 850, 1100);
                         Call(form, "printDocument_PrintPage", form, new PrintPageEventArgs(g, bounds, bounds, new PageSettings()));
                     }
-                    int dark = 0;
-                    for (int x = 0; x < page.Width; x++)
-                        for (int y = 0; y < page.Height; y++)
-                            if (page.GetPixel(x, y).GetBrightness() < 0.5f)
-                                dark++;
-                    Assert.True(dark > 20, "dark pixels: " + dark);
+                    Assert.True(SketchTests.DarkPixels(page) > 20);
                 }
                 editor.ResetModifiedFlag();
                 form.Close();

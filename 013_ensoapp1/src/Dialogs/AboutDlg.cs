@@ -76,16 +76,16 @@ namespace bradeto.app.chem.editor
 			this.labelProduct = this.CreateLabel(GlobalStrings.ApplicationName, this.fontProduct);
 			this.labelProduct.ForeColor = Color.FromArgb(20, 40, 110);
 			this.labelEdition = this.CreateLabel(string.Empty, this.fontEdition);
-			this.labelDescription = this.CreateLabel(GetText("About.Description", "Chemical structure editor"), null);
-			this.labelVersion = this.CreateLabel(String.Format(GetText("About.Version", "Version {0}"), GetVersion()), null);
+			this.labelDescription = this.CreateLabel(DialogTexts.Get("About.Description", "Chemical structure editor"), null);
+			this.labelVersion = this.CreateLabel(String.Format(DialogTexts.Get("About.Version", "Version {0}"), GetVersion()), null);
 			this.labelCompany = this.CreateLabel(GetCompany(), null);
 
 			this.buttonOK = new Button();
-			this.buttonOK.Text = GetText("Button.OK", "OK");
+			this.buttonOK.Text = DialogTexts.Get("Button.OK", "OK");
 			this.buttonOK.DialogResult = DialogResult.OK;
 			this.Controls.Add(this.buttonOK);
 
-			this.Text = String.Format(GetText("About.Caption", "About {0}"), GlobalStrings.ApplicationName);
+			this.Text = String.Format(DialogTexts.Get("About.Caption", "About {0}"), GlobalStrings.ApplicationName);
 			this.AcceptButton = this.buttonOK;
 			this.CancelButton = this.buttonOK;
 			this.FormBorderStyle = FormBorderStyle.FixedDialog;
@@ -163,17 +163,6 @@ namespace bradeto.app.chem.editor
 			if (String.IsNullOrEmpty(company) || company.Equals(GlobalStrings.ApplicationName))
 				return string.Empty;
 			return company;
-		}
-
-		/// <summary>
-		/// The text of a string resource; the given English text while there is none.
-		/// </summary>
-		private static string GetText(string ID, string Default)
-		{
-			string text = StringResources.Get(ID);
-			if (String.IsNullOrEmpty(text) || text.Equals(ID))
-				return Default;
-			return text;
 		}
 
 		#endregion

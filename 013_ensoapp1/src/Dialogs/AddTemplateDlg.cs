@@ -56,7 +56,7 @@ namespace bradeto.app.chem.editor
 			{
 				if (this.priv)
 					return this.directory.Name;
-				return this.directory.Name + " " + GetText("AddTemplateDlg.Standard", "(standard)");
+				return this.directory.Name + " " + DialogTexts.Get("AddTemplateDlg.Standard", "(standard)");
 			}
 		}
 
@@ -171,13 +171,13 @@ namespace bradeto.app.chem.editor
 			int height = 440;
 
 			this.labelHint = new Label();
-			this.labelHint.Text = GetText("AddTemplateDlg.Hint",
+			this.labelHint.Text = DialogTexts.Get("AddTemplateDlg.Hint",
 				"Click an atom or a bond of the template to make it the hot spot, where the template attaches.");
 			this.labelHint.Bounds = new Rectangle(Gap, Gap, width - 2 * Gap, 32);
 			this.labelHint.Anchor = AnchorStyles.Top | AnchorStyles.Left | AnchorStyles.Right;
 
 			this.templateEditor = new TemplatePreview(AppSettings.Instance.EditConfig, AppSettings.Instance.SketchConfig,
-				GetText("AddTemplateDlg.NoStructure", "No structure: open a file or paste one."));
+				DialogTexts.Get("AddTemplateDlg.NoStructure", "No structure: open a file or paste one."));
 			this.templateEditor.BackColor = Color.White;
 			this.templateEditor.Dock = DockStyle.Fill;
 			this.templateEditor.TemplateChanged += new EventHandler(this.templateEditor_Changed);
@@ -194,13 +194,13 @@ namespace bradeto.app.chem.editor
 			int top = this.panelTemplate.Bottom + Gap;
 
 			this.buttonPaste = new Button();
-			this.buttonPaste.Text = GetText("AddTemplateDlg.Paste", "Paste");
+			this.buttonPaste.Text = DialogTexts.Get("AddTemplateDlg.Paste", "Paste");
 			this.buttonPaste.Anchor = AnchorStyles.Bottom | AnchorStyles.Right;
 			this.buttonPaste.Location = new Point(width - Gap - this.buttonPaste.Width, top);
 			this.buttonPaste.Click += new EventHandler(this.buttonPaste_Click);
 
 			this.buttonOpen = new Button();
-			this.buttonOpen.Text = GetText("AddTemplateDlg.Open", "Open...");
+			this.buttonOpen.Text = DialogTexts.Get("AddTemplateDlg.Open", "Open...");
 			this.buttonOpen.Anchor = AnchorStyles.Bottom | AnchorStyles.Right;
 			this.buttonOpen.Location = new Point(this.buttonPaste.Left - 6 - this.buttonOpen.Width, top);
 			this.buttonOpen.Click += new EventHandler(this.buttonOpen_Click);
@@ -216,7 +216,7 @@ namespace bradeto.app.chem.editor
 			int left = Gap + 64;
 
 			this.labelFolder = new Label();
-			this.labelFolder.Text = GetText("AddTemplateDlg.Folder", "Folder:");
+			this.labelFolder.Text = DialogTexts.Get("AddTemplateDlg.Folder", "Folder:");
 			this.labelFolder.TextAlign = ContentAlignment.MiddleLeft;
 			this.labelFolder.Bounds = new Rectangle(Gap, top, left - Gap, 21);
 			this.labelFolder.Anchor = AnchorStyles.Bottom | AnchorStyles.Left;
@@ -231,7 +231,7 @@ namespace bradeto.app.chem.editor
 			top = this.comboFolder.Bottom + Gap;
 
 			this.labelName = new Label();
-			this.labelName.Text = GetText("AddTemplateDlg.Name", "Name:");
+			this.labelName.Text = DialogTexts.Get("AddTemplateDlg.Name", "Name:");
 			this.labelName.TextAlign = ContentAlignment.MiddleLeft;
 			this.labelName.Bounds = new Rectangle(Gap, top, left - Gap, 21);
 			this.labelName.Anchor = AnchorStyles.Bottom | AnchorStyles.Left;
@@ -243,13 +243,13 @@ namespace bradeto.app.chem.editor
 
 			// OK and Cancel
 			this.buttonCancel = new Button();
-			this.buttonCancel.Text = GetText("Button.Cancel", "Cancel");
+			this.buttonCancel.Text = DialogTexts.Get("Button.Cancel", "Cancel");
 			this.buttonCancel.DialogResult = DialogResult.Cancel;
 			this.buttonCancel.Anchor = AnchorStyles.Bottom | AnchorStyles.Right;
 			this.buttonCancel.Location = new Point(width - Gap - this.buttonCancel.Width, height - Gap - this.buttonCancel.Height);
 
 			this.buttonAdd = new Button();
-			this.buttonAdd.Text = GetText("AddTemplateDlg.Add", "Add");
+			this.buttonAdd.Text = DialogTexts.Get("AddTemplateDlg.Add", "Add");
 			this.buttonAdd.Anchor = AnchorStyles.Bottom | AnchorStyles.Right;
 			this.buttonAdd.Location = new Point(this.buttonCancel.Left - 6 - this.buttonAdd.Width, this.buttonCancel.Top);
 			this.buttonAdd.Click += new EventHandler(this.buttonAdd_Click);
@@ -266,7 +266,7 @@ namespace bradeto.app.chem.editor
 			this.Controls.Add(this.buttonAdd);
 			this.Controls.Add(this.buttonCancel);
 
-			this.Text = GetText("AddTemplateDlg.Caption", "Add Template");
+			this.Text = DialogTexts.Get("AddTemplateDlg.Caption", "Add Template");
 			this.AcceptButton = this.buttonAdd;
 			this.CancelButton = this.buttonCancel;
 			this.FormBorderStyle = FormBorderStyle.Sizable;
@@ -310,7 +310,7 @@ namespace bradeto.app.chem.editor
 
 		private void buttonOpen_Click(object sender, EventArgs e)
 		{
-			FileFormatInfo file = FileDialogs.OpenChemistry(GetText("AddTemplateDlg.OpenCaption", "Open Template"));
+			FileFormatInfo file = FileDialogs.OpenChemistry(DialogTexts.Get("AddTemplateDlg.OpenCaption", "Open Template"));
 			if (file != null)
 				this.OpenTemplate(file);
 		}
@@ -436,7 +436,7 @@ namespace bradeto.app.chem.editor
 			if (choice != null)
 				this.comboFolder.SelectedItem = choice;
 			else
-				this.comboFolder.Text = GetText("AddTemplateDlg.NewFolder", "My Templates");
+				this.comboFolder.Text = DialogTexts.Get("AddTemplateDlg.NewFolder", "My Templates");
 		}
 
 		private void AddFolders(string Folder, bool Private)
@@ -500,30 +500,19 @@ namespace bradeto.app.chem.editor
 			int atoms, bonds;
 			this.templateEditor.GetHotSpotCounts(out atoms, out bonds);
 			if (atoms > 0 && bonds > 0)
-				this.labelHotSpot.Text = GetText("AddTemplateDlg.HotSpotAtomBond", "Hot spots: an atom and a bond");
+				this.labelHotSpot.Text = DialogTexts.Get("AddTemplateDlg.HotSpotAtomBond", "Hot spots: an atom and a bond");
 			else if (atoms > 0)
-				this.labelHotSpot.Text = GetText("AddTemplateDlg.HotSpotAtom", "Hot spot: an atom");
+				this.labelHotSpot.Text = DialogTexts.Get("AddTemplateDlg.HotSpotAtom", "Hot spot: an atom");
 			else if (bonds > 0)
-				this.labelHotSpot.Text = GetText("AddTemplateDlg.HotSpotBond", "Hot spot: a bond");
+				this.labelHotSpot.Text = DialogTexts.Get("AddTemplateDlg.HotSpotBond", "Hot spot: a bond");
 			else if (this.templateEditor.IsEmpty)
 				this.labelHotSpot.Text = String.Empty;
 			else
-				this.labelHotSpot.Text = GetText("AddTemplateDlg.NoHotSpot", "No hot spot");
+				this.labelHotSpot.Text = DialogTexts.Get("AddTemplateDlg.NoHotSpot", "No hot spot");
 
 			this.buttonAdd.Enabled = !this.templateEditor.IsEmpty
 				&& TemplateFileInfo.FilterName(this.textName.Text).Trim().Length > 0
 				&& TemplateFileInfo.FilterName(this.comboFolder.Text).Trim().Length > 0;
-		}
-
-		/// <summary>
-		/// The text of a string resource; the given English text while there is none.
-		/// </summary>
-		private static string GetText(string ID, string Default)
-		{
-			string text = StringResources.Get(ID);
-			if (String.IsNullOrEmpty(text) || text.Equals(ID))
-				return Default;
-			return text;
 		}
 
 		#endregion

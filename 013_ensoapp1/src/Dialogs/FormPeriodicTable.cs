@@ -156,12 +156,12 @@ namespace bradeto.app.chem.editor
 			this.labelSelection.TextAlign = ContentAlignment.MiddleLeft;
 
 			this.buttonCancel = new Button();
-			this.buttonCancel.Text = GetText("Button.Cancel", "Cancel");
+			this.buttonCancel.Text = DialogTexts.Get("Button.Cancel", "Cancel");
 			this.buttonCancel.DialogResult = DialogResult.Cancel;
 			this.buttonCancel.Location = new Point(width - Gap - this.buttonCancel.Width, this.labelSelection.Bottom + Gap);
 
 			this.buttonOK = new Button();
-			this.buttonOK.Text = GetText("Button.OK", "OK");
+			this.buttonOK.Text = DialogTexts.Get("Button.OK", "OK");
 			this.buttonOK.DialogResult = DialogResult.OK;
 			this.buttonOK.Location = new Point(this.buttonCancel.Left - 6 - this.buttonOK.Width, this.buttonCancel.Top);
 
@@ -249,19 +249,19 @@ namespace bradeto.app.chem.editor
 
 			if (this.isAtomList)
 			{
-				this.Text = GetText("FormPeriodicTable.AtomList", "Atom List");
+				this.Text = DialogTexts.Get("FormPeriodicTable.AtomList", "Atom List");
 				if (this.selected.Count == 0)
-					this.labelSelection.Text = GetText("FormPeriodicTable.ChooseElements", "Click the elements of the atom list.");
+					this.labelSelection.Text = DialogTexts.Get("FormPeriodicTable.ChooseElements", "Click the elements of the atom list.");
 				else
-					this.labelSelection.Text = GetText("FormPeriodicTable.AtomListMembers", "Atom list:") + " " + String.Join(", ", this.SelectedAtoms);
+					this.labelSelection.Text = DialogTexts.Get("FormPeriodicTable.AtomListMembers", "Atom list:") + " " + String.Join(", ", this.SelectedAtoms);
 			}
 			else
 			{
-				this.Text = GetText("FormPeriodicTable.Caption", "Periodic Table");
+				this.Text = DialogTexts.Get("FormPeriodicTable.Caption", "Periodic Table");
 				if (this.selected.Count == 0)
-					this.labelSelection.Text = GetText("FormPeriodicTable.ChooseElement", "Click an element.");
+					this.labelSelection.Text = DialogTexts.Get("FormPeriodicTable.ChooseElement", "Click an element.");
 				else
-					this.labelSelection.Text = GetText("FormPeriodicTable.Element", "Element:") + " " + PSE.GetAtomSymbol(this.selected[0]);
+					this.labelSelection.Text = DialogTexts.Get("FormPeriodicTable.Element", "Element:") + " " + PSE.GetAtomSymbol(this.selected[0]);
 			}
 
 			this.buttonOK.Enabled = this.selected.Count > 0;
@@ -307,17 +307,6 @@ namespace bradeto.app.chem.editor
 			if (Column >= 12)
 				return ColorPBlock;
 			return ColorDBlock;
-		}
-
-		/// <summary>
-		/// The text of a string resource; the given English text while there is none.
-		/// </summary>
-		private static string GetText(string ID, string Default)
-		{
-			string text = StringResources.Get(ID);
-			if (String.IsNullOrEmpty(text) || text.Equals(ID))
-				return Default;
-			return text;
 		}
 
 		#endregion

@@ -69,28 +69,28 @@ namespace bradeto.app.chem.editor
 
 			this.labelQuestion = new Label();
 			this.labelQuestion.Location = new Point(left, top);
-			this.labelQuestion.Text = GetText("PrintOption.Question",
+			this.labelQuestion.Text = DialogTexts.Get("PrintOption.Question",
 				"The sketch does not fit on the paper. What do you want to do?");
 			top += SizeToText(this.labelQuestion, TextWidth, 0) + Gap;
 
-			this.radioAnyway = this.CreateOption(GetText("PrintOption.Anyway",
+			this.radioAnyway = this.CreateOption(DialogTexts.Get("PrintOption.Anyway",
 				"&Print anyway (what lies outside the page is cut off)"), left, ref top);
-			this.radioAutoArrange = this.CreateOption(GetText("PrintOption.AutoArrange",
+			this.radioAutoArrange = this.CreateOption(DialogTexts.Get("PrintOption.AutoArrange",
 				"&Arrange automatically: scale and move the sketch onto the page, then print"), left, ref top);
-			this.radioManualArrange = this.CreateOption(GetText("PrintOption.ManualArrange",
+			this.radioManualArrange = this.CreateOption(DialogTexts.Get("PrintOption.ManualArrange",
 				"Arrange &manually: show the page width and do not print now"), left, ref top);
 			this.radioAutoArrange.Checked = true;
 
 			top += Gap;
 
 			this.buttonCancel = new Button();
-			this.buttonCancel.Text = GetText("Button.Cancel", "Cancel");
+			this.buttonCancel.Text = DialogTexts.Get("Button.Cancel", "Cancel");
 			this.buttonCancel.DialogResult = DialogResult.Cancel;
 			this.buttonCancel.Location = new Point(left + TextWidth - this.buttonCancel.Width, top);
 			this.buttonCancel.Click += new EventHandler(this.buttonCancel_Click);
 
 			this.buttonOK = new Button();
-			this.buttonOK.Text = GetText("Button.OK", "OK");
+			this.buttonOK.Text = DialogTexts.Get("Button.OK", "OK");
 			this.buttonOK.DialogResult = DialogResult.OK;
 			this.buttonOK.Location = new Point(this.buttonCancel.Left - 6 - this.buttonOK.Width, top);
 			this.buttonOK.Click += new EventHandler(this.buttonOK_Click);
@@ -103,7 +103,7 @@ namespace bradeto.app.chem.editor
 			this.Controls.Add(this.buttonOK);
 			this.Controls.Add(this.buttonCancel);
 
-			this.Text = GetText("PrintOption.Caption", "Print");
+			this.Text = DialogTexts.Get("PrintOption.Caption", "Print");
 			this.AcceptButton = this.buttonOK;
 			this.CancelButton = this.buttonCancel;
 			this.FormBorderStyle = FormBorderStyle.FixedDialog;
@@ -161,17 +161,6 @@ namespace bradeto.app.chem.editor
 		#endregion
 
 		#region Private methods
-
-		/// <summary>
-		/// The text of a string resource; the given English text while there is none.
-		/// </summary>
-		private static string GetText(string ID, string Default)
-		{
-			string text = StringResources.Get(ID);
-			if (String.IsNullOrEmpty(text) || text.Equals(ID))
-				return Default;
-			return text;
-		}
 
 		#endregion
 	}

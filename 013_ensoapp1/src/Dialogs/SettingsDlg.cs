@@ -89,18 +89,18 @@ namespace bradeto.app.chem.editor
 			this.tabControl.Dock = DockStyle.Fill;
 
 			this.buttonApply = new Button();
-			this.buttonApply.Text = GetText("Button.Apply", "Apply");
+			this.buttonApply.Text = DialogTexts.Get("Button.Apply", "Apply");
 			this.buttonApply.Anchor = AnchorStyles.Top | AnchorStyles.Right;
 			this.buttonApply.Enabled = false;
 			this.buttonApply.Click += new EventHandler(this.buttonApply_Click);
 
 			this.buttonCancel = new Button();
-			this.buttonCancel.Text = GetText("Button.Cancel", "Cancel");
+			this.buttonCancel.Text = DialogTexts.Get("Button.Cancel", "Cancel");
 			this.buttonCancel.DialogResult = DialogResult.Cancel;
 			this.buttonCancel.Anchor = AnchorStyles.Top | AnchorStyles.Right;
 
 			this.buttonOK = new Button();
-			this.buttonOK.Text = GetText("Button.OK", "OK");
+			this.buttonOK.Text = DialogTexts.Get("Button.OK", "OK");
 			this.buttonOK.DialogResult = DialogResult.OK;
 			this.buttonOK.Anchor = AnchorStyles.Top | AnchorStyles.Right;
 
@@ -115,7 +115,7 @@ namespace bradeto.app.chem.editor
 			this.Controls.Add(this.tabControl);
 			this.Controls.Add(this.panelButtons);
 
-			this.Text = GetText("SettingsDlg.Caption", "Settings");
+			this.Text = DialogTexts.Get("SettingsDlg.Caption", "Settings");
 			this.AcceptButton = this.buttonOK;
 			this.CancelButton = this.buttonCancel;
 			this.FormBorderStyle = FormBorderStyle.Sizable;
@@ -195,16 +195,16 @@ namespace bradeto.app.chem.editor
 
 			if (this.settings != null)
 			{
-				this.AddPage(GetText("SettingsDlg.General", "General"), this.settings);
+				this.AddPage(DialogTexts.Get("SettingsDlg.General", "General"), this.settings);
 				if (this.settings.SketchConfig != null)
 				{
-					this.AddPage(GetText("SettingsDlg.Atoms", "Atoms"), this.settings.SketchConfig.AtomConfiguration);
-					this.AddPage(GetText("SettingsDlg.Bonds", "Bonds"), this.settings.SketchConfig.BondConfiguration);
-					this.AddPage(GetText("SettingsDlg.Brackets", "Brackets"), this.settings.SketchConfig.BracketConfiguration);
-					this.AddPage(GetText("SettingsDlg.Reactions", "Reactions"), this.settings.SketchConfig.ReactionConfiguration);
-					this.AddPage(GetText("SettingsDlg.Fragments", "Fragments"), this.settings.SketchConfig.FragmentConfiguration);
+					this.AddPage(DialogTexts.Get("SettingsDlg.Atoms", "Atoms"), this.settings.SketchConfig.AtomConfiguration);
+					this.AddPage(DialogTexts.Get("SettingsDlg.Bonds", "Bonds"), this.settings.SketchConfig.BondConfiguration);
+					this.AddPage(DialogTexts.Get("SettingsDlg.Brackets", "Brackets"), this.settings.SketchConfig.BracketConfiguration);
+					this.AddPage(DialogTexts.Get("SettingsDlg.Reactions", "Reactions"), this.settings.SketchConfig.ReactionConfiguration);
+					this.AddPage(DialogTexts.Get("SettingsDlg.Fragments", "Fragments"), this.settings.SketchConfig.FragmentConfiguration);
 				}
-				this.AddPage(GetText("SettingsDlg.Editing", "Editing"), this.settings.EditConfig);
+				this.AddPage(DialogTexts.Get("SettingsDlg.Editing", "Editing"), this.settings.EditConfig);
 			}
 			this.tabControl.ResumeLayout();
 
@@ -235,17 +235,6 @@ namespace bradeto.app.chem.editor
 			TabPage page = new TabPage(Caption);
 			page.Controls.Add(grid);
 			this.tabControl.TabPages.Add(page);
-		}
-
-		/// <summary>
-		/// The text of a string resource; the given English text while there is none.
-		/// </summary>
-		private static string GetText(string ID, string Default)
-		{
-			string text = StringResources.Get(ID);
-			if (String.IsNullOrEmpty(text) || text.Equals(ID))
-				return Default;
-			return text;
 		}
 
 		#endregion

@@ -82,16 +82,16 @@ namespace bradeto.app.chem.editor
 			this.labelNoProperties = new Label();
 			this.labelNoProperties.Dock = DockStyle.Fill;
 			this.labelNoProperties.TextAlign = ContentAlignment.MiddleCenter;
-			this.labelNoProperties.Text = GetText("SimplePropertyDlg.NoProperties", "No properties available.");
+			this.labelNoProperties.Text = DialogTexts.Get("SimplePropertyDlg.NoProperties", "No properties available.");
 			this.labelNoProperties.Visible = false;
 
 			this.buttonCancel = new Button();
-			this.buttonCancel.Text = GetText("Button.Cancel", "Cancel");
+			this.buttonCancel.Text = DialogTexts.Get("Button.Cancel", "Cancel");
 			this.buttonCancel.DialogResult = DialogResult.Cancel;
 			this.buttonCancel.Anchor = AnchorStyles.Top | AnchorStyles.Right;
 
 			this.buttonOK = new Button();
-			this.buttonOK.Text = GetText("Button.OK", "OK");
+			this.buttonOK.Text = DialogTexts.Get("Button.OK", "OK");
 			this.buttonOK.DialogResult = DialogResult.OK;
 			this.buttonOK.Anchor = AnchorStyles.Top | AnchorStyles.Right;
 
@@ -106,7 +106,7 @@ namespace bradeto.app.chem.editor
 			this.Controls.Add(this.labelNoProperties);
 			this.Controls.Add(this.panelButtons);
 
-			this.Text = GetText("SimplePropertyDlg.Caption", "Properties");
+			this.Text = DialogTexts.Get("SimplePropertyDlg.Caption", "Properties");
 			this.AcceptButton = this.buttonOK;
 			this.CancelButton = this.buttonCancel;
 			this.FormBorderStyle = FormBorderStyle.SizableToolWindow;
@@ -190,17 +190,6 @@ namespace bradeto.app.chem.editor
 			this.labelNoProperties.Visible = !hasProperties;
 			if (hasProperties)
 				this.propertyGrid.ExpandAllGridItems();
-		}
-
-		/// <summary>
-		/// The text of a string resource; the given English text while there is none.
-		/// </summary>
-		private static string GetText(string ID, string Default)
-		{
-			string text = StringResources.Get(ID);
-			if (String.IsNullOrEmpty(text) || text.Equals(ID))
-				return Default;
-			return text;
 		}
 
 		#endregion

@@ -151,13 +151,13 @@ namespace bradeto.app.chem.editor
 
 			using (SolidBrush brush = new SolidBrush(Color.DimGray))
 			{
-				g.DrawString(GetText("Splash.Description", "Chemical structure editor"), this.fontText, brush, Inset + 3, y + 4);
+				g.DrawString(DialogTexts.Get("Splash.Description", "Chemical structure editor"), this.fontText, brush, Inset + 3, y + 4);
 
 				float lineHeight = this.fontText.GetHeight(g);
 				float bottom = r.Height - Inset - lineHeight;
-				g.DrawString(GetText("Splash.Version", "Version") + " " + GetVersion(), this.fontText, brush, Inset + 3, bottom);
+				g.DrawString(DialogTexts.Get("Splash.Version", "Version") + " " + GetVersion(), this.fontText, brush, Inset + 3, bottom);
 
-				string loading = GetText("Splash.Loading", "Starting ...");
+				string loading = DialogTexts.Get("Splash.Loading", "Starting ...");
 				SizeF size = g.MeasureString(loading, this.fontText);
 				g.DrawString(loading, this.fontText, brush, r.Width - Inset - size.Width, bottom);
 			}
@@ -176,17 +176,6 @@ namespace bradeto.app.chem.editor
 		{
 			Version version = Assembly.GetExecutingAssembly().GetName().Version;
 			return String.Format("{0}.{1}.{2}", version.Major, version.Minor, version.Build);
-		}
-
-		/// <summary>
-		/// The text of a string resource; the given English text while there is none.
-		/// </summary>
-		private static string GetText(string ID, string Default)
-		{
-			string text = StringResources.Get(ID);
-			if (String.IsNullOrEmpty(text) || text.Equals(ID))
-				return Default;
-			return text;
 		}
 
 		#endregion

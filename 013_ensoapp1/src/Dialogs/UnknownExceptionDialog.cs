@@ -62,18 +62,18 @@ namespace bradeto.app.chem.editor
 
 			this.labelMessage = new Label();
 			this.labelMessage.Location = new Point(left, top);
-			this.labelMessage.Text = GetText("UnknownException.Message",
+			this.labelMessage.Text = DialogTexts.Get("UnknownException.Message",
 				"An unexpected error has occurred. You may go on working, but save your sketch under a new name to be safe.")
 				+ Environment.NewLine + Environment.NewLine + this.GetExceptionMessage();
 			top += Math.Max(SizeToText(this.labelMessage, TextWidth, 0), IconSize) + Gap;
 
 			this.buttonOK = new Button();
-			this.buttonOK.Text = GetText("Button.OK", "OK");
+			this.buttonOK.Text = DialogTexts.Get("Button.OK", "OK");
 			this.buttonOK.DialogResult = DialogResult.OK;
 			this.buttonOK.Location = new Point(left + TextWidth - this.buttonOK.Width, top);
 
 			this.buttonCopy = new Button();
-			this.buttonCopy.Text = GetText("UnknownException.Copy", "&Copy");
+			this.buttonCopy.Text = DialogTexts.Get("UnknownException.Copy", "&Copy");
 			this.buttonCopy.Location = new Point(this.buttonOK.Left - 6 - this.buttonCopy.Width, top);
 			this.buttonCopy.Click += new EventHandler(this.buttonCopy_Click);
 
@@ -155,12 +155,12 @@ namespace bradeto.app.chem.editor
 			this.textDetails.Visible = Expand;
 			if (Expand)
 			{
-				this.buttonDetails.Text = GetText("UnknownException.HideDetails", "<< &Details");
+				this.buttonDetails.Text = DialogTexts.Get("UnknownException.HideDetails", "<< &Details");
 				this.ClientSize = new Size(this.ClientSize.Width, this.collapsedHeight + DetailsHeight + Gap);
 			}
 			else
 			{
-				this.buttonDetails.Text = GetText("UnknownException.ShowDetails", "&Details >>");
+				this.buttonDetails.Text = DialogTexts.Get("UnknownException.ShowDetails", "&Details >>");
 				this.ClientSize = new Size(this.ClientSize.Width, this.collapsedHeight);
 			}
 		}
@@ -168,7 +168,7 @@ namespace bradeto.app.chem.editor
 		private string GetExceptionMessage()
 		{
 			if (this.exception == null)
-				return GetText("UnknownException.NoInformation", "No further information is available.");
+				return DialogTexts.Get("UnknownException.NoInformation", "No further information is available.");
 			return this.exception.Message;
 		}
 
@@ -210,17 +210,6 @@ namespace bradeto.app.chem.editor
 			Target.AutoSize = false;
 			Target.Size = new Size(Width, size.Height + 4);
 			return Target.Height;
-		}
-
-		/// <summary>
-		/// The text of a string resource; the given English text while there is none.
-		/// </summary>
-		private static string GetText(string ID, string Default)
-		{
-			string text = StringResources.Get(ID);
-			if (String.IsNullOrEmpty(text) || text.Equals(ID))
-				return Default;
-			return text;
 		}
 
 		#endregion
