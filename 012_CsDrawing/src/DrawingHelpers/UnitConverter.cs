@@ -69,7 +69,7 @@ namespace bradeto.Lib.Drawing.DrawingHelpers
 			PointF[] gp = new PointF[2];
 			gp[0] = new PointF(0, 0);
 			gp[1] = new PointF(gpX, 0);
-			g.TransformPoints(CoordinateSpace.Page, CoordinateSpace.Device, gp);
+			TransformDeviceToPage(g, gp);
 
 			return gp[1].X - gp[0].X;
 		}
@@ -187,7 +187,7 @@ namespace bradeto.Lib.Drawing.DrawingHelpers
 			PointF[] gp = new PointF[2];
 			gp[0] = new PointF(0, 0);
 			gp[1] = new PointF(0, gpY);
-			g.TransformPoints(CoordinateSpace.Page, CoordinateSpace.Device, gp);
+			TransformDeviceToPage(g, gp);
 
 			return gp[1].Y - gp[0].Y;
 		}
@@ -262,8 +262,25 @@ namespace bradeto.Lib.Drawing.DrawingHelpers
 		public static void TransformDeviceToPage(Graphics g, PointF[] points)
 		{
 			g.TransformPoints(CoordinateSpace.Page, CoordinateSpace.Device, points);
+			if (System.Environment.OSVersion.Platform != System.PlatformID.Win32NT)
+				PixelsToPageUnits(g, points);
+		}
+
+		/// <summary>
+		/// A text's measured bounds in page units. libgdiplus (Mono off Windows) measures text in
+		/// pixels whatever the page unit; there they are scaled here.
+		/// </summary>
+		public static RectangleF MeasuredToPage(Graphics g, RectangleF measured)
+		{
 			if (System.Environment.OSVersion.Platform == System.PlatformID.Win32NT)
-				return;
+				return measured;
+			PointF[] corners = { measured.Location, new PointF(measured.Right, measured.Bottom) };
+			PixelsToPageUnits(g, corners);
+			return RectangleF.FromLTRB(corners[0].X, corners[0].Y, corners[1].X, corners[1].Y);
+		}
+
+		private static void PixelsToPageUnits(Graphics g, PointF[] points)
+		{
 			float unitsPerInch;
 			switch (g.PageUnit)
 			{

@@ -73,7 +73,7 @@ namespace bradeto.Lib.Drawing.TextHelpers {
             Region[] regions = g.MeasureCharacterRanges(text, font, rectF, format);
             if ( regions.Length > 0 ) {
                 Region region = regions[0];
-                measuredF = region.GetBounds(g);
+                measuredF = UnitConverter.MeasuredToPage(g, region.GetBounds(g));
             }
 
             // Define a custom vertical origin shift (enlargement of ascent, shirink of descent) with the following equations:
@@ -189,7 +189,7 @@ namespace bradeto.Lib.Drawing.TextHelpers {
 
             // Measure the CharacterRanges and get their extents in bounds.
             Region[] regions = g.MeasureCharacterRanges(text, font, rectF, format);
-            RectangleF measuredF = regions[0].GetBounds(g);
+            RectangleF measuredF = UnitConverter.MeasuredToPage(g, regions[0].GetBounds(g));
 
             // Define a custom vertical origin shift (enlargement of ascent, shirink of descent) with the following equations:
             FontFamily family = font.FontFamily;
@@ -233,7 +233,7 @@ namespace bradeto.Lib.Drawing.TextHelpers {
 
             // Measure the CharacterRanges and get their extents in bounds.
             Region[] regions = g.MeasureCharacterRanges(text, font, rectF, format);
-            RectangleF measuredF = regions[0].GetBounds(g);
+            RectangleF measuredF = UnitConverter.MeasuredToPage(g, regions[0].GetBounds(g));
 
             // Define a custom vertical origin shift (enlargement of ascent, shirink of descent) with the following equations:
             FontFamily family = font.FontFamily;
@@ -277,7 +277,7 @@ namespace bradeto.Lib.Drawing.TextHelpers {
 
             // Measure the CharacterRanges and get their extents in bounds.
             Region[] regions = g.MeasureCharacterRanges(text, font, rectF, format);
-            RectangleF measuredF = regions[0].GetBounds(g);
+            RectangleF measuredF = UnitConverter.MeasuredToPage(g, regions[0].GetBounds(g));
 
             // Define a custom vertical origin shift (enlargement of ascent, shirink of descent) with the following equations:
             FontFamily family = font.FontFamily;
@@ -322,7 +322,7 @@ namespace bradeto.Lib.Drawing.TextHelpers {
 
             // Measure the CharacterRanges and get their extents in bounds.
             Region[] regions = g.MeasureCharacterRanges(text, font, rectF, format);
-            RectangleF measuredF = regions[0].GetBounds(g);
+            RectangleF measuredF = UnitConverter.MeasuredToPage(g, regions[0].GetBounds(g));
 
             // Define a custom vertical origin shift (enlargement of ascent, shirink of descent) with the following equations:
             FontFamily family = font.FontFamily;
