@@ -388,16 +388,14 @@ namespace bradeto.Lib.Controls.ChemEdit
 
 		#region tools
 
-		Tools.Tools activeToolType;
-
 		public Tools.Tools ActiveTool
 		{
-			get { return activeToolType; }
+			get { return activeTool.ToolType; }
 			set
 			{
 				if (activeTool != null)
 				{
-					if (activeToolType == value)
+					if (activeTool.ToolType == value)
 						return;
 					activeTool.Deactivate();
 				}
@@ -417,7 +415,6 @@ namespace bradeto.Lib.Controls.ChemEdit
 							ActionHintChanged(this, e);
 					};
 				activeTool = tool;
-				activeToolType = value;
 				tool.Sketch = sketch;
 				tool.Activate();
 				this.Invalidate();
@@ -615,10 +612,13 @@ namespace bradeto.Lib.Controls.ChemEdit
 			FireUserActionPerformedEvent();
 		}
 
-		/// <summary>Does an action, keeps its undo actions, recalculates and tells the host.</summary>
-		void PerformUserAction(IAction action)
+		/// <summary>Does actions in turn, keeps their undo actions as one step, recalculates and tells the host.</summary>
+		void PerformUserAction(params IAction[] actions)
 		{
-			undoHandler.AddUndoActions(action.Do());
+			Stack<IEnumerable<IAction>> undoStack = new Stack<IEnumerable<IAction>>();
+			foreach (IAction action in actions)
+				undoStack.Push(action.Do());
+			undoHandler.AddUndoActions(AbstractAction.FlatUndoStack(undoStack));
 			CalculateAndRefresh();
 			FireUserActionPerformedEvent();
 		}
@@ -713,7 +713,7 @@ namespace bradeto.Lib.Controls.ChemEdit
 		/// <summary>Selects every object, with the select tool.</summary>
 		public void SelectAll()
 		{
-			if (activeToolType != Tools.Tools.SelectTool)
+			if (activeTool.ToolType != Tools.Tools.SelectTool)
 				ActiveTool = Tools.Tools.SelectTool;
 			((Tools.SelectTool.SelectTool)activeTool).CreateSelection(sketch.MainDataObjectContainer);
 			this.Invalidate();
@@ -781,14 +781,8 @@ namespace bradeto.Lib.Controls.ChemEdit
 				if (propAtom != null && propAtom.AtomAtomMappingNumber != 0)
 					actions.Add(new AlterMappingNumberAction(sketch, propAtom, 0));
 			}
-			Stack<IEnumerable<IAction>> undoStack = new Stack<IEnumerable<IAction>>();
-			foreach (IAction action in actions)
-				undoStack.Push(action.Do());
-			if (undoStack.Count == 0)
-				return;
-			undoHandler.AddUndoActions(AbstractAction.FlatUndoStack(undoStack));
-			CalculateAndRefresh();
-			FireUserActionPerformedEvent();
+			if (actions.Count > 0)
+				PerformUserAction(actions.ToArray());
 		}
 
 		/// <summary>Shows the mapping of the reaction, with the mapping tool.</summary>
@@ -850,21 +844,14 @@ namespace bradeto.Lib.Controls.ChemEdit
 			activeTool.CancelOperation();
 			if (undoable)
 			{
-				List<IAction> actions = new List<IAction>();
-				actions.Add(new DeleteObjectDataEnumerationAction(sketch, new List<AbstractObjectData>(sketch.MainDataObjectContainer)));
-				actions.Add(new AddObjectDataEnumerationAction(sketch, imported.MainDataObjectContainer));
-				Stack<IEnumerable<IAction>> undoStack = new Stack<IEnumerable<IAction>>();
-				foreach (IAction action in actions)
-					undoStack.Push(action.Do());
-				undoHandler.AddUndoActions(AbstractAction.FlatUndoStack(undoStack));
+				PerformUserAction(new DeleteObjectDataEnumerationAction(sketch, new List<AbstractObjectData>(sketch.MainDataObjectContainer)),
+					new AddObjectDataEnumerationAction(sketch, imported.MainDataObjectContainer));
+				return;
 			}
-			else
-			{
-				sketch.Clear();
-				undoHandler.ClearUndoAndRedoStack();
-				sketch.MainDataObjectContainer.AddContainerContents(imported.MainDataObjectContainer);
-				undoHandler.ResetModifiedFlag();
-			}
+			sketch.Clear();
+			undoHandler.ClearUndoAndRedoStack();
+			sketch.MainDataObjectContainer.AddContainerContents(imported.MainDataObjectContainer);
+			undoHandler.ResetModifiedFlag();
 			Recalculate();
 			FireUserActionPerformedEvent();
 		}

@@ -46,13 +46,22 @@ namespace bradeto.Lib.Controls.ChemEdit.Visualization.Bonds
 		}
 
 		/// <summary>
+		/// Whether the wedge is filled.
+		/// </summary>
+		protected virtual bool Filled
+		{
+			get { return true; }
+		}
+
+		/// <summary>
 		/// Draw
 		/// </summary>
 		protected override void DrawBond()
 		{
 			Pen pen = BondPen;
 			pen.LineJoin = LineJoin.Round;
-			DrawGraphics.FillPolygon(pen.Brush, outline);
+			if (Filled)
+				DrawGraphics.FillPolygon(pen.Brush, outline);
 			DrawGraphics.DrawPolygon(pen, outline);
 			base.DrawBond ();
 		}

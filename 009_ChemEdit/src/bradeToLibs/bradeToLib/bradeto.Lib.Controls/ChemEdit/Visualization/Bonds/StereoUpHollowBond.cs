@@ -1,5 +1,3 @@
-using System.Drawing;
-using System.Drawing.Drawing2D;
 using bradeto.Lib.Controls.ChemEdit.ObjectData.Bonds;
 using bradeto.Lib.Controls.ChemEdit.Visualization.Atoms;
 
@@ -8,10 +6,8 @@ namespace bradeto.Lib.Controls.ChemEdit.Visualization.Bonds
 	/// <summary>
 	/// Representation of a hollow stereo up bond: an open wedge.
 	/// </summary>	
-	internal class StereoUpHollowBond : AbstractStereoBond
+	internal class StereoUpHollowBond : StereoUpBond
 	{
-		private PointF[] outline;		// outline of the wedge
-
 		/// <summary>
 		/// Create.
 		/// </summary>
@@ -24,37 +20,12 @@ namespace bradeto.Lib.Controls.ChemEdit.Visualization.Bonds
 		{
 		}
 
-		#region Bond adaption
 		/// <summary>
-		/// Returns BondAdaptionType.ToBond. The wide end meets the adjacent bonds.
+		/// The wedge is drawn as its outline only.
 		/// </summary>
-		protected override BondAdaptionType AdaptionType
+		protected override bool Filled
 		{
-			get	{return BondAdaptionType.ToBond;} 
+			get { return false; }
 		}
-		#endregion
-
-		#region Bond rigging
-		/// <summary>
-		/// Calculate the bond.
-		/// </summary>
-		protected override void CalculateBond()
-		{
-			base.CalculateBond ();
-
-			outline = WedgeOutline;
-		}
-
-		/// <summary>
-		/// Draw
-		/// </summary>
-		protected override void DrawBond()
-		{
-			Pen pen = BondPen;
-			pen.LineJoin = LineJoin.Round;
-			DrawGraphics.DrawPolygon(pen, outline);
-			base.DrawBond ();
-		}
-		#endregion
 	}
 }
