@@ -87,7 +87,7 @@ namespace bradeto.Lib.Drawing.DrawingHelpers
 			PointF[] gp = new PointF[2];
 			gp[0] = new PointF(0, 0);
 			gp[1] = new PointF(graphicsX, 0);
-			g.TransformPoints(CoordinateSpace.Device, CoordinateSpace.Page, gp);
+			TransformPageToDevice(g, gp);
 			float gpDist = gp[1].X - gp[0].X;
 
 			// Then use the ratio of the resolution and the unit to convert
@@ -205,7 +205,7 @@ namespace bradeto.Lib.Drawing.DrawingHelpers
 			PointF[] gp = new PointF[2];
 			gp[0] = new PointF(0, 0);
 			gp[1] = new PointF(0, graphicsY);
-			g.TransformPoints(CoordinateSpace.Device, CoordinateSpace.Page, gp);
+			TransformPageToDevice(g, gp);
 			float gpDist = gp[1].Y - gp[0].Y;
 
 			// Then use the ratio of the resolution and the unit to convert
@@ -263,7 +263,17 @@ namespace bradeto.Lib.Drawing.DrawingHelpers
 		{
 			g.TransformPoints(CoordinateSpace.Page, CoordinateSpace.Device, points);
 			if (System.Environment.OSVersion.Platform != System.PlatformID.Win32NT)
-				PixelsToPageUnits(g, points);
+				ScaleByPageUnit(g, points, true);
+		}
+
+		/// <summary>
+		/// Transforms points from page to device space, the inverse of TransformDeviceToPage.
+		/// </summary>
+		public static void TransformPageToDevice(Graphics g, PointF[] points)
+		{
+			g.TransformPoints(CoordinateSpace.Device, CoordinateSpace.Page, points);
+			if (System.Environment.OSVersion.Platform != System.PlatformID.Win32NT)
+				ScaleByPageUnit(g, points, false);
 		}
 
 		/// <summary>
@@ -275,11 +285,12 @@ namespace bradeto.Lib.Drawing.DrawingHelpers
 			if (System.Environment.OSVersion.Platform == System.PlatformID.Win32NT)
 				return measured;
 			PointF[] corners = { measured.Location, new PointF(measured.Right, measured.Bottom) };
-			PixelsToPageUnits(g, corners);
+			ScaleByPageUnit(g, corners, true);
 			return RectangleF.FromLTRB(corners[0].X, corners[0].Y, corners[1].X, corners[1].Y);
 		}
 
-		private static void PixelsToPageUnits(Graphics g, PointF[] points)
+		/// <summary>Scales pixels to page units (toPage) or page units to pixels.</summary>
+		private static void ScaleByPageUnit(Graphics g, PointF[] points, bool toPage)
 		{
 			float unitsPerInch;
 			switch (g.PageUnit)
@@ -292,8 +303,8 @@ namespace bradeto.Lib.Drawing.DrawingHelpers
 			}
 			for (int i = 0; i < points.Length; i++)
 			{
-				points[i].X *= unitsPerInch / g.DpiX;
-				points[i].Y *= unitsPerInch / g.DpiY;
+				points[i].X *= toPage ? unitsPerInch / g.DpiX : g.DpiX / unitsPerInch;
+				points[i].Y *= toPage ? unitsPerInch / g.DpiY : g.DpiY / unitsPerInch;
 			}
 		}
 	}

@@ -219,7 +219,7 @@ namespace bradeto.Lib.Controls.ChemEdit.Grids
 			calcGraphics = this.CreateGraphics();
 			calcGraphics.PageUnit = GraphicsUnit.Point;
 			System.Drawing.PointF[] p = new System.Drawing.PointF[] {new System.Drawing.PointF(0, 0), new System.Drawing.PointF(1, 1)};
-			calcGraphics.TransformPoints(CoordinateSpace.Page, CoordinateSpace.Device, p);
+			bradeto.Lib.Drawing.DrawingHelpers.UnitConverter.TransformDeviceToPage(calcGraphics, p);
 			device2Point = new TransformationF();
 			device2Point.Scale(p[1].X - p[0].X, p[1].Y - p[0].Y);
 			point2Device = device2Point.Inverse;
