@@ -1,6 +1,7 @@
 using System;
 using System.Drawing;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
 using bradeto.Lib.Controls.ChemEdit;
@@ -10,6 +11,7 @@ using bradeto.Lib.Controls.ChemEdit.Tools;
 using Xunit;
 using Editor = bradeto.Lib.Controls.ChemEdit.ChemEdit;
 using PointF = bradeto.Lib.Classes.Math.Math2D.PointF;
+using VectorF = bradeto.Lib.Classes.Math.Math2D.VectorF;
 
 // Windows Forms under Mono take one thread at a time: the test classes run one after another.
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
@@ -44,6 +46,11 @@ namespace drataTix.Tests
             Mouse(control, "OnMouseMove", MouseButtons.Left, new System.Drawing.Point((from.X + to.X) / 2, (from.Y + to.Y) / 2));
             Mouse(control, "OnMouseMove", MouseButtons.Left, to);
             Mouse(control, "OnMouseUp", MouseButtons.Left, to);
+        }
+
+        private static System.Drawing.Point Device(Editor editor, PointF p)
+        {
+            return System.Drawing.Point.Round(editor.Transform(p).DrawingPoint);
         }
 
         private static ObjectDataContainer Model(Editor editor)
@@ -142,6 +149,19 @@ namespace drataTix.Tests
         }
 
         [Fact]
+        public void FitWidthAndThePageWidthViewFillTheViewsWidth()
+        {
+            Editor editor = Shown();
+            editor.ImportString(SketchTests.Chain(3), ImportableFormats.MolFile, false);
+            // the width up to the content's right edge (and the O's label) and the paste margin
+            editor.FitWidth();
+            Assert.InRange(editor.VisibleBox.Width - Model(editor).BoundingRectangle.Right - Editor.STANDARDPASTELOCATION.X, 0, 10);
+            // File > Print's "Arrange manually"
+            editor.ViewMode = Editor.ViewModes.PageWidth;
+            Assert.Equal(210 * 72 / 25.4f, editor.VisibleBox.Width, 0);
+        }
+
+        [Fact]
         public void ScalePercentChangeIsAskedAndCanBeRefused()
         {
             Editor editor = Shown();
@@ -167,6 +187,17 @@ namespace drataTix.Tests
             Assert.Equal(before.Atoms[1].Position.X, after.Atoms[1].Position.X, 3);
             editor.Undo();
             Assert.Equal(before.Atoms[0].Position, Model(editor).Atoms[0].Position);
+
+            // a selected part (the C-O) mirrors about its own centre: the O and the middle C swap places
+            var b = before.Atoms.Select(a => a.Position).OrderBy(p => p.X).ToList();
+            editor.ActiveTool = Tools.SelectTool;
+            Drag(editor, Device(editor, b[1] + new VectorF(-8, -15)), Device(editor, b[2] + new VectorF(8, 15)));
+            editor.Flip(Editor.FlipAction.FlipHorizontal);
+            var flipped = Model(editor).Atoms.Select(a => a.Position).OrderBy(p => p.X).ToList();
+            Assert.Equal(b[0], flipped[0]);
+            Assert.Equal(b[2].X, flipped[2].X, 3);
+            Assert.Equal(b[1].Y, flipped[2].Y, 3);
+            editor.Undo();
 
             editor.PasteContainer(before, new PointF(300, 300));
             editor.Align();

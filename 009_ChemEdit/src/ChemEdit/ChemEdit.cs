@@ -287,13 +287,16 @@ namespace bradeto.Lib.Controls.ChemEdit
 			this.BoundingBox = box;
 		}
 
-		/// <summary>Sets the scale so that a width and height in points fill the view.</summary>
+		/// <summary>Sets the scale so that a width and height in points fill the view (a height of
+		/// float.MaxValue / 2 leaves the height free: the width fills the view).</summary>
 		void FitView(float width, float height)
 		{
 			if (width <= 0 || height <= 0)
 				return;
 			RectangleF visible = this.VisibleBox;
-			float factor = Math.Min(visible.Width / width, visible.Height / height);
+			float factor = visible.Width / width;
+			if (height < float.MaxValue / 2)
+				factor = Math.Min(factor, visible.Height / height);
 			this.ScalePercent = this.ScalePercent * factor;
 			this.ScrollTo(new System.Drawing.PointF(0, 0));
 		}
@@ -737,7 +740,7 @@ namespace bradeto.Lib.Controls.ChemEdit
 		/// <summary>Mirrors the selection (or, without one, the whole sketch) about its centre (undoable).</summary>
 		public void Flip(FlipAction flipAction)
 		{
-			ObjectDataContainer container = SelectionContainer ?? sketch.MainDataObjectContainer;
+			ObjectDataContainer container = SelectionContainer != null ? ((Tools.SelectTool.SelectTool)activeTool).SelectionWithoutFragments : sketch.MainDataObjectContainer;
 			if (container.IsEmpty)
 				return;
 			PointF center = container.Centroid;

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using bradeto.Lib.Controls.ChemEdit.ObjectData;
 using bradeto.Lib.Controls.ChemEdit.ObjectData.Atoms;
+using bradeto.Lib.Controls.ChemEdit.ObjectData.Bonds;
 using bradeto.Lib.Controls.ChemEdit.ObjectData.Containers;
 
 namespace bradeto.Lib.Controls.ChemEdit.Actions
@@ -9,8 +10,8 @@ namespace bradeto.Lib.Controls.ChemEdit.Actions
 	internal class DeleteObjectDataAction : AbstractAction
 	{
 		/*
-		 * Purpose: Deletes what the user deleted: an object, or a fragment with all its atoms
-		 *          (and so their bonds).
+		 * Purpose: Deletes what the user deleted: an object, a bond with its end atoms that have
+		 *          no other bond, or a fragment with all its atoms (and so their bonds).
 		 *
 		 * Undo:	Do: Removes the object(s)
 		 *			Recall: Adds them again
@@ -30,6 +31,10 @@ namespace bradeto.Lib.Controls.ChemEdit.Actions
 
 		public override IEnumerable<IAction> Do()
 		{
+			if (this.objectData is BondData)
+			{
+				return new DeleteBondDataAction(this.Target, (BondData)this.objectData).Do();
+			}
 			if (!(this.objectData is FragmentData))
 			{
 				return new RemoveObjectDataAction(this.Target, this.objectData).Do();

@@ -24,7 +24,7 @@ namespace bradeto.Lib.Controls.ChemEdit.Tools.SelectTool
 			base.Initialize (mousePos);
 			this.startPoint = mousePos;
 
-			Rectangle r = new Rectangle(this.SelectTool.Selection.BoundingRectangle);
+			Rectangle r = new Rectangle(this.SelectTool.SelectionWithoutFragments.BoundingRectangle);
 			this.orgWidth = r.Width;
 			this.orgHeight = r.Height;
 
