@@ -75,7 +75,7 @@ namespace drataTix.Tests
             typeof(Control).GetMethod("OnClick", BindingFlags).Invoke(control, new object[] { EventArgs.Empty });
         }
 
-        private static System.Collections.Generic.IEnumerable<Control> Descendants(Control control)
+        internal static System.Collections.Generic.IEnumerable<Control> Descendants(Control control)
         {
             return new[] { control }.Concat(control.Controls.OfType<Control>().SelectMany(Descendants));
         }

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
 using bradeto.app.chem.editor;
@@ -79,6 +80,34 @@ namespace drataTix.Tests
             return caption;
         }
 
+        // Runs an action, lets the user's part act on each modal dialog it shows, one after another.
+        private static void AnsweredEach(MainForm form, Action<Form> user, System.Action action)
+        {
+            Form last = null;
+            Timer timer = new Timer { Interval = 100 };
+            timer.Tick += delegate
+            {
+                foreach (Form open in Application.OpenForms)
+                {
+                    if (open != form && open != last && open.Visible && open.Modal)
+                    {
+                        last = open;
+                        user(open);
+                        return;
+                    }
+                }
+            };
+            timer.Start();
+            action();
+            timer.Stop();
+        }
+
+        // the text of a message box (Mono's message box form keeps it in a field)
+        private static string BoxText(Form box)
+        {
+            return (string)box.GetType().GetField("msgbox_text", Private)?.GetValue(box);
+        }
+
         private static string Temp(string name, string text = null)
         {
             string folder = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N"));
@@ -118,6 +147,39 @@ namespace drataTix.Tests
         }
 
         [Fact]
+        public void SaveAsWritesTheChosenTypeAndRefusesARxnfileWithoutArrowWithItsReason()
+        {
+            OnOwnThread(() =>
+            {
+                MainForm form = Started();
+                form.OpenFileInternal(Temp("ethanol.mol", SketchTests.Chain(2)));
+                string x = Path.Combine(Path.GetDirectoryName(Temp("x")), "x");
+                List<string> shown = new List<string>();
+                foreach (string type in new[] { "MDL molfile", "MDL rxnfile" })
+                {
+                    AnsweredEach(form, dialog =>
+                    {
+                        shown.Add(BoxText(dialog) ?? dialog.Text);
+                        List<ComboBox> boxes = AppJobsTests.Descendants(dialog).OfType<ComboBox>().ToList();
+                        ComboBox types = boxes.Find(c => c.Items.Contains(type));
+                        if (types == null)
+                        {
+                            dialog.DialogResult = DialogResult.OK;
+                            return;
+                        }
+                        types.SelectedItem = type;
+                        boxes.Find(c => c.DropDownStyle == ComboBoxStyle.DropDown).Text = x;
+                        ((Button)dialog.AcceptButton).PerformClick();
+                    }, Field<ToolStripMenuItem>(form, "menuSaveAs").PerformClick);
+                }
+                Assert.Equal(new[] { "Save Sketch As", "Save Sketch As", "The sketch cannot be saved as a rxnfile: a reaction needs exactly one arrow." }, shown);
+                Assert.True(File.Exists(x + ".mol"));
+                Assert.False(File.Exists(x + ".rxn"));
+                form.Close();
+            });
+        }
+
+        [Fact]
         public void NewAsksAboutUnsavedChangesThenClears()
         {
             OnOwnThread(() =>
@@ -149,6 +211,10 @@ namespace drataTix.Tests
                 string malformed = Answered(form, DialogResult.OK, () => form.OpenFileInternal(Temp("bad.mol", "\n\n\n  x  y  0  0\nnot a molfile\n")));
                 Assert.Equal(GlobalStrings.ApplicationName, missing);
                 Assert.Equal(GlobalStrings.ApplicationName, malformed);
+                // a sketch file without a structure: the box gives the cause, not the wrapping ImportException
+                string reason = null;
+                AnsweredEach(form, box => { reason = BoxText(box); box.DialogResult = DialogResult.OK; }, () => form.OpenFileInternal(Temp("empty.ecsk", "no structure")));
+                Assert.EndsWith(Record.Exception(() => new System.Xml.XmlDocument().LoadXml("no structure")).Message, reason);
                 Assert.Equal("C2H6O", Formula(editor));
                 form.Close();
             });

@@ -146,7 +146,7 @@ namespace bradeto.app.chem.editor
             }
             catch (Exception e)
             {
-                Messages.ShowError("Error.CouldNotOpen", e, FileName);
+                Messages.ShowError("Error.CouldNotOpen", e.InnerException ?? e, FileName);
                 return;
             }
 
@@ -169,7 +169,7 @@ namespace bradeto.app.chem.editor
             }
             catch (Exception e)
             {
-                Messages.ShowError("Error.CouldNotOpen", e, file.FileName);
+                Messages.ShowError("Error.CouldNotOpen", e.InnerException ?? e, file.FileName);
             }
         }
 
