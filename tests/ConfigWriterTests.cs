@@ -54,6 +54,14 @@ namespace drataTix.Tests
         }
 
         [Fact]
+        public void KeepsAnUrlHoldingEquals()
+        {
+            Run("/URL=http://localhost/ecl/?db=main /AUTOLOGIN=1");
+
+            Assert.Equal("Service=http://localhost/ecl/?db=main", File.ReadAllLines(ini)[1]);
+        }
+
+        [Fact]
         public void NeedLoginOnlyWithAutoLoginOne()
         {
             Run("/URL=http://localhost/ /AUTOLOGIN=0");

@@ -81,7 +81,7 @@ namespace bradeto.App.ecl.ConfigurationWriter
             
             foreach (string param in Params)
             {
-                string[] p = param.Split('=');
+                string[] p = param.Split(new char[] { '=' }, 2);
 
                 if (p.Length == 2)
                 {
