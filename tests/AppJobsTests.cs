@@ -81,6 +81,27 @@ namespace drataTix.Tests
         }
 
         [Fact]
+        public void SettingsLeftUnchangedKeepPrintLandscapeQueryFeaturesAndLocation()
+        {
+            OnOwnThread(() =>
+            {
+                MainForm form = Started();
+                AppSettings.Instance.PrintLandscape = true;
+                AppSettings.Instance.QueryFeatures = false;
+                AppSettings.Instance.Location = new Point(12, 34);
+
+                Answered(form, DialogResult.OK, Field<ToolStripMenuItem>(form, "menuSettings").PerformClick);
+
+                Assert.True(AppSettings.Instance.PrintLandscape);
+                Assert.False(AppSettings.Instance.QueryFeatures);
+                Assert.Equal(new Point(12, 34), AppSettings.Instance.Location);
+                AppSettings.Instance.PrintLandscape = false;
+                AppSettings.Instance.QueryFeatures = true;
+                form.Close();
+            });
+        }
+
+        [Fact]
         public void SettingsWithAnotherHydrogenDisplayChangeWhatTheEditorShows()
         {
             OnOwnThread(() =>

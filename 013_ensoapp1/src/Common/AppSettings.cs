@@ -879,14 +879,17 @@ namespace bradeto.app.chem.editor
             retVal.SilentTemplateSelect = this.silentTemplateSelect;
             retVal.Height = this.Height;
             retVal.Width = this.Width;
+            retVal.Location = this.Location;
             retVal.WindowState = this.WindowState;
             retVal.LastScaleFactor = LastScaleFactor;
+            retVal.QueryFeatures = QueryFeatures;
             retVal.IsAccordDraw = IsAccordDraw;
             retVal.PropertyPanelDock = PropertyPanelDock;
             retVal.PrinterName = PrinterName;
             retVal.PaperSize = PaperSize;
             retVal.PaperSource = PaperSource;
             retVal.PrintMargins = PrintMargins;
+            retVal.PrintLandscape = PrintLandscape;
             retVal.PropertyDialogSize = PropertyDialogSize;
             retVal.PropertyDialogPosition = PropertyDialogPosition;
 
