@@ -54,6 +54,8 @@ namespace drataTix.Tests
 
                 PropertyGrid grid = Field<PropertyGrid>(form, "propertyGrid");
                 Assert.True(grid.Visible);
+                // shown after the select tool's "No Items", the grid starts below the panel's toolbar
+                Assert.Equal(Field<ToolStrip>(form, "toolStripPropertyGrid").Bottom, grid.Top);
                 PropertyBag bag = Assert.IsType<PropertyBag>(Assert.Single(grid.SelectedObjects));
                 Assert.IsAssignableFrom<AbstractAtomBaseData>(bag.BaseObject);
 

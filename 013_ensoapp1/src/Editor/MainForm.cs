@@ -351,8 +351,8 @@ namespace bradeto.app.chem.editor
 
             propertyGrid.ExpandAllGridItems();
             AddPanelProperties(false);
-            AddPropertyGrid(true);
             SetupPanelToolbar(true);
+            AddPropertyGrid(true);
         }
 
         /// <summary>The part of the side panel under its title and toolbar.</summary>

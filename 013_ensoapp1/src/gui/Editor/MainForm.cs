@@ -563,8 +563,8 @@ namespace bradeto.app.chem.editor
 
             propertyGrid.ExpandAllGridItems();
             AddPanelProperties(false);
-            AddPropertyGrid(true);
             SetupPanelToolbar(true);
+            AddPropertyGrid(true);
         }
 
         private void ShowNoPropertiesAvailable()
