@@ -546,7 +546,8 @@ namespace bradeto.Lib.Controls.ChemEdit
 		protected override void OnLostFocus(EventArgs e)
 		{
 			base.OnLostFocus(e);
-			activeTool.FocusLost();
+			if (!this.ContainsFocus)	// not when it moves into the tool's own box (text, atom typing)
+				activeTool.FocusLost();
 		}
 
 		protected override bool IsInputKey(Keys keyData)

@@ -58,6 +58,12 @@ namespace bradeto.Lib.Controls
     // ------------------------------------------------------------------
     protected override void WndProc( ref Message m )
     {
+      if( Environment.OSVersion.Platform != PlatformID.Win32NT ) // user32's window DC: Windows only, the managed box paints itself
+      {
+        base.WndProc( ref m );
+        return;
+      }
+
       IntPtr    pWinDC = WinAPI.GetWindowDC( this.Handle );
       Graphics  gdc    = Graphics.FromHdc( pWinDC );
       

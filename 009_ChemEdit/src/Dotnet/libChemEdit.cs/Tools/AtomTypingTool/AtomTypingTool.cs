@@ -780,20 +780,27 @@ namespace bradeto.Lib.Controls.ChemEdit.Tools.AtomTypingTool
 
       // translate key --------------------------------------------
       //
-      uint vk = WinAPI.MapVirtualKey((uint)Key, 0U);
-      IntPtr KeyboardState = IntPtr.Zero;
       StringBuilder Result = new StringBuilder(1);
+      if (Environment.OSVersion.Platform == PlatformID.Win32NT)
+      {
+        uint vk = WinAPI.MapVirtualKey((uint)Key, 0U);
+        IntPtr KeyboardState = IntPtr.Zero;
 
-      try
-      {
-        KeyboardState = Marshal.AllocHGlobal(256);
-        WinAPI.GetKeyboardState(KeyboardState);
-        WinAPI.ToAscii((uint)Key, vk, KeyboardState, Result, 0U);
+        try
+        {
+          KeyboardState = Marshal.AllocHGlobal(256);
+          WinAPI.GetKeyboardState(KeyboardState);
+          WinAPI.ToAscii((uint)Key, vk, KeyboardState, Result, 0U);
+        }
+        finally
+        {
+          if (KeyboardState != IntPtr.Zero)
+            Marshal.FreeHGlobal(KeyboardState);
+        }
       }
-      finally
+      else if (Key >= Keys.D0 && Key <= Keys.Z) // user32's keyboard translation is Windows only: a digit or letter, lower case without Shift
       {
-        if (KeyboardState != IntPtr.Zero)
-          Marshal.FreeHGlobal(KeyboardState);
+        Result.Append((Control.ModifierKeys & Keys.Shift) == Keys.Shift ? (char)Key : char.ToLowerInvariant((char)Key));
       }
 
       //
@@ -866,8 +873,12 @@ namespace bradeto.Lib.Controls.ChemEdit.Tools.AtomTypingTool
         KeyToTest -= (int)Keys.Shift;
       }
 
-      uint KeybLayout = bradeto.Lib.Classes.Windows.WinAPI.GetKeyboardLayout(bradeto.Lib.Classes.Windows.WinAPI.GetCurrentThreadId());
-      uint KeyCode = bradeto.Lib.Classes.Windows.WinAPI.MapVirtualKeyEx((UInt32)KeyToTest, 0U, KeybLayout);
+      uint KeyCode = (uint)KeyToTest; // off Windows every key the window system reports is on the keyboard
+      if (Environment.OSVersion.Platform == PlatformID.Win32NT)
+      {
+        uint KeybLayout = bradeto.Lib.Classes.Windows.WinAPI.GetKeyboardLayout(bradeto.Lib.Classes.Windows.WinAPI.GetCurrentThreadId());
+        KeyCode = bradeto.Lib.Classes.Windows.WinAPI.MapVirtualKeyEx((UInt32)KeyToTest, 0U, KeybLayout);
+      }
 
       e.AcceptKey = KeyCode != 0;
     }

@@ -60,7 +60,9 @@ namespace bradeto.Lib.Controls.ChemEdit.Grids
 			templates.Clear();
 			if (templatePath.Length > 0 && Directory.Exists(templatePath))
 			{
-				foreach (string file in Directory.GetFiles(templatePath, "*.ecsk"))
+				string[] files = Directory.GetFiles(templatePath, "*.ecsk");
+				Array.Sort(files, StringComparer.OrdinalIgnoreCase);	// by name, as Windows lists a folder
+				foreach (string file in files)
 				{
 					Sketch template = new Sketch(defaultSketchConfiguration);
 					try
@@ -216,7 +218,7 @@ namespace bradeto.Lib.Controls.ChemEdit.Grids
 
 		void SetupCalcGraphics()
 		{
-			calcGraphics = this.CreateGraphics();
+			calcGraphics = Graphics.FromHwnd(IntPtr.Zero);	// the screen's: the control's own would make its window before it has a parent (under Mono it then never shows)
 			calcGraphics.PageUnit = GraphicsUnit.Point;
 			System.Drawing.PointF[] p = new System.Drawing.PointF[] {new System.Drawing.PointF(0, 0), new System.Drawing.PointF(1, 1)};
 			bradeto.Lib.Drawing.DrawingHelpers.UnitConverter.TransformDeviceToPage(calcGraphics, p);

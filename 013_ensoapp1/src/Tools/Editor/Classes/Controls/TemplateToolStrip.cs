@@ -187,7 +187,9 @@ namespace bradeto.app.chem.editor
 
         private FileInfo[] getFiles()
         {
-            return di.GetFiles("*.ecsk");
+            FileInfo[] files = di.GetFiles("*.ecsk");
+            Array.Sort(files, delegate(FileInfo a, FileInfo b) { return StringComparer.OrdinalIgnoreCase.Compare(a.Name, b.Name); }); // by name, as Windows lists a folder
+            return files;
         }
 
 

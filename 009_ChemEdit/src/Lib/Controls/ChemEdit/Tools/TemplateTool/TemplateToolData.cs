@@ -67,11 +67,11 @@ namespace bradeto.Lib.Controls.ChemEdit.Tools.TemplateTool
       {
       get
         {
-        return (ObjectDataContainer)template.Clone();
+        return (template == null) ? null : (ObjectDataContainer)template.Clone();
         }
       set
         {
-        template=(ObjectDataContainer)value.Clone();
+        template=(value == null) ? null : (ObjectDataContainer)value.Clone();
         }
       }
     }

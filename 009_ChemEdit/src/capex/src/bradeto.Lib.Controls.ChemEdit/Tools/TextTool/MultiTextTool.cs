@@ -140,7 +140,9 @@ namespace bradeto.Lib.Controls.ChemEdit.Tools.TextTool
 
         private void AdjustTextBoxHeight()
         {
-            int LINES = bradeto.Lib.Classes.Windows.WinAPI.SendMessage(textBox.Handle, EM_GETLINECOUNT, IntPtr.Zero, IntPtr.Zero);
+            int LINES = (Environment.OSVersion.Platform == PlatformID.Win32NT)
+                ? bradeto.Lib.Classes.Windows.WinAPI.SendMessage(textBox.Handle, EM_GETLINECOUNT, IntPtr.Zero, IntPtr.Zero)
+                : textBox.GetLineFromCharIndex(textBox.TextLength) + 1;    // Mono's box answers no edit messages
 
             System.Drawing.Graphics GFX = System.Drawing.Graphics.FromHwnd(textBox.Handle);
             var FONT = textBox.Font;
