@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Drawing;
 using System.IO;
 using System.Linq;
@@ -10,6 +11,7 @@ using bradeto.Lib.Controls.ChemEdit.Grids;
 using bradeto.Lib.Controls.ChemEdit.ObjectData.Atoms;
 using bradeto.Lib.Controls.ChemEdit.ObjectData.Containers;
 using bradeto.Lib.Controls.ChemEdit.Tools;
+using bradeto.Lib.Controls.ChemEdit.Tools.TemplateTool;
 using Xunit;
 using static drataTix.Tests.MainFormTests;
 using Editor = bradeto.Lib.Controls.ChemEdit.ChemEdit;
@@ -114,6 +116,61 @@ namespace drataTix.Tests
             return picture;
         }
 
+
+        [Fact]
+        public void TemplatesAreListedByNameAndAClearedSelectionClearsTheTemplateTool()
+        {
+            OnOwnThread(() =>
+            {
+                MainForm.InitSettingsAndLanguage(false);
+                string[] folders = new[] { "A", "B" }.Select(n => Path.Combine(AppSettings.Instance.PrivateTemplates, "Test" + n + Guid.NewGuid().ToString("N"))).ToArray();
+                foreach (int carbons in new[] { 4, 2, 3, 1 })   // written out of the names' order
+                {
+                    string folder = folders[carbons == 1 ? 1 : 0];
+                    Directory.CreateDirectory(folder);
+                    Sketch template = SketchTests.Open(SketchTests.Chain(carbons));
+                    template.SetFirstText("C" + carbons);
+                    template.Save(Path.Combine(folder, "0" + carbons + "-C" + carbons + ".ecsk"), ExportableFormats.jalviMexSketch);
+                }
+                try
+                {
+                    MainForm form = Started();
+                    Editor editor = Field<Editor>(form, "chemEdit");
+                    TemplateGrid grid = Field<TemplateGrid>(form, "templateGrid");
+                    ToolStrip first = TemplateToolStrip.GetTemplateToolStrip(folders[0]);
+                    Assert.Equal(new[] { "02-C2.ecsk", "03-C3.ecsk", "04-C4.ecsk" }, first.Items.Cast<TemplateToolStripButton>().Select(b => Path.GetFileName(b.Filename)));
+                    first.Items[1].PerformClick();
+                    Assert.Equal(Path.Combine(folders[0], "03-C3.ecsk"), grid.GetFileName(grid.SelectedCellIndex));
+                    Assert.Equal("C3H8O", Sketch.GetFormula(((TemplateToolData)editor.ActiveToolData).Template));
+
+                    // the other folder's toolbar: the grid's selection clears, then its template is picked
+                    TemplateToolStrip.GetTemplateToolStrip(folders[1]).Items[0].PerformClick();
+                    Assert.Equal("CH4O", Sketch.GetFormula(((TemplateToolData)editor.ActiveToolData).Template));
+
+                    // deleting the selected template: one question (no error after it), the tool keeps no template
+                    HashSet<Form> dialogs = new HashSet<Form>();
+                    Timer answer = new Timer { Interval = 100 };
+                    answer.Tick += delegate
+                    {
+                        foreach (Form open in Application.OpenForms.Cast<Form>().ToArray())
+                            if (open != form && open.Visible && open.Modal && dialogs.Add(open))
+                                open.DialogResult = DialogResult.Yes;
+                    };
+                    answer.Start();
+                    Field<ToolStripMenuItem>(form, "deleteTemplateToolStripMenuItem").PerformClick();
+                    answer.Stop();
+                    Assert.Single(dialogs);
+                    Assert.False(File.Exists(Path.Combine(folders[1], "01-C1.ecsk")));
+                    Assert.Null(((TemplateToolData)editor.ActiveToolData).Template);
+                    form.Close();
+                }
+                finally
+                {
+                    foreach (string folder in folders)
+                        Directory.Delete(folder, true);
+                }
+            });
+        }
 
         [Fact]
         public void TemplateAddedToAFolderIsListedInTheGridAndPlacedOnTheCanvas()

@@ -1,6 +1,7 @@
 using System;
 using System.Drawing;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
 using bradeto.Lib.Controls.ChemEdit;
@@ -98,6 +99,47 @@ namespace drataTix.Tests
             Assert.Single(Model(editor).Atoms);
             Assert.True(undoChanges >= 2);
             Assert.True(redoChanges >= 1);
+        }
+
+        [Fact]
+        public void TypingOverAnAtomRetypesItOnReturnAndEscapeLeavesIt()
+        {
+            Editor editor = Shown();
+            editor.ImportString(SketchTests.Chain(2), ImportableFormats.MolFile, false);
+            foreach (Keys end in new[] { Keys.Escape, Keys.Return })
+            {
+                PointF oxygen = editor.Transform(Model(editor).Atoms.OrderBy(a => a.Position.X).Last().Position);
+                Mouse(editor, "OnMouseMove", MouseButtons.None, new System.Drawing.Point((int)oxygen.X, (int)oxygen.Y));
+                typeof(Editor).GetMethod("OnKeyDown", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(editor, new object[] { new KeyEventArgs(Keys.N) });
+                ComboBox box = editor.Controls.OfType<ComboBox>().Single(c => c.Visible);
+                Assert.Equal("n", box.Text, ignoreCase: true);
+                box.Text = "Cl";
+                typeof(Control).GetMethod("OnKeyDown", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(box, new object[] { new KeyEventArgs(end) });
+                Assert.Equal(end == Keys.Escape ? "C2H6O" : "C2H5Cl", Sketch.GetFormula(Model(editor)));
+            }
+        }
+
+        [Fact]
+        public void TextToolKeepsItsBoxOpenAndEditsATextAgain()
+        {
+            Editor editor = Shown();
+            editor.ActiveTool = Tools.TextTool;
+            System.Drawing.Point away = new System.Drawing.Point(500, 350);
+            Drag(editor, new System.Drawing.Point(100, 100), new System.Drawing.Point(100, 100));
+            TextBox box = editor.Controls.OfType<TextBox>().Single();
+            Assert.True(box.Visible);       // the focus moved into the tool's own box: editing goes on
+            // no window manager under Xvfb, so no active window for SendKeys: typed as the keys would
+            box.AppendText("Hello");
+            Assert.True(box.Height >= box.PreferredHeight);     // one line high at least
+            Drag(editor, away, away);
+            Drag(editor, new System.Drawing.Point(110, 106), new System.Drawing.Point(110, 106));
+            Assert.True(box.Visible);
+            box.AppendText(" World");
+            Drag(editor, away, away);
+            // an empty box adds nothing
+            Drag(editor, new System.Drawing.Point(100, 250), new System.Drawing.Point(100, 250));
+            Drag(editor, away, away);
+            Assert.Equal("Hello World", Model(editor).Texts.Single().Text);
         }
 
         [Fact]

@@ -1,7 +1,6 @@
 using System;
 using System.Drawing;
 using System.IO;
-using System.Linq;
 using System.Windows.Forms;
 using bradeto.Lib.Controls.ChemEdit;
 using bradeto.Lib.Controls.ChemEdit.Grids;
@@ -58,7 +57,7 @@ namespace drataTix.Tests
             grid.TemplatePath = folder;
 
             Assert.Equal(2, grid.CellCount);
-            Assert.Equal(new[] { butanol, ethanol }, new[] { grid.GetFileName(0), grid.GetFileName(1) }.OrderBy(f => f));
+            Assert.Equal(new[] { butanol, ethanol }, new[] { grid.GetFileName(0), grid.GetFileName(1) });     // by name
             Assert.Null(grid.GetFileName(2));
             Assert.Equal(-1, grid.SelectedCellIndex);
             Assert.Null(grid.SelectedTemplate);
