@@ -142,7 +142,7 @@ namespace bradeto.Lib.Controls.ChemEdit.Tools.TextTool
         {
             int LINES = (Environment.OSVersion.Platform == PlatformID.Win32NT)
                 ? bradeto.Lib.Classes.Windows.WinAPI.SendMessage(textBox.Handle, EM_GETLINECOUNT, IntPtr.Zero, IntPtr.Zero)
-                : textBox.GetLineFromCharIndex(textBox.TextLength) + 1;    // Mono's box answers no edit messages
+                : textBox.GetLineFromCharIndex(textBox.TextLength) + 1;    // Mono's box answers EM_GETLINECOUNT with 0
 
             System.Drawing.Graphics GFX = System.Drawing.Graphics.FromHwnd(textBox.Handle);
             var FONT = textBox.Font;
