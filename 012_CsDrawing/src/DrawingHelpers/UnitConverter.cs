@@ -289,6 +289,19 @@ namespace bradeto.Lib.Drawing.DrawingHelpers
 			return RectangleF.FromLTRB(corners[0].X, corners[0].Y, corners[1].X, corners[1].Y);
 		}
 
+		/// <summary>
+		/// Where g.DrawString is given a text that stands at place (in page units). libgdiplus (Mono
+		/// off Windows) draws text there without the page unit (lines get it); there it is scaled here.
+		/// </summary>
+		public static RectangleF PageToTextPlace(Graphics g, RectangleF place)
+		{
+			if (System.Environment.OSVersion.Platform == System.PlatformID.Win32NT)
+				return place;
+			PointF[] corners = { place.Location, new PointF(place.Right, place.Bottom) };
+			ScaleByPageUnit(g, corners, false);
+			return RectangleF.FromLTRB(corners[0].X, corners[0].Y, corners[1].X, corners[1].Y);
+		}
+
 		/// <summary>Scales pixels to page units (toPage) or page units to pixels.</summary>
 		private static void ScaleByPageUnit(Graphics g, PointF[] points, bool toPage)
 		{

@@ -6,9 +6,9 @@ namespace bradeto.Lib.Controls.ChemEdit.Configurations
 	public enum EditorStyles
 	{
 		Default,
+		ChemDraw = Default,
 		AccordDraw,
 		ISIS,
-		ChemDraw,
 		Alamut
 	}
 }

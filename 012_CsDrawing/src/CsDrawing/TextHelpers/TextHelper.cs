@@ -460,7 +460,7 @@ namespace bradeto.Lib.Drawing.TextHelpers {
                 this.font = font;
                 Calculate();
             }
-            g.DrawString(text, font, brush, posInfo.pos);
+            g.DrawString(text, font, brush, UnitConverter.PageToTextPlace(g, new RectangleF(posInfo.pos, SizeF.Empty)).Location);
         }
 
 
@@ -566,7 +566,10 @@ namespace bradeto.Lib.Drawing.TextHelpers {
                 return;
             }
 
-            g.DrawString(text, font, brush, posInfo.BoundingRectangleF, format);
+            RectangleF place = UnitConverter.PageToTextPlace(g, targetRect);
+            if ( place != targetRect ) // libgdiplus clips at the place with the page unit: the text is not clipped there
+                format.FormatFlags |= StringFormatFlags.NoClip;
+            g.DrawString(text, font, brush, place, format);
         }
 
 
@@ -599,7 +602,10 @@ namespace bradeto.Lib.Drawing.TextHelpers {
                 w = (int)Math.Round(width);
             }
 
-            SizeF stringSize = g.MeasureString(text, font, w, format);
+            // libgdiplus (Mono off Windows) wraps and measures in pixels: the width and the measure are converted
+            if ( w < int.MaxValue )
+                w = (int)Math.Round(UnitConverter.PageToTextPlace(g, new RectangleF(0, 0, w, 0)).Width);
+            SizeF stringSize = UnitConverter.MeasuredToPage(g, new RectangleF(PointF.Empty, g.MeasureString(text, font, w, format))).Size;
             if ( w == 0 )
                 stringSize.Width = 0;
 
