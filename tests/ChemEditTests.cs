@@ -194,9 +194,10 @@ namespace drataTix.Tests
         {
             Editor editor = Shown();
             editor.ImportString(SketchTests.Chain(3), ImportableFormats.MolFile, false);
-            // the width up to the content's right edge (and the O's label) and the paste margin
+            // the width up to the drawn content's right edge (the OH label's) and the paste margin
             editor.FitWidth();
-            Assert.InRange(editor.VisibleBox.Width - Model(editor).BoundingRectangle.Right - Editor.STANDARDPASTELOCATION.X, 0, 10);
+            Sketch sketch = (Sketch)typeof(Editor).GetField("sketch", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(editor);
+            Assert.Equal(sketch.BoundingRectangle.Right + Editor.STANDARDPASTELOCATION.X, editor.VisibleBox.Width, 0);
             // File > Print's "Arrange manually"
             editor.ViewMode = Editor.ViewModes.PageWidth;
             Assert.Equal(210 * 72 / 25.4f, editor.VisibleBox.Width, 0);

@@ -79,6 +79,7 @@ namespace drataTix.Tests
             Assert.Equal(3, bracket.RepeatCount);
             Assert.Equal(new PointF(15, 5), bracket.BottomRight);
             Assert.Equal("ethyl", read.GetFirstText());
+            Assert.Equal(System.Drawing.Color.Black.ToArgb(), read.Texts.Single().Color.ToArgb()); // the background colour stays the background's
             Assert.Equal(new PointF(50, 0), read.Arrows.Single().HeadPosition);
             Assert.Equal(new PointF(-10, 0), read.Plusses.Single().Position);
         }

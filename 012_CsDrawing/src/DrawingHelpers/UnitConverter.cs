@@ -282,11 +282,7 @@ namespace bradeto.Lib.Drawing.DrawingHelpers
 		/// </summary>
 		public static RectangleF MeasuredToPage(Graphics g, RectangleF measured)
 		{
-			if (System.Environment.OSVersion.Platform == System.PlatformID.Win32NT)
-				return measured;
-			PointF[] corners = { measured.Location, new PointF(measured.Right, measured.Bottom) };
-			ScaleByPageUnit(g, corners, true);
-			return RectangleF.FromLTRB(corners[0].X, corners[0].Y, corners[1].X, corners[1].Y);
+			return TextRectangleByPageUnit(g, measured, true);
 		}
 
 		/// <summary>
@@ -295,10 +291,16 @@ namespace bradeto.Lib.Drawing.DrawingHelpers
 		/// </summary>
 		public static RectangleF PageToTextPlace(Graphics g, RectangleF place)
 		{
+			return TextRectangleByPageUnit(g, place, false);
+		}
+
+		/// <summary>A text's rectangle scaled to page units (toPage) or to pixels, off Windows only.</summary>
+		private static RectangleF TextRectangleByPageUnit(Graphics g, RectangleF rectangle, bool toPage)
+		{
 			if (System.Environment.OSVersion.Platform == System.PlatformID.Win32NT)
-				return place;
-			PointF[] corners = { place.Location, new PointF(place.Right, place.Bottom) };
-			ScaleByPageUnit(g, corners, false);
+				return rectangle;
+			PointF[] corners = { rectangle.Location, new PointF(rectangle.Right, rectangle.Bottom) };
+			ScaleByPageUnit(g, corners, toPage);
 			return RectangleF.FromLTRB(corners[0].X, corners[0].Y, corners[1].X, corners[1].Y);
 		}
 

@@ -114,7 +114,7 @@ namespace bradeto.Lib.Controls.ChemEdit.DataTransfer.bradetoXML.Import.V2.Texts
 			XmlElement colorElement = GetChildElement(element, Identifiers.MultiTextData.BackgroundColor);
 			if (colorElement != null)
 			{
-				multiTextData.Color = CommonTypesReader.ReadColor(colorElement);
+				multiTextData.BackgroundColor = CommonTypesReader.ReadColor(colorElement);
 			}
 
 
