@@ -99,6 +99,22 @@ namespace bradeto.Lib.Classes.Properties
 				get { return Translate(PropertyTranslateType.PropertyDescription, base.Description); }
 			}
 
+			/// <summary>
+			/// The category. Mono's property grid puts a property under the grid item named as its
+			/// category, which is the property itself where one is named so (PSEAtomData.Atom in "Atom"),
+			/// and then shows neither: off Windows such a category ends in a space, which the eye does not see.
+			/// </summary>
+			public override string Category
+			{
+				get
+				{
+					string category = base.Category;
+					if (Environment.OSVersion.Platform != PlatformID.Win32NT && bag.Shows(category))
+						return category + " ";
+					return category;
+				}
+			}
+
 			public override Type ComponentType
 			{
 				get { return item.BaseObject.GetType(); }
@@ -268,6 +284,17 @@ namespace bradeto.Lib.Classes.Properties
 				if (Holds(property))
 					properties.Add(new PropertySpec(obj, property));
 			}
+		}
+
+		// whether a property shown is named so
+		private bool Shows(string displayName)
+		{
+			foreach (PropertySpec spec in properties)
+			{
+				if (spec.getDescriptor(this).DisplayName == displayName)
+					return true;
+			}
+			return false;
 		}
 
 		private bool Holds(PropertyInfo property)

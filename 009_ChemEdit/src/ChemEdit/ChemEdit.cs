@@ -814,6 +814,22 @@ namespace bradeto.Lib.Controls.ChemEdit
 			OnSelectionChanged();
 		}
 
+		/// <summary>
+		/// Puts the changes made to a selection's items into the sketch as one undoable step, keeping
+		/// the atom-atom mapping numbers consistent; a number refused is told through ShowMessage.
+		/// </summary>
+		public void ApplyChanges(Selection selection)
+		{
+			PerformUserAction(new AlterSelectionObjectDataAction(sketch, selection, OnShowMessage));
+			OnSelectionChanged();
+		}
+
+		void OnShowMessage(object sender, string message)
+		{
+			if (ShowMessage != null)
+				ShowMessage(this, message);
+		}
+
 		public void CopyObjectDataItem(ObjectDataItem item)
 		{
 			ObjectDataContainer container = new ObjectDataContainer();

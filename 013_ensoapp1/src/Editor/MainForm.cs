@@ -459,18 +459,9 @@ namespace bradeto.app.chem.editor
         /// </summary>
         private void propertyGrid_ValueChanged(object s, PropertyValueChangedEventArgs e)
         {
+            // applying the changes, as one step, tells of a new selection, which is shown anew
             if (this.SelectionShown)
-            {
-                // applying a change tells of a new selection, which is shown anew
-                List<ObjectDataItem> changed = new List<ObjectDataItem>();
-                foreach (ObjectDataItem item in this.selection)
-                {
-                    if (item.Changed)
-                        changed.Add(item);
-                }
-                foreach (ObjectDataItem item in changed)
-                    this.chemEdit.ApplyChanges(item);
-            }
+                this.chemEdit.ApplyChanges(this.selection);
             this.chemEdit.Focus();
         }
 

@@ -140,7 +140,7 @@ namespace bradeto.Lib.Classes.Properties
 				else
 				{
 					Array arrValues = Enum.GetValues (enumType);
-					value = assoc[SelectedIndex];
+					value = Enum.ToObject (enumType, assoc[SelectedIndex]);
 				}
 
 				edSvc.CloseDropDown ();
