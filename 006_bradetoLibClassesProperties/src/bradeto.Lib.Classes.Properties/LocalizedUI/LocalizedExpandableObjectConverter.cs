@@ -43,6 +43,25 @@ namespace bradeto.Lib.Classes.Properties
 			return ("");
 		}
 
+		/// <summary>
+		/// Mono's property grid lets the subproperties of a value made anew by CreateInstance be
+		/// changed only where the value itself takes a text: off Windows it takes one, and keeps
+		/// the value as it is.
+		/// </summary>
+		public override bool CanConvertFrom(ITypeDescriptorContext context, Type sourceType)
+		{
+			if (sourceType == typeof (string) && Environment.OSVersion.Platform != PlatformID.Win32NT)
+				return true;
+			return base.CanConvertFrom (context, sourceType);
+		}
+
+		public override object ConvertFrom(ITypeDescriptorContext context, CultureInfo culture, Object value)
+		{
+			if (value is string && Environment.OSVersion.Platform != PlatformID.Win32NT)
+				return context.PropertyDescriptor.GetValue (context.Instance);
+			return base.ConvertFrom (context, culture, value);
+		}
+
 
 
 		/// <summary>
