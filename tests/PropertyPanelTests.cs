@@ -1,13 +1,20 @@
 using System;
+using System.Collections.Generic;
 using System.ComponentModel;
+using System.Drawing.Design;
 using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
+using System.Windows.Forms.Design;
 using bradeto.app.chem.editor;
 using bradeto.Lib.Classes.Properties;
+using bradeto.Lib.Controls.ChemEdit;
 using bradeto.Lib.Controls.ChemEdit.ObjectData.Atoms;
+using bradeto.Lib.Controls.ChemEdit.ObjectData.Bonds;
+using bradeto.Lib.Controls.ChemEdit.ObjectData.Brackets;
 using bradeto.Lib.Controls.ChemEdit.Tools;
+using bradeto.Lib.Controls.ChemEdit.Tools.BracketTool;
 using Xunit;
 using static drataTix.Tests.MainFormTests;
 using Editor = bradeto.Lib.Controls.ChemEdit.ChemEdit;
@@ -79,6 +86,195 @@ namespace drataTix.Tests
                     panel.PerformClick();
                 editor.ResetModifiedFlag();
                 form.Close();
+            });
+        }
+
+        // the main window showing a sketch, with the side panel shown and the select tool active
+        private static MainForm Opened(string text, string extension, out Editor editor, out bool panelShown)
+        {
+            MainForm form = Started();
+            editor = Field<Editor>(form, "chemEdit");
+            string file = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + extension);
+            File.WriteAllText(file, text);
+            form.OpenFileInternal(file);
+            File.Delete(file);
+            panelShown = AppSettings.Instance.PropertyPanelVisible;
+            if (!panelShown)
+                Field<ToolStripButton>(form, "toolBtnProperty").PerformClick();
+            Field<ToolStripButton>(form, "toolBtnSelectTool").PerformClick();
+            return form;
+        }
+
+        // closes the window unasked, leaving the panel as it was
+        private static void Close(MainForm form, Editor editor, bool panelShown)
+        {
+            if (!panelShown)
+                Field<ToolStripButton>(form, "toolBtnProperty").PerformClick();
+            editor.ResetModifiedFlag();
+            form.Close();
+        }
+
+        // a click with the active tool at a point of the sketch
+        private static void ClickAt(Editor editor, bradeto.Lib.Classes.Math.Math2D.PointF at)
+        {
+            var origin = editor.UnTransform(0, 0);
+            var unit = editor.UnTransform(100, 100);
+            System.Drawing.Point p = new System.Drawing.Point(
+                (int)Math.Round((at.X - origin.X) * 100 / (unit.X - origin.X)),
+                (int)Math.Round((at.Y - origin.Y) * 100 / (unit.Y - origin.Y)));
+            ChemEditTests.Mouse(editor, "OnMouseMove", MouseButtons.None, p);
+            ChemEditTests.Mouse(editor, "OnMouseDown", MouseButtons.Left, p);
+            ChemEditTests.Mouse(editor, "OnMouseUp", MouseButtons.Left, p);
+            Application.DoEvents();
+        }
+
+        // the grid's row of a property, found as the user sees it
+        private static GridItem Row(PropertyGrid grid, string name)
+        {
+            return Items(Root(grid.SelectedGridItem)).FirstOrDefault(i => i.PropertyDescriptor != null && i.PropertyDescriptor.Name == name);
+        }
+
+        // what the grid does with a value typed or chosen in a row: whether it took it
+        private static bool Entered(PropertyGrid grid, string name, object value)
+        {
+            GridItem row = Row(grid, name);
+            Assert.NotNull(row);
+            object[] args = { value, null };
+            bool taken = (bool)row.GetType().GetMethod("SetValue").Invoke(row, args);
+            Application.DoEvents();
+            return taken;
+        }
+
+        private static int Mapping(Editor editor, int atom)
+        {
+            return ((AbstractPropAtomBaseData)editor.GetMainDataObjectContainerCopy().Atoms[atom]).AtomAtomMappingNumber;
+        }
+
+        [Fact]
+        public void MappingNumberChangedInTheGridKeepsTheReactionsMappingInOneUndoStep()
+        {
+            // reactant C1 C2 O3, product C1 C O3
+            string rxn = "$RXN\n\n  test\n\n  1  1\n$MOL\n" + Mol("C", 1, "C", 2, "O", 3) + "$MOL\n" + Mol("C", 1, "C", 0, "O", 3);
+            OnOwnThread(() =>
+            {
+                Editor editor;
+                bool panelShown;
+                MainForm form = Opened(rxn, ".rxn", out editor, out panelShown);
+                var atoms = editor.GetMainDataObjectContainerCopy().Atoms;
+                int reactantO = Enumerable.Range(0, atoms.Count).Where(i => Mapping(editor, i) == 3).OrderBy(i => atoms[i].Position.X).First();
+                int productO = Enumerable.Range(0, atoms.Count).Where(i => Mapping(editor, i) == 3).OrderBy(i => atoms[i].Position.X).Last();
+                ClickAt(editor, atoms[reactantO].Position);
+                PropertyGrid grid = Field<PropertyGrid>(form, "propertyGrid");
+                List<string> messages = new List<string>();
+                editor.ShowMessage += (sender, message) => messages.Add(message);
+
+                // 1 is held by two atoms, 2 by one of the reactants: refused with a message, 3 is kept
+                Assert.NotNull(Answered(form, DialogResult.OK, () => Entered(grid, "AtomAtomMappingNumber", 1)));
+                Assert.NotNull(Answered(form, DialogResult.OK, () => Entered(grid, "AtomAtomMappingNumber", 2)));
+                Assert.Equal(new[] { "MappingNoAlreadyAssigned", "MappingNoAlreadyExistInReactant" }, messages);
+                Assert.Equal(3, Mapping(editor, reactantO));
+
+                // a free number maps the partner too, and one undo takes both back
+                Assert.True(Entered(grid, "AtomAtomMappingNumber", 7));
+                Assert.Equal(7, Mapping(editor, reactantO));
+                Assert.Equal(7, Mapping(editor, productO));
+                editor.Undo();
+                Assert.Equal(3, Mapping(editor, reactantO));
+                Assert.Equal(3, Mapping(editor, productO));
+
+                Close(form, editor, panelShown);
+            });
+        }
+
+        private static string Mol(params object[] atoms)
+        {
+            string text = "\n  test\n\n" + (atoms.Length / 2).ToString().PadLeft(3) + "  0  0  0  0  0  0  0  0  0999 V2000\n";
+            for (int i = 0; i < atoms.Length / 2; i++)
+                text += string.Format("{0,10:0.0000}    0.0000    0.0000 {1,-3} 0  0  0  0  0  0  0  0  0{2,3}  0  0\n", 1.3 * i, atoms[2 * i], atoms[2 * i + 1]);
+            return text + "M  END\n";
+        }
+
+        [Fact]
+        public void AtomRowTakesAnElementAndBondTypeIsChosenFromTheList()
+        {
+            OnOwnThread(() =>
+            {
+                Editor editor;
+                bool panelShown;
+                MainForm form = Opened(SketchTests.Chain(2), ".mol", out editor, out panelShown);
+                PropertyGrid grid = Field<PropertyGrid>(form, "propertyGrid");
+                var atoms = editor.GetMainDataObjectContainerCopy().Atoms;
+                var carbons = atoms.Where(a => ((PSEAtomData)a).Atom.AtomSymbol == "C").ToArray();
+
+                // the selected O shows its element and position, takes N and refuses Zz
+                ClickAt(editor, atoms.First(a => ((PSEAtomData)a).Atom.AtomSymbol == "O").Position);
+                Assert.Equal("O", ((PSEAtomData.PSEAtom)Row(grid, "Atom").Value).AtomSymbol);
+                Assert.NotNull(Row(grid, "Position"));
+                Assert.True(Entered(grid, "Atom", "N"));
+                Assert.Equal("C2H7N", Sketch.GetFormula(editor.GetMainDataObjectContainerCopy()));
+                Entered(grid, "Atom", "Zz");
+                Assert.Equal("C2H7N", Sketch.GetFormula(editor.GetMainDataObjectContainerCopy()));
+
+                // a bond type picked in the drop-down list is applied
+                ClickAt(editor, new bradeto.Lib.Classes.Math.Math2D.PointF((carbons[0].Position.X + carbons[1].Position.X) / 2, (carbons[0].Position.Y + carbons[1].Position.Y) / 2));
+                GridItem bondType = Row(grid, "BondType");
+                UITypeEditor list = (UITypeEditor)bondType.PropertyDescriptor.GetEditor(typeof(UITypeEditor));
+                object picked = list.EditValue((ITypeDescriptorContext)bondType, new Picker("Double"), bondType.Value);
+                Assert.True(Entered(grid, "BondType", picked));
+                Assert.Single(editor.GetMainDataObjectContainerCopy().Bonds, b => b.BondType == BondTypes.Double);
+
+                Close(form, editor, panelShown);
+            });
+        }
+
+        // a user picking an item of a drop-down list
+        private class Picker : IServiceProvider, IWindowsFormsEditorService
+        {
+            private string item;
+
+            public Picker(string item)
+            {
+                this.item = item;
+            }
+
+            public object GetService(Type serviceType)
+            {
+                return serviceType == typeof(IWindowsFormsEditorService) ? this : null;
+            }
+
+            public void DropDownControl(Control control)
+            {
+                ListBox list = (ListBox)control;
+                list.SelectedIndex = list.Items.IndexOf(item);
+                typeof(Control).GetMethod("OnClick", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(list, new object[] { EventArgs.Empty });
+            }
+
+            public void CloseDropDown()
+            {
+            }
+
+            public DialogResult ShowDialog(Form dialog)
+            {
+                return DialogResult.Cancel;
+            }
+        }
+
+        [Fact]
+        public void BracketToolsTypeIsChosenInThePanel()
+        {
+            OnOwnThread(() =>
+            {
+                Editor editor;
+                bool panelShown;
+                MainForm form = Opened(SketchTests.Chain(2), ".mol", out editor, out panelShown);
+                PropertyGrid grid = Field<PropertyGrid>(form, "propertyGrid");
+                Field<ToolStripButton>(form, "toolBtnBracketTool").PerformClick();
+                Application.DoEvents();
+
+                Assert.True(Entered(grid, "BracketType", BracketTypes.SRU));
+                Assert.IsType<SRUBracketData>(((BracketToolData)editor.ActiveToolData).StandardBracketData);
+
+                Close(form, editor, panelShown);
             });
         }
 
