@@ -114,14 +114,18 @@ namespace drataTix.Tests
             form.Close();
         }
 
-        // a click with the active tool at a point of the sketch
-        private static void ClickAt(Editor editor, bradeto.Lib.Classes.Math.Math2D.PointF at)
+        // the point of the control showing a point of the sketch
+        private static System.Drawing.Point Device(Editor editor, float x, float y)
         {
             var origin = editor.UnTransform(0, 0);
             var unit = editor.UnTransform(100, 100);
-            System.Drawing.Point p = new System.Drawing.Point(
-                (int)Math.Round((at.X - origin.X) * 100 / (unit.X - origin.X)),
-                (int)Math.Round((at.Y - origin.Y) * 100 / (unit.Y - origin.Y)));
+            return new System.Drawing.Point((int)Math.Round((x - origin.X) * 100 / (unit.X - origin.X)), (int)Math.Round((y - origin.Y) * 100 / (unit.Y - origin.Y)));
+        }
+
+        // a click with the active tool at a point of the sketch
+        private static void ClickAt(Editor editor, bradeto.Lib.Classes.Math.Math2D.PointF at)
+        {
+            System.Drawing.Point p = Device(editor, at.X, at.Y);
             ChemEditTests.Mouse(editor, "OnMouseMove", MouseButtons.None, p);
             ChemEditTests.Mouse(editor, "OnMouseDown", MouseButtons.Left, p);
             ChemEditTests.Mouse(editor, "OnMouseUp", MouseButtons.Left, p);
@@ -260,7 +264,7 @@ namespace drataTix.Tests
         }
 
         [Fact]
-        public void BracketToolsTypeIsChosenInThePanel()
+        public void BracketTypeIsChosenForTheToolAndForASelectedBracket()
         {
             OnOwnThread(() =>
             {
@@ -271,8 +275,23 @@ namespace drataTix.Tests
                 Field<ToolStripButton>(form, "toolBtnBracketTool").PerformClick();
                 Application.DoEvents();
 
+                // the tool draws an SRU bracket around the chain
                 Assert.True(Entered(grid, "BracketType", BracketTypes.SRU));
                 Assert.IsType<SRUBracketData>(((BracketToolData)editor.ActiveToolData).StandardBracketData);
+                var atoms = editor.GetMainDataObjectContainerCopy().Atoms;
+                ChemEditTests.Drag(editor, Device(editor, atoms.Min(a => a.Position.X) - 15, atoms.Min(a => a.Position.Y) - 15),
+                    Device(editor, atoms.Max(a => a.Position.X) + 15, atoms.Max(a => a.Position.Y) + 15));
+                Assert.IsType<SRUBracketData>(Assert.Single(editor.GetMainDataObjectContainerCopy().Brackets));
+
+                // the selected bracket is made a mixture bracket, undoably
+                Field<ToolStripButton>(form, "toolBtnSelectTool").PerformClick();
+                editor.SelectAll();
+                Field<ToolStripButton>(form, "toolBtnFilterBrackets").PerformClick();
+                Application.DoEvents();
+                Assert.True(Entered(grid, "BracketType", BracketTypes.Mixture));
+                Assert.Equal(BracketTypes.Mixture, Assert.Single(editor.GetMainDataObjectContainerCopy().Brackets).BracketType);
+                editor.Undo();
+                Assert.IsType<SRUBracketData>(Assert.Single(editor.GetMainDataObjectContainerCopy().Brackets));
 
                 Close(form, editor, panelShown);
             });

@@ -23,6 +23,7 @@ namespace bradeto.Lib.Classes.Properties
 			private PropertyBag bag;
 			private PropertySpec item;
 			private Type resType = null;
+			private object made = null;
 
 			public PropertySpecDescriptor(PropertySpec item, PropertyBag bag) : base(item.Name, GetAttributes(item))
 			{
@@ -122,7 +123,22 @@ namespace bradeto.Lib.Classes.Properties
 
 			public override bool IsReadOnly
 			{
-				get { return !item.Property.CanWrite || ReadOnlyAttribute.Yes.Equals(Attributes[typeof(ReadOnlyAttribute)]); }
+				get { return (!item.Property.CanWrite && Creator == null) || ReadOnlyAttribute.Yes.Equals(Attributes[typeof(ReadOnlyAttribute)]); }
+			}
+
+			/// <summary>
+			/// The converter registered for the object's type where it makes the object anew from its
+			/// property values (as <c>BracketConverter</c> a bracket of another type): the object's
+			/// properties without a setter are changed through it.
+			/// </summary>
+			private TypeConverter Creator
+			{
+				get
+				{
+					Type type = Registered(bag.TypeConverters, item.BaseObject.GetType());
+					TypeConverter converter = type != null ? (TypeConverter)Activator.CreateInstance(type) : null;
+					return converter != null && converter.GetCreateInstanceSupported(null) ? converter : null;
+				}
 			}
 
 			public override Type PropertyType
@@ -134,23 +150,23 @@ namespace bradeto.Lib.Classes.Properties
 			{
 				get
 				{
-					Type type = Registered(bag.TypeConverters);
+					Type type = Registered(bag.TypeConverters, PropertyType);
 					return type != null ? (TypeConverter)Activator.CreateInstance(type) : base.Converter;
 				}
 			}
 
 			public override object GetEditor(Type editorBaseType)
 			{
-				Type type = Registered(bag.TypeEditors);
+				Type type = Registered(bag.TypeEditors, PropertyType);
 				return type != null ? Activator.CreateInstance(type) : base.GetEditor(editorBaseType);
 			}
 
-			// the type registered for the property's type or the nearest of its base types
-			private Type Registered(Hashtable types)
+			// the type registered for a type or the nearest of its base types
+			private Type Registered(Hashtable types, Type type)
 			{
 				if (types == null)
 					return null;
-				for (Type t = PropertyType; t != null; t = t.BaseType)
+				for (Type t = type; t != null; t = t.BaseType)
 				{
 					if (types[t] != null)
 						return (Type)types[t];
@@ -160,6 +176,9 @@ namespace bradeto.Lib.Classes.Properties
 
 			public override object GetValue(object component)
 			{
+				// once set, the value is the one of the object made anew
+				if (made != null)
+					return made.GetType().GetProperty(Name).GetValue(made, null);
 				return item.Property.GetValue(item.BaseObject, null);
 			}
 
@@ -180,6 +199,21 @@ namespace bradeto.Lib.Classes.Properties
 						throw new ArgumentOutOfRangeException(Name, value, String.Format("The value must lie between {0} and {1}.", valueRange.MinValue, valueRange.MaxValue));
 				}
 
+				if (!item.Property.CanWrite)
+				{
+					// the object made anew with the value, for the bag's owner to take over
+					Hashtable values = new Hashtable();
+					foreach (PropertyInfo property in item.BaseObject.GetType().GetProperties(BindingFlags.Public | BindingFlags.Instance))
+					{
+						if (property.CanRead && property.GetIndexParameters().Length == 0)
+							values[property.Name] = property.GetValue(item.BaseObject, null);
+					}
+					values[Name] = value;
+					made = Creator.CreateInstance(null, values);
+					OnValueChanged(component, EventArgs.Empty);
+					bag.OnPropertyRefresh(new PropertyRefreshEventArgs(PropertyRefreshReason.EntireObjectRecreate, made, Name));
+					return;
+				}
 				item.Property.SetValue(item.BaseObject, value, null);
 				OnValueChanged(component, EventArgs.Empty);
 

@@ -440,6 +440,15 @@ namespace bradeto.app.chem.editor
 
         private void propertyBag_Refresh(object sender, PropertyRefreshEventArgs e)
         {
+            // an object made anew (a bracket of another type) takes the place of the selected one
+            if (e.Reason == PropertyRefreshReason.EntireObjectRecreate && this.selection != null)
+            {
+                foreach (ObjectDataItem item in this.selection)
+                {
+                    if (item.ObjectData == ((PropertyBag)sender).BaseObject)
+                        item.ObjectData = (AbstractObjectData)e.BaseObject;
+                }
+            }
             if (e.Reason == PropertyRefreshReason.EntireObjectRecreate)
                 this.BeginInvoke(new MethodInvoker(this.SetupPanel));
             else
