@@ -440,6 +440,15 @@ namespace bradeto.app.chem.editor
 
         private void propertyBag_Refresh(object sender, PropertyRefreshEventArgs e)
         {
+            // an object made anew (a bracket of another type) takes the place of the selected one
+            if (e.Reason == PropertyRefreshReason.EntireObjectRecreate && this.selection != null)
+            {
+                foreach (ObjectDataItem item in this.selection)
+                {
+                    if (item.ObjectData == ((PropertyBag)sender).BaseObject)
+                        item.ObjectData = (AbstractObjectData)e.BaseObject;
+                }
+            }
             if (e.Reason == PropertyRefreshReason.EntireObjectRecreate)
                 this.BeginInvoke(new MethodInvoker(this.SetupPanel));
             else
@@ -459,18 +468,9 @@ namespace bradeto.app.chem.editor
         /// </summary>
         private void propertyGrid_ValueChanged(object s, PropertyValueChangedEventArgs e)
         {
+            // applying the changes, as one step, tells of a new selection, which is shown anew
             if (this.SelectionShown)
-            {
-                // applying a change tells of a new selection, which is shown anew
-                List<ObjectDataItem> changed = new List<ObjectDataItem>();
-                foreach (ObjectDataItem item in this.selection)
-                {
-                    if (item.Changed)
-                        changed.Add(item);
-                }
-                foreach (ObjectDataItem item in changed)
-                    this.chemEdit.ApplyChanges(item);
-            }
+                this.chemEdit.ApplyChanges(this.selection);
             this.chemEdit.Focus();
         }
 
