@@ -32,7 +32,8 @@ namespace bradeto.app.chem.editor
             { "BondPropTopChain", "BondTopologyChain" }, { "SetBondInChain", "BondTopologyChain" }, { "ExtBondInChain", "BondTopologyChain" },
             { "BondPropTopRing", "BondTopologyRing" }, { "SetBondInRing", "BondTopologyRing" }, { "ExtBondInRing", "BondTopologyRing" },
             { "Formula", "FormulaPanel" }, { "InfoPane", "FormulaPanel" }, { "Hotspot", "HotspotTool" },
-            { "Property", "PropertyPanel" }, { "Close", "Exit" }
+            { "Property", "PropertyPanel" }, { "Close", "Exit" },
+            { "hotspotToolStripMenuItem", "HotspotTool" }, { "contextMenuAddTemplate", "Templates" }
         };
 
         // actions whose handler is named apart from the name Actions declares for the drataTix edition
@@ -59,7 +60,8 @@ namespace bradeto.app.chem.editor
 
         /// <summary>
         /// Creates the actions and joins each menu item and toolbar button to the action_*
-        /// handler of its name. Tool actions are keyed by their tool, bond actions by their bond
+        /// handler of its name (the hydrogen button's items and the items named otherwise to
+        /// the handler of their twin). Tool actions are keyed by their tool, bond actions by their bond
         /// type and topology, the others by the name Actions declares.
         /// </summary>
         private void AssociateActions()
@@ -100,8 +102,9 @@ namespace bradeto.app.chem.editor
             {
                 ToolStripItem item = field.GetValue(this) as ToolStripItem;
                 string name = field.Name.StartsWith("menu") ? field.Name.Substring(4)
-                    : field.Name.StartsWith("toolBtn") ? field.Name.Substring(7) : null;
-                if (item == null || name == null)
+                    : field.Name.StartsWith("toolBtn") ? field.Name.Substring(7)
+                    : field.Name.StartsWith("toolStripMnu") ? "View" + field.Name.Substring(12) : field.Name;
+                if (item == null)
                     continue;
                 if (name.StartsWith("ExtBond"))
                     name = name.Substring(3);

@@ -274,6 +274,7 @@ namespace bradeto.app.chem.editor
       if (e.ScalePercent <= 0.5f || e.ScalePercent > 999)
       {
         e.Accept = false;
+        this.ShowCurrentScaling();
         return;
       }
       this.ShowCurrentScaling(e.ScalePercent);

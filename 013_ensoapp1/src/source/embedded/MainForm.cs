@@ -238,6 +238,9 @@ namespace bradeto.app.chem.editor
 
         private void action_AtomPSE(object sender, EventArgs e)
         {
+            // the button has shown the periodic table before its click; the menu item shows it here
+            if (sender != this.toolBtnAtomPSE && !this.toolBtnAtomPSE.ChooseAtom())
+                return;
             this.ActivatePSEAtom(this.toolBtnAtomPSE.SelectedAtom);
             this.CheckAtomToolbarButton(this.toolBtnAtomPSE);
         }

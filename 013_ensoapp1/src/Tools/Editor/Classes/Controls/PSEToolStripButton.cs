@@ -100,7 +100,7 @@ namespace bradeto.app.chem.editor
         /// Shows the periodic table with the element chosen last
         /// </summary>
         /// <returns>true, if the user has chosen an element</returns>
-        private bool ChooseAtom()
+        internal bool ChooseAtom()
         {
             using (FormPeriodicTable dlg = new FormPeriodicTable())
             {
