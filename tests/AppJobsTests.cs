@@ -41,6 +41,11 @@ namespace drataTix.Tests
                 Application.DoEvents();
                 Assert.Equal(200f, editor.ScalePercent, 3);
                 Assert.Equal(2f, editor.ScaleFactor, 3);
+                // a scale the editor refuses leaves the box showing the scale it keeps
+                zoom.Text = "1200";
+                typeof(MainForm).GetMethod("toolStripComboScale_KeyUp", BindingFlags).Invoke(form, new object[] { zoom, new KeyEventArgs(Keys.Return) });
+                Assert.Equal(200f, editor.ScalePercent, 3);
+                Assert.Equal("200%", zoom.Text);
 
                 ObjectDataContainer before = editor.GetMainDataObjectContainerCopy();
                 Field<ToolStripMenuItem>(form, "menuFlipHorizontal").PerformClick();
@@ -66,6 +71,9 @@ namespace drataTix.Tests
                 Answered(form, table => Clicked(table.Controls.OfType<Control>().SelectMany(Descendants).OfType<CheckBox>().First(b => b.Text == "N")), pse.PerformClick);
                 Assert.Equal(Tools.AtomTool, editor.ActiveTool);
                 Assert.Equal(7, ((PSEAtomData)((bradeto.Lib.Controls.ChemEdit.Tools.AtomTool.AtomToolData)editor.ActiveToolData).StandardAtomData).Atom.PSEIndex);
+                // the menu item shows the table as the button does
+                Answered(form, table => Clicked(table.Controls.OfType<Control>().SelectMany(Descendants).OfType<CheckBox>().First(b => b.Text == "O")), Field<ToolStripMenuItem>(form, "menuAtomPSE").PerformClick);
+                Assert.Equal(8, ((PSEAtomData)((bradeto.Lib.Controls.ChemEdit.Tools.AtomTool.AtomToolData)editor.ActiveToolData).StandardAtomData).Atom.PSEIndex);
                 form.Close();
             });
         }

@@ -118,6 +118,99 @@ namespace drataTix.Tests
         }
 
         [Fact]
+        public void ItemsNamedApartAreJoinedToTheActionsOfTheirTwins()
+        {
+            OnOwnThread(() =>
+            {
+                MainForm form = Started();
+                Editor editor = Field<Editor>(form, "chemEdit");
+                // each item belongs to the action of its twin and reads the action's text
+                Actions actions = Field<Actions>(form, "actions");
+                foreach (string[] twins in new[] { new[] { "hotspotToolStripMenuItem", "toolBtnHotspot" }, new[] { "contextMenuAddTemplate", "menuTemplates" },
+                    new[] { "toolStripMnuHydrogensOff", "menuViewHydrogensOff" }, new[] { "toolStripMnuHydrogensAll", "menuViewHydrogensAll" } })
+                {
+                    ToolStripItem item = Field<ToolStripItem>(form, twins[0]);
+                    bradeto.app.chem.editor.Action action = null;
+                    foreach (bradeto.app.chem.editor.Action each in actions)
+                        if (Items(each).Contains(Field<ToolStripItem>(form, twins[1])))
+                            action = each;
+                    Assert.Contains(item, Items(action));
+                    Assert.False(string.IsNullOrEmpty(action.Text));
+                    Assert.Equal(action.Text, item.Text);
+                }
+
+                Field<ToolStripItem>(form, "hotspotToolStripMenuItem").PerformClick();
+                Assert.Equal(bradeto.Lib.Controls.ChemEdit.Tools.Tools.HotSpotTool, editor.ActiveTool);
+                Field<ToolStripItem>(form, "toolStripMnuHydrogensAll").PerformClick();
+                Assert.Equal(HydrogenDisplayModes.ShowAll, editor.SketchConfiguration.AtomConfiguration.HydrogenDisplayMode);
+                form.Close();
+            });
+        }
+
+        private static List<ToolStripItem> Items(bradeto.app.chem.editor.Action action)
+        {
+            return (List<ToolStripItem>)typeof(bradeto.app.chem.editor.Action).GetField("items", Private).GetValue(action);
+        }
+
+        [Fact]
+        public void ToolbarsLieInRowsBelowTheMenuAndStayWhenOneIsHidden()
+        {
+            OnOwnThread(() =>
+            {
+                MainForm form = Started();
+                ToolStripContainer container = Field<ToolStripContainer>(form, "toolStripContainer");
+                System.Action allShown = () =>
+                {
+                    Application.DoEvents();
+                    Assert.True(container.Top >= Field<MenuStrip>(form, "menuStrip").Bottom);
+                    ToolStripPanel panel = container.TopToolStripPanel;
+                    Assert.True(panel.Bottom <= container.ContentPanel.Top);
+                    foreach (Control toolbar in panel.Controls)
+                        foreach (Control other in panel.Controls)
+                            if (toolbar.Visible && other.Visible && toolbar != other)
+                                Assert.False(toolbar.Bounds.IntersectsWith(other.Bounds), toolbar.Name + " lies on " + other.Name);
+                    foreach (Control toolbar in panel.Controls)
+                        Assert.True(!toolbar.Visible || panel.ClientRectangle.Contains(new System.Drawing.Point(toolbar.Left, toolbar.Bottom - 1)), toolbar.Name);
+                };
+                allShown();
+                form.ClientSize = new System.Drawing.Size(1300, 900);
+                allShown();
+                Field<ToolStrip>(form, "toolStripStandard").Visible = false;
+                allShown();
+
+                // the buttons that had no image or a transparent one show the framed placeholder
+                foreach (string button in new[] { "toolBtnUndo", "toolBtnFilterAtoms", "toolbtnFilterText" })
+                    Assert.NotEqual(0, new System.Drawing.Bitmap(Field<ToolStripItem>(form, button).Image).GetPixel(8, 8).A);
+                form.Close();
+            });
+        }
+
+        [Fact]
+        public void ShortcutKeysSelectCutUndoRedoAndNew()
+        {
+            OnOwnThread(() =>
+            {
+                MainForm form = Started();
+                Editor editor = Field<Editor>(form, "chemEdit");
+                editor.ImportString(SketchTests.Chain(2), ImportableFormats.MolFile, true);
+                Func<Keys, bool> press = keys =>
+                {
+                    object[] args = { Message.Create(form.Handle, 0x100, IntPtr.Zero, IntPtr.Zero), Keys.Control | keys };
+                    return (bool)typeof(Form).GetMethod("ProcessCmdKey", Private).Invoke(form, args);
+                };
+                Assert.True(press(Keys.A) && press(Keys.X));
+                Assert.True(editor.IsEmpty);
+                Assert.True(press(Keys.Z));
+                Assert.Equal("C2H6O", Formula(editor));
+                Assert.True(press(Keys.Y));
+                Assert.True(editor.IsEmpty);
+                Assert.NotNull(Answered(form, DialogResult.Cancel, () => press(Keys.N)));
+                editor.ResetModifiedFlag();
+                form.Close();
+            });
+        }
+
+        [Fact]
         public void NewAsksAboutUnsavedChangesThenClears()
         {
             OnOwnThread(() =>
