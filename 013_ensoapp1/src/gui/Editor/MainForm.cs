@@ -427,8 +427,8 @@ namespace bradeto.app.chem.editor
         private void SizeToolStripContainer()
         {
             toolStripContainer.Height = ClientSize.Height - menuStrip.Height;
-            // Mono's tool strip panel measures its size as a flow of the visible toolbars, not
-            // by the rows it lays them out in: there it takes the height of its rows
+            // Mono's tool strip panel sizes itself as if its visible toolbars flowed in lines, not
+            // by the rows it lays them out in: off Windows it keeps the height of its rows
             if (Environment.OSVersion.Platform != PlatformID.Win32NT)
                 toolStripContainer.TopToolStripPanel.AutoSize = false;
         }
