@@ -427,6 +427,10 @@ namespace bradeto.app.chem.editor
         private void SizeToolStripContainer()
         {
             toolStripContainer.Height = ClientSize.Height - menuStrip.Height;
+            // Mono's tool strip panel sizes itself as if its visible toolbars flowed in lines, not
+            // by the rows it lays them out in: off Windows it keeps the height of its rows
+            if (Environment.OSVersion.Platform != PlatformID.Win32NT)
+                toolStripContainer.TopToolStripPanel.AutoSize = false;
         }
 
         /// <summary>
