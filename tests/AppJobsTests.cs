@@ -209,18 +209,25 @@ namespace drataTix.Tests
                 MainForm.InitSettingsAndLanguage(false);
                 string folder = Path.Combine(AppSettings.Instance.PrivateTemplates, "Test" + Guid.NewGuid().ToString("N"));
                 Directory.CreateDirectory(folder);
-                Sketch propanol = SketchTests.Open(SketchTests.Chain(3));
-                propanol.SetFirstText("Propanol");
-                propanol.Save(Path.Combine(folder, "01-Propanol.ecsk"), ExportableFormats.jalviMexSketch);
                 try
                 {
                     MainForm form = Started();
                     Editor editor = Field<Editor>(form, "chemEdit");
+                    // Options > Templates: the mouse passes over the empty preview, then a structure is added under a name
+                    Answered(form, dialog =>
+                    {
+                        TemplateEditor preview = Descendants(dialog).OfType<TemplateEditor>().Single();
+                        ChemEditTests.Mouse(preview, "OnMouseMove", MouseButtons.None, new Point(50, 50));
+                        preview.OpenString(SketchTests.Chain(3), ImportableFormats.MolFile);
+                        Descendants(dialog).OfType<ComboBox>().Single().Text = Path.GetFileName(folder);
+                        Descendants(dialog).OfType<TextBox>().Single().Text = "Propanol";
+                        Descendants(dialog).OfType<Button>().Single(b => b.Text == "Add").PerformClick();
+                    }, Field<ToolStripMenuItem>(form, "menuTemplates").PerformClick);
                     Field<ToolStripButton>(form, "toolBtnTemplateTool").PerformClick();
                     ToolStripComboBox folders = Field<ToolStripComboBox>(form, "toolComboTemplateDir");
                     folders.SelectedItem = folders.Items.Cast<object>().First(item => item.ToString() == Path.GetFileName(folder));
                     TemplateGrid grid = Field<TemplateGrid>(form, "templateGrid");
-                    Assert.Equal(Path.Combine(folder, "01-Propanol.ecsk"), grid.GetFileName(0));
+                    Assert.Equal(folder, Path.GetDirectoryName(grid.GetFileName(0)));
 
                     grid.SelectedCellIndex = 0;
                     ChemEditTests.Mouse(editor, "OnMouseMove", MouseButtons.None, new Point(150, 150));

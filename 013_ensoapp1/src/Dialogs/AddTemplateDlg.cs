@@ -91,6 +91,19 @@ namespace bradeto.app.chem.editor
 				TextRenderer.DrawText(e.Graphics, this.emptyText, this.Font, this.ClientRectangle, SystemColors.GrayText,
 					TextFormatFlags.HorizontalCenter | TextFormatFlags.VerticalCenter | TextFormatFlags.WordBreak);
 			}
+
+			// nor the mouse a place to map to: over an empty template it does nothing
+			protected override void OnMouseMove(MouseEventArgs e)
+			{
+				if (!this.IsEmpty)
+					base.OnMouseMove(e);
+			}
+
+			protected override void OnMouseDown(MouseEventArgs e)
+			{
+				if (!this.IsEmpty)
+					base.OnMouseDown(e);
+			}
 		}
 
 		#endregion
