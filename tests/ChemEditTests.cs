@@ -204,6 +204,25 @@ namespace drataTix.Tests
         }
 
         [Fact]
+        public void AWideChainZoomedInShowsAHorizontalBarThatScrollsTheView()
+        {
+            Editor editor = Shown();
+            editor.ImportString(SketchTests.Chain(15), ImportableFormats.MolFile, false);
+            HScrollBar bar = editor.Controls.OfType<HScrollBar>().Single();
+            editor.ScalePercent = 400;
+            Assert.True(bar.Visible);
+
+            // a click in the track right of the thumb moves a page to the right; the view ends above the bar
+            RectangleF before = editor.VisibleBox;
+            typeof(ScrollBar).GetMethod("OnScroll", BindingFlags.Instance | BindingFlags.NonPublic)
+                .Invoke(bar, new object[] { new ScrollEventArgs(ScrollEventType.LargeIncrement, bar.Value) });
+            Assert.Equal(before.Right, editor.VisibleBox.Left, 0);
+            Assert.Equal(editor.ClientSize.Height - bar.Height, editor.Transform(new PointF(0, editor.VisibleBox.Bottom)).Y, 0);
+            editor.ScalePercent = 25;
+            Assert.False(bar.Visible);
+        }
+
+        [Fact]
         public void ScalePercentChangeIsAskedAndCanBeRefused()
         {
             Editor editor = Shown();

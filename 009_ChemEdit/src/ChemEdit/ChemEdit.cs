@@ -252,9 +252,9 @@ namespace bradeto.Lib.Controls.ChemEdit
 				if (viewMode == value)
 					return;
 				viewMode = value;
+				UpdateBoundingBox();
 				if (viewMode == ViewModes.PageWidth)
 					ViewPageWidth();
-				UpdateBoundingBox();
 				this.Invalidate();
 				if (OnViewModeChanged != null)
 					OnViewModeChanged(viewMode);
@@ -293,11 +293,15 @@ namespace bradeto.Lib.Controls.ChemEdit
 		{
 			if (width <= 0 || height <= 0)
 				return;
-			RectangleF visible = this.VisibleBox;
-			float factor = visible.Width / width;
-			if (height < float.MaxValue / 2)
-				factor = Math.Min(factor, visible.Height / height);
-			this.ScalePercent = this.ScalePercent * factor;
+			// twice: a scroll bar that the first fit brings or takes changes the view
+			for (int pass = 0; pass < 2; pass++)
+			{
+				RectangleF visible = this.VisibleBox;
+				float factor = visible.Width / width;
+				if (height < float.MaxValue / 2)
+					factor = Math.Min(factor, visible.Height / height);
+				this.ScalePercent = this.ScalePercent * factor;
+			}
 			this.ScrollTo(new System.Drawing.PointF(0, 0));
 		}
 

@@ -140,10 +140,11 @@ namespace bradeto.Lib.Controls
 		private static extern bool	PostMessageUser32		( IntPtr hWnd, int uMsg, int wParam, int lParam
 													  ); 
 
-		// Mono has no user32 outside Windows: there the scroll bars' data are kept here, and a
-		// scroll repaints the control.
+		// Mono has no user32 outside Windows: there the scroll bars' data are kept here, shown by
+		// two scroll bar controls in the client area, and a scroll repaints the control.
 		private static readonly bool user32 = Environment.OSVersion.Platform == PlatformID.Win32NT;
 		private readonly SCROLLINFO[] scrollInfos = new SCROLLINFO[2];
+		private readonly ScrollBar[] scrollBars = new ScrollBar[2];
 
 		private bool GetScrollInfo(IntPtr hwnd, int fnBar, ref SCROLLINFO lpsi)
 		{
@@ -152,7 +153,6 @@ namespace bradeto.Lib.Controls
 			int mask = lpsi.fMask;
 			lpsi = this.scrollInfos[fnBar];
 			lpsi.fMask = mask;
-			lpsi.nTrackPos = lpsi.nPos;
 			return true;
 		}
 
@@ -171,8 +171,51 @@ namespace bradeto.Lib.Controls
 			if ((lpsi.fMask & SIF_POS) != 0)
 				info.nPos = lpsi.nPos;
 			info.nPos = Math.Max(info.nMin, Math.Min(info.nPos, info.nMax - Math.Max(info.nPage - 1, 0)));
+			info.nTrackPos = info.nPos;
 			this.scrollInfos[fnBar] = info;
+			ScrollBar bar = this.scrollBars[fnBar];
+			bar.Minimum = info.nMin;
+			bar.Maximum = Math.Max(info.nMin, info.nMax);
+			bar.LargeChange = Math.Max(1, info.nPage);
+			bar.SmallChange = this.LineDimension;
+			bar.Value = info.nPos;
+			bar.Visible = ScrollBarShown(fnBar);
 			return info.nPos;
+		}
+
+		// Off Windows a bar shows while its range is larger than its page by more than the pixel
+		// that rounding adds (as the *ScrollbarEnabled checks take it).
+		private bool ScrollBarShown(int fnBar)
+		{
+			SCROLLINFO info = this.scrollInfos[fnBar];
+			return !user32 && info.nMax - info.nMin > info.nPage;
+		}
+
+		// The client area less the scroll bars shown in it (on Windows they are outside it).
+		private Rectangle ViewRectangle
+		{
+			get
+			{
+				Rectangle view = this.ClientRectangle;
+				if (ScrollBarShown(SB_VERT))
+					view.Width -= this.scrollBars[SB_VERT].Width;
+				if (ScrollBarShown(SB_HORZ))
+					view.Height -= this.scrollBars[SB_HORZ].Height;
+				return view;
+			}
+		}
+
+		// A scroll through a bar control scrolls as the window's WM_HSCROLL or WM_VSCROLL does:
+		// the event's type is the message's SB_ code, and its new value the track position.
+		private void ScrollBarScroll(object sender, ScrollEventArgs e)
+		{
+			int fnBar = sender == this.scrollBars[SB_HORZ] ? SB_HORZ : SB_VERT;
+			this.scrollInfos[fnBar].nTrackPos = e.NewValue;
+			if (fnBar == SB_HORZ)
+				ScrollHorizontally((int)e.Type);
+			else
+				ScrollVertically((int)e.Type);
+			e.NewValue = this.scrollInfos[fnBar].nPos;
 		}
 
 		private int ScrollWindowEx(IntPtr hWnd, int dx, int dy, IntPtr prcScroll, IntPtr prcClip, IntPtr hrgnUpdate, IntPtr prcUpdate, int flags)
@@ -208,6 +251,20 @@ namespace bradeto.Lib.Controls
 			this.SetStyle(ControlStyles.FixedWidth, true);
 			this.SetStyle(ControlStyles.Selectable, true);
 			this.SetStyle(ControlStyles.UserPaint, true);
+
+			if (!user32)
+			{
+				this.scrollBars[SB_VERT] = new VScrollBar();
+				this.scrollBars[SB_VERT].Dock = DockStyle.Right;
+				this.scrollBars[SB_HORZ] = new HScrollBar();
+				this.scrollBars[SB_HORZ].Dock = DockStyle.Bottom;
+				foreach (ScrollBar bar in this.scrollBars)
+				{
+					bar.Visible = false;
+					bar.Scroll += new ScrollEventHandler(ScrollBarScroll);
+					this.Controls.Add(bar);
+				}
+			}
 
 			CreateCalcGraphics();
 
@@ -299,11 +356,11 @@ namespace bradeto.Lib.Controls
 					break;
 
 				case SB_PAGELEFT:
-					newPos -= this.ClientRectangle.Width;
+					newPos -= this.ViewRectangle.Width;
 					break;
 
 				case SB_PAGERIGHT:
-					newPos += this.ClientRectangle.Width;
+					newPos += this.ViewRectangle.Width;
 					break;
 
 				case SB_THUMBPOSITION:
@@ -376,11 +433,11 @@ namespace bradeto.Lib.Controls
 					break;
 
 				case SB_PAGEDOWN:
-					newPos += this.ClientRectangle.Height;
+					newPos += this.ViewRectangle.Height;
 					break;
 				
 				case SB_PAGEUP:
-					newPos -= this.ClientRectangle.Height;
+					newPos -= this.ViewRectangle.Height;
 					break;
 
 				case SB_THUMBPOSITION:
@@ -578,7 +635,7 @@ namespace bradeto.Lib.Controls
 			get
 			{
 				PointF min = ToLogicalPoint(new PointF(0,0));
-				PointF max = ToLogicalPoint(new PointF(ClientRectangle.Width,ClientRectangle.Height));
+				PointF max = ToLogicalPoint(new PointF(ViewRectangle.Width,ViewRectangle.Height));
 				return new RectangleF(min.X,min.Y,max.X-min.X,max.Y-min.Y);
 			}
 		}
@@ -593,13 +650,16 @@ namespace bradeto.Lib.Controls
 		private void AdjustScrollbars ()
 		{			
 			Rectangle		logicalBox = this.DisplayBox;
-			Size			clientSize = this.ClientRectangle.Size;
+			Size			clientSize = this.ViewRectangle.Size;
 			int            horzPos = this.HorzPos;
 			int            vertPos = this.VertPos;
 		
 			this.SetHorzPosRangePage	( horzPos, logicalBox.Left, logicalBox.Right-1, clientSize.Width );
-			this.SetVertPosRangePage	( vertPos, logicalBox.Top, logicalBox.Bottom-1, clientSize.Height );
+			this.SetVertPosRangePage	( vertPos, logicalBox.Top, logicalBox.Bottom-1, this.ViewRectangle.Height );
             PostMessage(this.Handle, WM_UPDATESCROLLBARS, 0, 0);
+			// off Windows a bar that comes or goes changes the other's page (settles in two passes)
+			if (this.ViewRectangle.Size != clientSize)
+				this.AdjustScrollbars();
  		}
 
 		private bool HorzScrollbarEnabled
@@ -607,7 +667,7 @@ namespace bradeto.Lib.Controls
 			get
 			{				
 				Rectangle logicalBox = this.DisplayBox;
-				return (logicalBox.Width > ClientRectangle.Width + 1);
+				return (logicalBox.Width > ViewRectangle.Width + 1);
 
 			}
 		}
@@ -617,7 +677,7 @@ namespace bradeto.Lib.Controls
 			get
 			{				
 				Rectangle logicalBox = this.DisplayBox;
-				return (logicalBox.Height > ClientRectangle.Height + 1);
+				return (logicalBox.Height > ViewRectangle.Height + 1);
 
 			}
 		}
@@ -913,8 +973,8 @@ namespace bradeto.Lib.Controls
 		
 			logicalPoint = this.page2Device.Transform(logicalPoint);
 
-			int horzPos = (int)logicalPoint.X -  this.ClientRectangle.Width/2;
-			int vertPos = (int)logicalPoint.Y - this.ClientRectangle.Height/2;
+			int horzPos = (int)logicalPoint.X -  this.ViewRectangle.Width/2;
+			int vertPos = (int)logicalPoint.Y - this.ViewRectangle.Height/2;
 
 			this.HorzPos	= horzPos;
 			this.VertPos	= vertPos;
