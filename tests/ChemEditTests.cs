@@ -204,6 +204,19 @@ namespace drataTix.Tests
         }
 
         [Fact]
+        public void FitToPaperPutsAChainWiderThanThePageOnItLabelsIncluded()
+        {
+            Editor editor = Shown();
+            editor.ImportString(SketchTests.Chain(40), ImportableFormats.MolFile, false);
+            ObjectDataContainer before = Model(editor);
+            Assert.False(editor.FitsOnPaper());
+            editor.FitToPaper();
+            Assert.True(editor.FitsOnPaper());
+            editor.Undo();
+            Assert.Equal(before.Atoms[40].Position, Model(editor).Atoms[40].Position);
+        }
+
+        [Fact]
         public void AWideChainZoomedInShowsAHorizontalBarThatScrollsTheView()
         {
             Editor editor = Shown();

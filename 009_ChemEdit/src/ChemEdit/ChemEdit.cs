@@ -337,8 +337,12 @@ namespace bradeto.Lib.Controls.ChemEdit
 		{
 			if (FitsOnPaper())
 				return;
-			RectangleF content = sketch.BoundingRectangle;
+			// a transformation scales the positions only: the labels' margins around them keep their size
+			RectangleF drawn = sketch.BoundingRectangle;
+			RectangleF content = sketch.MainDataObjectContainer.BoundingRectangle;
 			RectangleF paper = PrintableRectangle;
+			paper = RectangleF.FromLTRB(paper.Left + content.Left - drawn.Left, paper.Top + content.Top - drawn.Top,
+				paper.Right - (drawn.Right - content.Right), paper.Bottom - (drawn.Bottom - content.Bottom));
 			float factor = Math.Min(1f, Math.Min(paper.Width / content.Width, paper.Height / content.Height));
 			TransformationF t = new TransformationF();
 			t.Translate(-content.X, -content.Y);
