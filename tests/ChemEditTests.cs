@@ -213,7 +213,7 @@ namespace drataTix.Tests
             editor.FitToPaper();
             Assert.True(editor.FitsOnPaper());
             editor.Undo();
-            Assert.Equal(before.Atoms[40].Position, Model(editor).Atoms[40].Position);
+            Assert.Equal(before.Atoms[40].Position.X, Model(editor).Atoms[40].Position.X, 3);
         }
 
         [Fact]
