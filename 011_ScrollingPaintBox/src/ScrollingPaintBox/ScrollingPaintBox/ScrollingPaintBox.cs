@@ -177,7 +177,6 @@ namespace bradeto.Lib.Controls
 			bar.Minimum = info.nMin;
 			bar.Maximum = Math.Max(info.nMin, info.nMax);
 			bar.LargeChange = Math.Max(1, info.nPage);
-			bar.SmallChange = this.LineDimension;
 			bar.Value = info.nPos;
 			bar.Visible = ScrollBarShown(fnBar);
 			return info.nPos;
