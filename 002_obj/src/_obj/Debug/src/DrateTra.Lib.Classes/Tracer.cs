@@ -440,7 +440,7 @@ namespace bradeto.Lib.Classes
 		
 		public void Trace(object Sender, string Proc, Exception Except)
 		{
-			this.Trace(Sender, TraceModes.Error, Proc, string.Format("Exception of type '{0}', message: '{1}'", Except.GetType().ToString(), Except.Message));
+			this.Trace(Sender, TraceModes.Error, Proc, "Exception of type '{0}', message: '{1}'", Except.GetType().ToString(), Except.Message);
 		}
 	}
 }
