@@ -214,7 +214,7 @@ namespace bradeto.Lib.Classes
         result += '-';
       }
 
-      while (n > 1000)
+      while (n >= 1000)
       {
         result += "M";
         n -= 1000;
