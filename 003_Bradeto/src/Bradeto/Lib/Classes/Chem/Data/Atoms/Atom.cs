@@ -384,7 +384,7 @@ namespace bradeto.Lib.Classes.Chem.Data.Atoms
 			get {return this.reqHydrogenCount;}
 			set 
 			{
-				if (this.reqHydrogenCount < -1) throw new ArgumentOutOfRangeException("value", value, 
+				if (value < -1) throw new ArgumentOutOfRangeException("value", value, 
 													  "Value must be >= -1");
 				this.reqHydrogenCount = value;
 			}
@@ -592,7 +592,7 @@ namespace bradeto.Lib.Classes.Chem.Data.Atoms
 		{	
 			get 
 			{
-				return this.Mass + (this.HydrogenCount.Value * PSE.GetAtomMass(1));
+				return this.Mass + ((this.HydrogenCount ?? 0) * PSE.GetAtomMass(1));
 			}
 		}
 		/// <summary>
