@@ -411,7 +411,7 @@ namespace bradeto.Lib.Classes.Chem.Data.Builders
 			ArrayList newBonds = new ArrayList();
 			ArrayList newSGroups = new ArrayList();
 			CrossingBond orgLeavingBond = null;
-			if (crossingBonds.Count != 0)
+			if (crossingBonds.Count > 1)
 			{
 				orgLeavingBond = (CrossingBond)((CrossingBond)crossingBonds[1]).Clone();
 			}
@@ -430,7 +430,7 @@ namespace bradeto.Lib.Classes.Chem.Data.Builders
 			}
 
 			// Correct the bonds leaving and reentering the multiple group
-			if (crossingBonds.Count != 0) 
+			if (crossingBonds.Count > 1) 
 			{
 				CrossingBond leavingBond = (CrossingBond)crossingBonds[1];
 				if (orgLeavingBond.bondID != leavingBond.bondID) 
@@ -482,7 +482,7 @@ namespace bradeto.Lib.Classes.Chem.Data.Builders
 			}
 			int duplicatedOutside = -1;
 			int connectionAtomForOut = -1;
-			if (crossingBonds.Count != 0) 
+			if (crossingBonds.Count > 1) 
 			{
 				CrossingBond comingIn = (CrossingBond)crossingBonds[0];
 				CrossingBond orgLeavingBondLocal = (CrossingBond)crossingBonds[1];
@@ -502,7 +502,7 @@ namespace bradeto.Lib.Classes.Chem.Data.Builders
 				duplicatedOutside = orgLeavingBondLocal.bondID;
 			}
 
-			if (crossingBonds.Count != 0) 
+			if (crossingBonds.Count > 1) 
 			{
 				CrossingBond leavingBond = (CrossingBond)crossingBonds[1];
 				Bonds.Bond dupLeaving1 = conTable.GetBond(duplicatedOutside);
