@@ -280,8 +280,16 @@ namespace bradeto.Lib.Classes.Chem.Data
 
 			if (reactant.conTable.orgVersion == ConTable.CTabVersions.V3000)
 			{
-				orgStrings.Insert(2, "");
-				orgStrings.Insert(2, "");
+				if (reactants.Count == 0)
+				{
+					orgStrings.Insert(1, "BEGIN REACTANT" + Environment.NewLine);
+					orgStrings.Insert(2, "END REACTANT" + Environment.NewLine);
+				}
+				else
+				{
+					orgStrings.Insert(2, "");
+					orgStrings.Insert(2, "");
+				}
 			}
 			else
 			{
@@ -308,8 +316,16 @@ namespace bradeto.Lib.Classes.Chem.Data
 
 			if (product.conTable.orgVersion == ConTable.CTabVersions.V3000)
 			{
-				orgStrings.Insert(2 + reactants.Count * 2, "");
-				orgStrings.Insert(2 + reactants.Count * 2, "");
+				if (products.Count == 0)
+				{
+					orgStrings.Insert(1 + reactants.Count * 2, "BEGIN PRODUCT" + Environment.NewLine);
+					orgStrings.Insert(2 + reactants.Count * 2, "END PRODUCT" + Environment.NewLine);
+				}
+				else
+				{
+					orgStrings.Insert(2 + reactants.Count * 2, "");
+					orgStrings.Insert(2 + reactants.Count * 2, "");
+				}
 			}
 			else
 			{
