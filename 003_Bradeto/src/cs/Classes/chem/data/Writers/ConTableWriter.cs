@@ -2025,6 +2025,7 @@ namespace bradeto.Lib.Classes.Chem.Data.Writers
                     RGroupAtom rgroupAtom = (RGroupAtom)atom;
                     IntCollection values = new IntCollection();
                     values.Add(rgroupAtom.rgroupNum);
+                    sb.Append(" RGROUPS=");
                     this.WriteV3000IntList(sb, values);
                 }
 
@@ -2037,7 +2038,7 @@ namespace bradeto.Lib.Classes.Chem.Data.Writers
                     {
                         int neightbourInternID = rgroupAtom.firstAttachOrder.neighbour;
                         int orderInternID = rgroupAtom.firstAttachOrder.order;
-                        values.Add(neightbourInternID);
+                        values.Add(this.GetAtomConTableID(neightbourInternID));
                         values.Add(orderInternID);
                     }
 
@@ -2045,10 +2046,11 @@ namespace bradeto.Lib.Classes.Chem.Data.Writers
                     {
                         int neightbourInternID = rgroupAtom.secondAttachOrder.neighbour;
                         int orderInternID = rgroupAtom.secondAttachOrder.order;
-                        values.Add(neightbourInternID);
+                        values.Add(this.GetAtomConTableID(neightbourInternID));
                         values.Add(orderInternID);
                     }
 
+                    sb.Append(" ATTCHORD=");
                     this.WriteV3000IntList(sb, values);
                 }
 
