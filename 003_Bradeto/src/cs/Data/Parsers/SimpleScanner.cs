@@ -59,6 +59,8 @@ namespace bradeto.Lib.Classes.Chem.Data.Parsers
 		/// <returns>Returns the actual token.</returns>
 		internal SimpleToken Advance()
 		{
+			StringBuilder scanned = null;
+			int startLine = line;
 			try
 			{
 				if (readNext)
@@ -73,13 +75,23 @@ namespace bradeto.Lib.Classes.Chem.Data.Parsers
 					readNext = true;
 					return token;
 				}
-				token = ScanString(new StringBuilder(), line, linePosition);
+				scanned = new StringBuilder();
+				startLine = line;
+				token = ScanString(scanned, line, linePosition);
 			}
 			catch (SimpleScannerException ex)
 			{
                 if (ex.reason == SimpleScannerException.Reasons.FileEnd)
                 {
-					token = new FlagToken(FlagToken.Flags.FileEnd, line, linePosition);
+					if (scanned != null && scanned.Length > 0)
+					{
+						token = new StringToken(scanned.ToString(), startLine, linePosition);
+						readNext = true;
+					}
+					else
+					{
+						token = new FlagToken(FlagToken.Flags.FileEnd, line, linePosition);
+					}
 				}
 			}
 			return token;
@@ -103,6 +115,7 @@ namespace bradeto.Lib.Classes.Chem.Data.Parsers
 					if (actualChar == '"')
 					{
                         scannedYet.Append(actualChar);
+						NextChar();
 					}
 					else if (!string_is_quoted)
 					{
@@ -174,7 +187,7 @@ namespace bradeto.Lib.Classes.Chem.Data.Parsers
 		/// </summary>
 		private void SkipInvalidToken()
 		{
-			while (!IsWhitespace(actualChar))
+			while (!IsDelimiter(actualChar))
 			{
 				NextChar();
 			}
