@@ -131,7 +131,9 @@ namespace bradeto.Lib.Classes.Chem.Data.Parsers
 				"Label not allowed at this type of SGroup", // 89
         "Superatom class not allowed at this type of SGroup", // 90
         "Superatom attachment point not allowed at this type of SGroup", // 91
-				"Invalid bond type extension" // 92
+				"Invalid bond type extension", // 92
+				"Invalid bonding system extension", // 93
+				"Invalid delocalized type extension" // 94
 			};
 
 		#region enum Exception
