@@ -205,6 +205,7 @@ namespace bradeto.Lib.Classes.Chem.Data.Parsers
 					if (actualChar=='"')
 					{
 						scannedYet.Append(actualChar);
+						NextChar();
 					}
 					else
 					{
