@@ -127,7 +127,7 @@ namespace bradeto.Lib.Classes.Math.Math2D
 		/// <returns></returns>
 		public override object CreateInstance(ITypeDescriptorContext context, IDictionary propertyValues)
 		{
-			return new Point((float) propertyValues["X"], (float) propertyValues["Y"]);
+			return new Point((double) propertyValues["X"], (double) propertyValues["Y"]);
 		}
 
 		/// <summary>
@@ -149,7 +149,7 @@ namespace bradeto.Lib.Classes.Math.Math2D
 		/// <returns></returns>
 		public override PropertyDescriptorCollection GetProperties(ITypeDescriptorContext context, object value, Attribute[] attributes)
 		{
-			PropertyDescriptorCollection props = TypeDescriptor.GetProperties(typeof(PointF), attributes);
+			PropertyDescriptorCollection props = TypeDescriptor.GetProperties(typeof(Point), attributes);
 			return props.Sort(new string[] {"X", "Y"});
 		}
 
