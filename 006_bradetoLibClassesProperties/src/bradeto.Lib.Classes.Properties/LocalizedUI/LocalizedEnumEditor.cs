@@ -140,7 +140,8 @@ namespace bradeto.Lib.Classes.Properties
 				else
 				{
 					Array arrValues = Enum.GetValues (enumType);
-					value = Enum.ToObject (enumType, assoc[SelectedIndex]);
+					if (SelectedIndex >= 0)
+						value = Enum.ToObject (enumType, assoc[SelectedIndex]);
 				}
 
 				edSvc.CloseDropDown ();
