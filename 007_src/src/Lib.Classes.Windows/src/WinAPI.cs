@@ -60,7 +60,7 @@ namespace bradeto.Lib.Classes.Windows {
 			/// <summary>Height of the picture.</summary>
 			public int yExt;
 			/// <summary>Handle to the memory metafile.</summary>
-			public int hMF;
+			public IntPtr hMF;
 		}
 
 		/// <summary>

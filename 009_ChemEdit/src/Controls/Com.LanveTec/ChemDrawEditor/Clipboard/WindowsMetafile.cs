@@ -37,7 +37,7 @@ namespace bradeto.Lib.Controls.ChemEdit.Clipboard
 			metaFilePictPtr->mm 	= 8; // MM_ANISOTROPIC
 			metaFilePictPtr->xExt	= 1000;
 			metaFilePictPtr->yExt	= 1000;
-			metaFilePictPtr->hMF	= windowsMetafileHandle.ToInt32();
+			metaFilePictPtr->hMF	= windowsMetafileHandle;
 
 			//At this point we're done with the pointer
 			WinAPI.GlobalUnlock(hGMemAlloc);
