@@ -102,6 +102,13 @@ namespace bradeto.Lib.Controls {
 		}
 
 		private	void		OnTimer(Object StateInfo) {
+			if(this.InvokeRequired) {
+				if(this.IsHandleCreated && !this.IsDisposed)
+					this.BeginInvoke(new TimerCallback(this.OnTimer), new object[] { StateInfo });
+				return;
+			}
+			if(!FActive)
+				return;
 			if(this.Visible)
 				this.CheckShow();
 			else
@@ -182,15 +189,15 @@ namespace bradeto.Lib.Controls {
 			int		H	= Sz.Height;
 			int		X	= Cursor.Position.X;
 			int		Y	= Cursor.Position.Y + this.GetActualCursorHeight() + 1;
-			Rectangle Scr = Screen.PrimaryScreen.Bounds;
+			Rectangle Scr = Screen.FromPoint(Cursor.Position).Bounds;
 			if(W > Scr.Width - 20)
 				W = Scr.Width - 20;
 			if(H > Scr.Height - 20)
 				H = Scr.Height - 20;
-			if((X + W) > Scr.Width - 10)
-				X = Scr.Width - W - 10;
-			if((Y + H) > Scr.Height - 10)
-				Y = Scr.Height - H - 10;
+			if((X + W) > Scr.Right - 10)
+				X = Scr.Right - W - 10;
+			if((Y + H) > Scr.Bottom - 10)
+				Y = Scr.Bottom - H - 10;
 			Left			= X;
 			Top				= Y;
 			Width			= W;
