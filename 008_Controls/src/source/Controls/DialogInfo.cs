@@ -27,6 +27,8 @@ namespace bradeto.Lib.Controls
     private Bitmap              FImage;
     private Font                FTitleFont;
     private Font                FInfoFont;
+    private Font                FOwnTitleFont;
+    private Font                FOwnInfoFont;
     private string              FTitle;
     private string              FInfo;
     private XPButton            FBtnToggle;
@@ -72,8 +74,8 @@ namespace bradeto.Lib.Controls
       FHintCollapse = null;
       FExpandedSize = 0;
       
-      FTitleFont    = new Font( "Verdana", 12, FontStyle.Regular );      
-      FInfoFont     = new Font( "Verdana", 8, FontStyle.Regular );
+      FTitleFont    = FOwnTitleFont = new Font( "Verdana", 12, FontStyle.Regular );      
+      FInfoFont     = FOwnInfoFont  = new Font( "Verdana", 8, FontStyle.Regular );
       
       this.Height   = 100;
       this.Dock     = DockStyle.Top;
@@ -121,8 +123,8 @@ namespace bradeto.Lib.Controls
           components.Dispose();
         }
 
-        FTitleFont.Dispose();
-        FInfoFont.Dispose();
+        FOwnTitleFont.Dispose();
+        FOwnInfoFont.Dispose();
       }
       base.Dispose( disposing );
     }
@@ -375,16 +377,16 @@ namespace bradeto.Lib.Controls
         else
         {
           height = PaintExpanded( e, brush, true );
+          if( !FAutoSize )
+          {              
+            if( FExpandedSize > 0 )
+              height = FExpandedSize;
+            else
+              height = this.ClientSize.Height - ( FShowLine != DialogInfoShowLine.Never ? FLineHeight : 0 );
+          }            
+
           if( FShowLine != DialogInfoShowLine.Never )
           {                      
-            if( !FAutoSize )
-            {              
-              if( FExpandedSize > 0 )
-                height = FExpandedSize;
-              else
-                height = this.ClientSize.Height - FLineHeight;
-            }            
-            
             height += PaintLine( e, height, true );
           }
         }
