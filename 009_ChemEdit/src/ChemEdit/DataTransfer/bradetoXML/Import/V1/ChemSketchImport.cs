@@ -124,6 +124,7 @@ namespace bradeto.Lib.Controls.ChemEdit.DataTransfer.bradetoXML.Import.V1
 		{
 			if (reader.IsEmptyElement)
 			{
+				reader.Skip();
 				return;
 			}
 
@@ -141,6 +142,7 @@ namespace bradeto.Lib.Controls.ChemEdit.DataTransfer.bradetoXML.Import.V1
 		{
 			if (reader.IsEmptyElement)
 			{
+				reader.Skip();
 				return;
 			}
 
@@ -158,6 +160,7 @@ namespace bradeto.Lib.Controls.ChemEdit.DataTransfer.bradetoXML.Import.V1
 		{
 			if (reader.IsEmptyElement)
 			{
+				reader.Skip();
 				return;
 			}
 
@@ -175,6 +178,7 @@ namespace bradeto.Lib.Controls.ChemEdit.DataTransfer.bradetoXML.Import.V1
 		{
 			if (reader.IsEmptyElement)
 			{
+				reader.Skip();
 				return;
 			}
 
@@ -192,6 +196,7 @@ namespace bradeto.Lib.Controls.ChemEdit.DataTransfer.bradetoXML.Import.V1
 		{
 			if (reader.IsEmptyElement)
 			{
+				reader.Skip();
 				return;
 			}
 
