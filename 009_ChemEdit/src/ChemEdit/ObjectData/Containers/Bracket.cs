@@ -134,7 +134,7 @@ namespace bradeto.Lib.Controls.ChemEdit.ObjectData.Containers
 			get
 			{
 				AbstractAtomBaseData [] Atoms = new AbstractAtomBaseData[this._InsideAtoms.Count];
-				this._InsideAtoms.Keys.CopyTo(Atoms,0);
+				this._InsideAtoms.Values.CopyTo(Atoms,0);
 				return Atoms;
 			}
 		}
@@ -159,7 +159,7 @@ namespace bradeto.Lib.Controls.ChemEdit.ObjectData.Containers
 			get
 			{
 				AbstractAtomBaseData [] Atoms = new AbstractAtomBaseData[this._OutsideAtoms.Count];
-				this._OutsideAtoms.Keys.CopyTo(Atoms,0);
+				this._OutsideAtoms.Values.CopyTo(Atoms,0);
 				return Atoms;
 			}
 		}
