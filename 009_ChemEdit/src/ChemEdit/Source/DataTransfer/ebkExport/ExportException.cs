@@ -31,6 +31,7 @@ namespace bradeto.Lib.Controls.ChemEdit.DataTransfer
 		internal ExportException(Exception innerException) : base(ExportReasons.InnerException.ToString(), innerException) 
 		{
 			reason = ExportReasons.InnerException;
+			causingObjects = new ArrayList();
 		}
 
 		public ExportReasons Reason
