@@ -65,8 +65,15 @@ namespace bradeto.Lib.Controls.ChemEdit.Tools.SelectTool
 
 		public override void Deactivate()
 		{
-			base.Deactivate();
-			Sketch.SketchChanged -= SketchChanged;
+			if (Sketch != null)
+			{
+				Sketch.SketchChanged -= SketchChanged;
+				Sketch.ConfigurationChanged -= ConfigurationChanged;
+				Sketch.MainDataObjectContainer.ObjectDataReplaced -=
+					MainDataObjectContainer_ObjectDataReplaced;
+				Sketch.MainDataObjectContainer.ObjectDataRemoved -=
+					MainDataObjectContainer_ObjectDataRemoved;
+			}
 			CancelSelection();
 			CalculateAndUpdate();
 			base.Deactivate();
@@ -77,8 +84,24 @@ namespace bradeto.Lib.Controls.ChemEdit.Tools.SelectTool
 			base.ActiveSketchChanged(oldSketch, newSketch);
 			if (IsActive)
 			{
-				oldSketch.SketchChanged -= SketchChanged;
-				newSketch.SketchChanged += SketchChanged;
+				if (oldSketch != null)
+				{
+					oldSketch.SketchChanged -= SketchChanged;
+					oldSketch.ConfigurationChanged -= ConfigurationChanged;
+					oldSketch.MainDataObjectContainer.ObjectDataReplaced -=
+						MainDataObjectContainer_ObjectDataReplaced;
+					oldSketch.MainDataObjectContainer.ObjectDataRemoved -=
+						MainDataObjectContainer_ObjectDataRemoved;
+				}
+				if (newSketch != null)
+				{
+					newSketch.SketchChanged += SketchChanged;
+					newSketch.ConfigurationChanged += ConfigurationChanged;
+					newSketch.MainDataObjectContainer.ObjectDataReplaced +=
+						MainDataObjectContainer_ObjectDataReplaced;
+					newSketch.MainDataObjectContainer.ObjectDataRemoved +=
+						MainDataObjectContainer_ObjectDataRemoved;
+				}
 			}
 		}
 
