@@ -127,6 +127,8 @@ namespace bradeto.Lib.Controls.ChemEdit.Configurations {
 				arrowLength == rc.arrowLength &&
 				plusLength == rc.plusLength &&
 				plusWidth == rc.plusWidth &&
+				plusColor == rc.plusColor &&
+				arrowColor == rc.arrowColor &&
 				componentDistance == rc.componentDistance
 			);
 		}
