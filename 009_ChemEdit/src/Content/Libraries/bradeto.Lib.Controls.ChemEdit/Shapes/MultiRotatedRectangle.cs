@@ -18,7 +18,7 @@ namespace bradeto.Lib.Controls.ChemEdit.Shapes
 		public void Add(MultiRotatedRectangle mr)
 			{
 			foreach(RotatedRectangle rr in mr.rectangles)
-				rectangles.Add(rr);
+				rectangles.Add(rr.Clone());
 			}
 		public bool EdgesAreBorders
 			{
