@@ -50,9 +50,6 @@ namespace bradeto.Lib.Controls.ChemEdit.Visualization.Containers
 
                 if (shape == null)
                 {
-                    if (result != null)
-                        return result;
-
                     continue;
                 }
 
