@@ -192,7 +192,7 @@ namespace bradeto.Lib.Controls.ChemEdit.ObjectData.MetalBonds
                 {
                     throw new InvalidOperationException("Null bond encountered");
                 }
-                if (_AtomList.Contains(bond.FirstAtom) && _AtomList.Contains(bond.SecondAtom))
+                if (SourceList.Contains(bond.FirstAtom) && SourceList.Contains(bond.SecondAtom))
                 {
                     BondList.Insert(0, bond);
                 }
