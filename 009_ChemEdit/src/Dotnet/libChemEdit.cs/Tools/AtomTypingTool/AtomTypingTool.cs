@@ -1168,7 +1168,7 @@ namespace bradeto.Lib.Controls.ChemEdit.Tools.AtomTypingTool
         return true;
       }
 
-      if ((Key & (Keys.RButton | Keys.Back | Keys.ShiftKey | Keys.Space)) == (Keys.RButton | Keys.Back | Keys.ShiftKey | Keys.Space))
+      if (Key >= Keys.OemSemicolon && Key <= Keys.Oem102 && (Key & (Keys.RButton | Keys.Back | Keys.ShiftKey | Keys.Space)) == (Keys.RButton | Keys.Back | Keys.ShiftKey | Keys.Space))
       {
         return true;
       }
