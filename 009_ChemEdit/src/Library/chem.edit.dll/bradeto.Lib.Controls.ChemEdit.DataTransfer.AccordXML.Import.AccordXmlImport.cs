@@ -632,7 +632,7 @@ namespace bradeto.Lib.Controls.ChemEdit.DataTransfer.AccordXML.Import
 				{
 					case "single":
 						Bond.BondType = BondTypes.Single;
-						return;
+						break;
 					case "double":
 						Bond.BondType = BondTypes.Double;
 						if (Geometry != null)
@@ -1559,7 +1559,7 @@ namespace bradeto.Lib.Controls.ChemEdit.DataTransfer.AccordXML.Import
 					RoleNodes = _Document.SelectNodes("//acc:reactionRole", NsMgr);
 					MapNodes = _Document.SelectNodes("//acc:reactionMapList", NsMgr);
 				}
-				CustomNodes = _Document.SelectNodes("//acc:customData", NsMgr);
+				CustomNodes = _Document.SelectNodes("//acc:customData[not(ancestor::acc:atom)]", NsMgr);
 			}
 			catch(Exception Ex)
 			{
