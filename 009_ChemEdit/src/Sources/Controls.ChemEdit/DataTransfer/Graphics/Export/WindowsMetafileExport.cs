@@ -20,7 +20,7 @@ namespace bradeto.Lib.Controls.ChemEdit.DataTransfer.Graphics.Export
 			IntPtr metaFile_1 = EnhancedMetafileExport.Export (container, sketchConfig);
 			//must go through screen device to get the same result
 			IntPtr sDC = Windows.WinAPI.CreateDC ("DISPLAY", null, null,IntPtr.Zero);
-			uint Ar = Windows.WinAPI.GetWinMetaFileBits(metaFile_1,0,null ,3,sDC );
+			uint Ar = Windows.WinAPI.GetWinMetaFileBits(metaFile_1,0,null ,8,sDC );
 			byte[] Data_1=new byte[Ar];
 			IntPtr meta=IntPtr.Zero ;
 
