@@ -101,8 +101,8 @@ namespace bradeto.Lib.Controls.ChemEdit.Visualization.Atoms {
 			if (AtomPart == null) return null;
 			// Hydrogen decoration
 			Helpers.HydrogenInfo hi = new Helpers.HydrogenInfo();
-			if (!CalculateHydrogenCount(ref hi)) return null;
-			if (hi.HydrogenCount > 0 || hi.DeuteriumCount > 0 || hi.TritiumCount > 0)
+			bool hydrogenOk = CalculateHydrogenCount(ref hi);
+			if (hydrogenOk && (hi.HydrogenCount > 0 || hi.DeuteriumCount > 0 || hi.TritiumCount > 0))
 				AtomPart = new Decorators.HydrogenDecorator(AtomPart, HydrogenAlignment, hi);
 			// Add no implicit H decoration if NoImplicitH = 1
 			if (AtomData.NoImplicitH)
@@ -133,7 +133,7 @@ namespace bradeto.Lib.Controls.ChemEdit.Visualization.Atoms {
 				AtomPart = new RadicalDecorator(AtomPart, AtomData.RadicalType);
 			// Add Hydrogen decoration:
 			Helpers.HydrogenInfo hi = new Helpers.HydrogenInfo();
-			if (!CalculateHydrogenCount(ref hi)) return null;
+			if (!CalculateHydrogenCount(ref hi)) return AtomPart;
 			if (hi.TotalCount > 0)
 				AtomPart = new Decorators.HydrogenDecorator(AtomPart, HydrogenAlignment, hi);
 			//
@@ -153,7 +153,7 @@ namespace bradeto.Lib.Controls.ChemEdit.Visualization.Atoms {
 				// Deuteriumcount is set manualy within the editor
 				Info.DeuteriumCount = AtomData.LocalHydrogenCount.LocalDeuteriumCount;
 				// Tritiumcount is not calculated automaticaly (part of h2o count) for now
-				Info.TritiumCount = AtomData.LocalHydrogenCount.LocalHydrogenCount;
+				Info.TritiumCount = AtomData.LocalHydrogenCount.LocalTritiumCount;
 				// return true
 				return true;
 			} catch {
