@@ -315,7 +315,7 @@ namespace bradeto.Lib.Controls.ChemEdit.Tools.MetalBondTool
                 fok = HighlightFragment != LinkFragment;
             }
 
-            if (fok) this.Highlight = Highlight.ObjectData;
+            this.Highlight = fok ? Highlight.ObjectData : null;
         }
 
 
