@@ -53,7 +53,7 @@ namespace bradeto.Lib.Controls.ChemEdit.DataTransfer.bradetoXML.Import.V1
 		private static Use.AbstractBracketData ImportStandardBracket(XmlTextReader reader)
 		{
 			var bracketData = new bradeto.Lib.Controls.ChemEdit.ObjectData.Brackets.StandardBracketData();
-			bracketData.StandardBracketType = ParseStandardBracketType(reader.Value);
+			bracketData.StandardBracketType = ParseStandardBracketType(reader.Name);
 			reader.ReadStartElement();
 
 			ReadBracketPositions(reader, bracketData);
@@ -65,7 +65,7 @@ namespace bradeto.Lib.Controls.ChemEdit.DataTransfer.bradetoXML.Import.V1
 		private static Use.AbstractBracketData ImportStandardConnectableBracket(XmlTextReader reader)
 		{
 			var bracketData = new bradeto.Lib.Controls.ChemEdit.ObjectData.Brackets.StandardConnectableBracketData();
-			bracketData.StandardConnectableBracketType = ParseStandardConnectableBracketType(reader.Value);
+			bracketData.StandardConnectableBracketType = ParseStandardConnectableBracketType(reader.Name);
 			reader.ReadStartElement();
 
 			ReadConnectableBracketData(reader, bracketData);
