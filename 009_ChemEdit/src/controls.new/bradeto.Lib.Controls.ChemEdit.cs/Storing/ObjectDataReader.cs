@@ -43,6 +43,9 @@ namespace bradeto.Lib.Controls.ChemEdit.Storing {
 			string typeStrName = ReadNextToken();
 
 			Type type = System.Type.GetType(typeStrName);
+			if (type == null || !typeof(AbstractObjectData).IsAssignableFrom(type) || type.IsAbstract) {
+				throw new SerializationException("Unexpected object type: " + typeStrName);
+			}
 			AbstractObjectData result = (AbstractObjectData)Activator.CreateInstance(type,true);
 
 			return result;
@@ -52,7 +55,7 @@ namespace bradeto.Lib.Controls.ChemEdit.Storing {
 			string typeStrName = ReadNextToken();
 
 			Type type = System.Type.GetType(typeStrName);
-			if (type == null) {
+			if (type == null || !typeof(AbstractObjectProperty).IsAssignableFrom(type)) {
 				return default(AbstractObjectProperty);
 			}
 
