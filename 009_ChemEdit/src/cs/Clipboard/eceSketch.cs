@@ -120,7 +120,7 @@ namespace bradeto.Lib.Controls.ChemEdit.Clipboard
 				MemoryStream memoryStream = (MemoryStream)dataObject.GetData(format);
 				if(memoryStream==null || memoryStream.Length==0)return null;
 				memoryStream.Position = 0;
-				StreamReader reader   = new StreamReader(memoryStream);
+				StreamReader reader   = new StreamReader(memoryStream, Encoding.Default);
 				return reader.ReadToEnd();
 				}
 			catch
