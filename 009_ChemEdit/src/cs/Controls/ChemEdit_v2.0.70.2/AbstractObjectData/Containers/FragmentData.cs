@@ -81,7 +81,7 @@ namespace bradeto.Lib.Controls.ChemEdit.ObjectData.Containers
 		/// <summary>
 		/// All AbstractObjectData for painting and transformation.
 		/// Contains contained atoms and all bonds connected to atoms contained in this fragment.
-		/// If there are no bonds, the list provided by the GetFragmentAtomsAndBonds event
+		/// If there are no bonds, the list provided by the GetFragmentAtomsAndBonds event, if any,
 		/// is returned instead (e.g. for fragments that don't really contain any atoms).
 		/// </summary>
 		[Browsable(false)]
@@ -115,7 +115,11 @@ namespace bradeto.Lib.Controls.ChemEdit.ObjectData.Containers
 				}
 
 				if (declaredBondsCount == 0)
-					result = OnGetFragmentAtomsAndBonds();
+				{
+					List<AbstractObjectData> provided = OnGetFragmentAtomsAndBonds();
+					if (provided != null)
+						result = provided;
+				}
 
 				return result;
 			}
