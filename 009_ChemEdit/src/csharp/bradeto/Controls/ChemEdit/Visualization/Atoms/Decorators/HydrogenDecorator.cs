@@ -105,11 +105,11 @@ namespace bradeto.Lib.Controls.ChemEdit.Visualization.Atoms.Decorators
                     return Decorated.TopLeft;
 
                 if (hydrogenInfo.TritiumCount > 0)
-                    return ptTritium.BoundingRectangleF.Right;
+                    return ptTritium.BoundingRectangleF.Left;
                 if (hydrogenInfo.DeuteriumCount > 0)
-                    return ptDeuterium.BoundingRectangleF.Right;
+                    return ptDeuterium.BoundingRectangleF.Left;
                 if (hydrogenInfo.HydrogenCount > 0)
-                    return ptHydrogen.BoundingRectangleF.Right;
+                    return ptHydrogen.BoundingRectangleF.Left;
                 throw new InvalidOperationException("No hydrogens specified");
             }
         }
@@ -126,11 +126,11 @@ namespace bradeto.Lib.Controls.ChemEdit.Visualization.Atoms.Decorators
                     return Decorated.BaseLeft;
 
                 if (hydrogenInfo.TritiumCount > 0)
-                    return ptTritium.BoundingRectangleF.Right;
+                    return ptTritium.BoundingRectangleF.Left;
                 if (hydrogenInfo.DeuteriumCount > 0)
-                    return ptDeuterium.BoundingRectangleF.Right;
+                    return ptDeuterium.BoundingRectangleF.Left;
                 if (hydrogenInfo.HydrogenCount > 0)
-                    return ptHydrogen.BoundingRectangleF.Right;
+                    return ptHydrogen.BoundingRectangleF.Left;
                 throw new InvalidOperationException("No hydrogens specified");
             }
         }
@@ -143,6 +143,9 @@ namespace bradeto.Lib.Controls.ChemEdit.Visualization.Atoms.Decorators
         {
             get
             {
+                if (hydrogenAlignment != HydrogenAlignments.East)
+                    return Decorated.TopRight;
+
                 if (hydrogenInfo.TritiumCount > 0)
                     return ptTritium.BoundingRectangleF.Right;
                 if (hydrogenInfo.DeuteriumCount > 0)
