@@ -941,14 +941,16 @@ namespace bradeto.Lib.Controls
 			int horzPos = (int)upperLeftD.X;
 			int vertPos = (int)upperLeftD.Y;
 
+			int oldHorzPos = this.HorzPos;
+			int oldVertPos = this.VertPos;
 			this.HorzPos	= horzPos;
 			this.VertPos	= vertPos;
 
 			this.Refresh();
 
 			ScrollingEventArgs seargs = new ScrollingEventArgs();
-			seargs.DeltaX = horzPos-HorzPos;
-			seargs.DeltaY = vertPos-VertPos;
+			seargs.DeltaX = HorzPos-oldHorzPos;
+			seargs.DeltaY = VertPos-oldVertPos;
 			this.OnScrolling(seargs);
 
 			ScrolledEventArgs sdargs = new ScrolledEventArgs();
@@ -975,14 +977,16 @@ namespace bradeto.Lib.Controls
 			int horzPos = (int)logicalPoint.X -  this.ViewRectangle.Width/2;
 			int vertPos = (int)logicalPoint.Y - this.ViewRectangle.Height/2;
 
+			int oldHorzPos = this.HorzPos;
+			int oldVertPos = this.VertPos;
 			this.HorzPos	= horzPos;
 			this.VertPos	= vertPos;
 
 			this.Refresh();
 
 			ScrollingEventArgs seargs = new ScrollingEventArgs();
-			seargs.DeltaX = horzPos-HorzPos;
-			seargs.DeltaY = vertPos-VertPos;
+			seargs.DeltaX = HorzPos-oldHorzPos;
+			seargs.DeltaY = VertPos-oldVertPos;
 			this.OnScrolling(seargs);
 
 			ScrolledEventArgs sdargs = new ScrolledEventArgs();
