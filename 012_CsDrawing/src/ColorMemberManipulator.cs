@@ -1,4 +1,5 @@
 using System;
+using System.Collections;
 using System.Reflection;
 using System.Drawing;
 
@@ -35,6 +36,20 @@ namespace bradeto.Lib.Drawing
 			object obj, Color refColor,
 			Operation op)
 		{
+			ManipulateRecursive(obj, refColor, op, new ArrayList());
+		} // end ManipulateRecursive
+
+		private static void ManipulateRecursive(
+			object obj, Color refColor,
+			Operation op, ArrayList visited)
+		{
+			foreach(object seen in visited)
+			{
+				if(object.ReferenceEquals(seen, obj))
+					return;
+			}
+			visited.Add(obj);
+
 			FieldInfo[] fieldInfos = obj.GetType().GetFields(
 			BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
 
@@ -53,7 +68,9 @@ namespace bradeto.Lib.Drawing
 				} // end if
 				else if(!value.GetType().IsPrimitive)
 				{
-					ManipulateRecursive(value, refColor, op);
+					ManipulateRecursive(value, refColor, op, visited);
+					if(value.GetType().IsValueType)
+						fieldInfo.SetValue(obj, value);
 				} // end else if
 			} // end foreach
 
