@@ -45,9 +45,10 @@ namespace bradeto.Lib.Drawing.DrawingHelpers {
 
 
         public static RectangleF TransformRect(RectangleF rect, Matrix T) {
-            PointF[] pointsF = { new PointF(rect.Left, rect.Top), new PointF(rect.Right, rect.Bottom) };
+            PointF[] pointsF = { new PointF(rect.Left, rect.Top), new PointF(rect.Right, rect.Top),
+                                 new PointF(rect.Right, rect.Bottom), new PointF(rect.Left, rect.Bottom) };
             T.TransformPoints(pointsF);
-            return new RectangleF(pointsF[0], new SizeF(pointsF[1].X - pointsF[0].X, pointsF[1].Y - pointsF[0].Y));
+            return PointFsRectangle(pointsF);
         }
     }
 }
