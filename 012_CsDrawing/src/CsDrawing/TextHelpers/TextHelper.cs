@@ -638,7 +638,7 @@ namespace bradeto.Lib.Drawing.TextHelpers {
                     height = rectF.Height;
                     break;
                 case YAlignments.Base:
-                    top = y - font.Size;
+                    top = y - UnitConverter.ConvertYToGraphicsPage(g, font.Size, font.Unit);
                     height = rectF.Height;
                     break;
                 case YAlignments.Bottom:
