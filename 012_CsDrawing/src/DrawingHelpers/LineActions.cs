@@ -110,7 +110,8 @@ namespace bradeto.Lib.Drawing.DrawingHelpers
 							PointF[] linePoints = new PointF[points.Count];
 							for(int j = 0; j < linePoints.Length; j++)
 								linePoints[j] = (PointF)points[j];
-							g.DrawLines(pen, linePoints);
+							if(linePoints.Length > 1)
+								g.DrawLines(pen, linePoints);
 							
 							// And clear the points in the array.
 							points.Clear();
@@ -132,7 +133,8 @@ namespace bradeto.Lib.Drawing.DrawingHelpers
 				PointF[] linePoints = new PointF[points.Count];
 				for(int j = 0; j < linePoints.Length; j++)
 					linePoints[j] = (PointF)points[j];
-				g.DrawLines(pen, linePoints);
+				if(linePoints.Length > 1)
+					g.DrawLines(pen, linePoints);
 			}
 		}
 
