@@ -59,7 +59,7 @@ namespace bradeto.Lib.Drawing.DrawingHelpers
 					PointF[] wp = new PointF[2];
 					wp[0] = new PointF(0, 0);
 					wp[1] = new PointF(srcX, 0);
-					g.TransformPoints(CoordinateSpace.World, CoordinateSpace.Device, wp);
+					g.TransformPoints(CoordinateSpace.Device, CoordinateSpace.World, wp);
 					gpX = wp[1].X - wp[0].X;
 					break;
 				}
@@ -125,7 +125,7 @@ namespace bradeto.Lib.Drawing.DrawingHelpers
 					gp[0] = new PointF(0, 0);
 					gp[1] = new PointF(gpDist, 0);
 
-					g.TransformPoints(CoordinateSpace.Device, CoordinateSpace.World, gp);
+					g.TransformPoints(CoordinateSpace.World, CoordinateSpace.Device, gp);
 					destDist = gp[1].X - gp[0].X;
 					break;
 				}
@@ -177,7 +177,7 @@ namespace bradeto.Lib.Drawing.DrawingHelpers
 					PointF[] wp = new PointF[2];
 					wp[0] = new PointF(0, 0);
 					wp[1] = new PointF(0, srcY);
-					g.TransformPoints(CoordinateSpace.World, CoordinateSpace.Device, wp);
+					g.TransformPoints(CoordinateSpace.Device, CoordinateSpace.World, wp);
 					gpY = wp[1].Y - wp[0].Y;
 					break;
 				}
@@ -243,7 +243,7 @@ namespace bradeto.Lib.Drawing.DrawingHelpers
 					gp[0] = new PointF(0, 0);
 					gp[1] = new PointF(0, gpDist);
 
-					g.TransformPoints(CoordinateSpace.Device, CoordinateSpace.World, gp);
+					g.TransformPoints(CoordinateSpace.World, CoordinateSpace.Device, gp);
 					destDist = gp[1].Y - gp[0].Y;
 					break;
 				}
