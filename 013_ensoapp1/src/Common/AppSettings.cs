@@ -331,6 +331,7 @@ namespace bradeto.app.chem.editor
                 {
                     IFormatter Frmt = new BinaryFormatter();
                     MemoryStream buf = new MemoryStream(Convert.FromBase64String(value));
+                    Frmt.Binder = new SettingsBinder();
                     Object obj = Frmt.Deserialize(buf);
                     buf.Close();
                     editConfig = (EditConfiguration)obj;
@@ -356,6 +357,7 @@ namespace bradeto.app.chem.editor
                 {
                     IFormatter Frmt = new BinaryFormatter();
                     MemoryStream buf = new MemoryStream(Convert.FromBase64String(value));
+                    Frmt.Binder = new SettingsBinder();
                     Object obj = Frmt.Deserialize(buf);
                     buf.Close();
                     sketchConfig = (SketchConfiguration)obj;
@@ -504,6 +506,7 @@ namespace bradeto.app.chem.editor
                     buf = new MemoryStream(Convert.FromBase64String(value));
                     if (buf == null || buf.Length == 0L)
                         return;
+                    Frmt.Binder = new SettingsBinder();
                     Object obj = Frmt.Deserialize(buf);
                     buf.Close();
                     helpNamespaces = (Hashtable)obj;
@@ -515,6 +518,37 @@ namespace bradeto.app.chem.editor
                         helpNamespaces = new Hashtable();
                     if (buf != null) buf.Close();
                 }
+            }
+        }
+
+        private sealed class SettingsBinder : SerializationBinder
+        {
+            public override Type BindToType(String assemblyName, String typeName)
+            {
+                Type type = Type.GetType(typeName + ", " + assemblyName, false);
+                if (type == null || !IsAllowed(type))
+                    throw new SerializationException(typeName);
+                return type;
+            }
+
+            private static bool IsAllowed(Type type)
+            {
+                if (type.IsArray)
+                    return IsAllowed(type.GetElementType());
+                if (type.IsGenericType && !type.IsGenericTypeDefinition)
+                {
+                    foreach (Type arg in type.GetGenericArguments())
+                        if (!IsAllowed(arg))
+                            return false;
+                    type = type.GetGenericTypeDefinition();
+                }
+                Assembly asm = type.Assembly;
+                if (asm == typeof(AppSettings).Assembly || asm == typeof(EditConfiguration).Assembly
+                    || asm == typeof(SketchConfiguration).Assembly || asm == typeof(Color).Assembly)
+                    return true;
+                return type.IsPrimitive || type.IsEnum || type == typeof(String) || type == typeof(Decimal)
+                    || type == typeof(DateTime) || type == typeof(Hashtable) || type == typeof(ArrayList)
+                    || type == typeof(List<>);
             }
         }
 
