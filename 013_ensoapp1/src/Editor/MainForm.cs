@@ -106,10 +106,10 @@ namespace bradeto.app.chem.editor
                     : field.Name.StartsWith("toolStripMnu") ? "View" + field.Name.Substring(12) : field.Name;
                 if (item == null)
                     continue;
-                if (name.StartsWith("ExtBond"))
-                    name = name.Substring(3);
                 if (itemActions.ContainsKey(name))
                     name = itemActions[name];
+                else if (name.StartsWith("ExtBond"))
+                    name = name.Substring(3);
 
                 Action action;
                 if (!byHandler.TryGetValue("action_" + name, out action))
