@@ -94,7 +94,7 @@ namespace bradeto.app.chem.editor
             prefix = "";
             try
             {
-                string[] parts = fi.Name.Split('-');
+                string[] parts = fi.Name.Split(new char[] { '-' }, 2);
                 prefix = parts[0];
                 displayName = Path.GetFileNameWithoutExtension(parts[1]);
             }
