@@ -23,6 +23,7 @@ namespace bradeto.app.chem.editor.Formula
         public override void Set(Graphics g, FormulaMassConfiguration conf, float x, float y)
 		{
 			reaction.Set(g, conf, x ,y);
+			this.Items.Clear();
 			if (!reaction.IsReaction) return;
 			counter.Reset();
 
