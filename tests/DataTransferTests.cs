@@ -100,10 +100,13 @@ namespace drataTix.Tests
             for (int i = 0; i < container.Bonds.Count; i++)
                 V1Export.BondExport.Export(writer, container.Bonds[i], 10 + i, container.Atoms.IndexOf(container.Bonds[i].FirstAtom) + 1, container.Atoms.IndexOf(container.Bonds[i].SecondAtom) + 1);
             writer.WriteEndElement();
+            writer.WriteStartElement(Identifiers.TextBlock.RootNode); // an empty block is passed over
+            writer.WriteEndElement();
             writer.WriteEndElement();
             writer.Flush();
 
-            ObjectDataContainer read = ChemSketchImport.Create(text.ToString()).Import();
+            ObjectDataContainer read = null;
+            Assert.True(System.Threading.Tasks.Task.Run(() => read = ChemSketchImport.Create(text.ToString()).Import()).Wait(10000));
 
             Assert.Equal(Describe(container), Describe(read));
             Assert.Single(read.Fragments);
@@ -130,6 +133,9 @@ namespace drataTix.Tests
             Assert.Equal(container.GetFormula(), read.GetFormula());
             Assert.Equal(3, read.Atoms.Count);
             Assert.Equal(new[] { BondTypes.Double, BondTypes.SingleUp }, read.Bonds.Select(b => b.BondType).OrderBy(t => t).ToArray());
+            // other programs name the wedge's bond type too
+            read = AccordXmlImport.Import(xml.Replace("stereo=", "bondType=\"single\" stereo="), new SketchConfiguration(), new PointF(0, 0));
+            Assert.Contains(BondTypes.SingleUp, read.Bonds.Select(b => b.BondType));
         }
 
         [Fact]

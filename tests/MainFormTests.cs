@@ -189,7 +189,7 @@ namespace drataTix.Tests
                 // each item belongs to the action of its twin and reads the action's text
                 Actions actions = Field<Actions>(form, "actions");
                 foreach (string[] twins in new[] { new[] { "hotspotToolStripMenuItem", "toolBtnHotspot" }, new[] { "contextMenuAddTemplate", "menuTemplates" },
-                    new[] { "toolStripMnuHydrogensOff", "menuViewHydrogensOff" }, new[] { "toolStripMnuHydrogensAll", "menuViewHydrogensAll" } })
+                    new[] { "toolStripMnuHydrogensOff", "menuViewHydrogensOff" }, new[] { "toolStripMnuHydrogensAll", "menuViewHydrogensAll" }, new[] { "toolBtnExtBondInChain", "menuBondPropTopChain" } })
                 {
                     ToolStripItem item = Field<ToolStripItem>(form, twins[0]);
                     bradeto.app.chem.editor.Action action = null;
