@@ -12,7 +12,7 @@ using Editor = bradeto.Lib.Controls.ChemEdit.ChemEdit;
 
 namespace drataTix.Tests
 {
-    // 013's main window as an OLE host and a user reach it (issue 13): the embedding API and
+    // 013's main window as an OLE host and a user reach it: the embedding API and
     // the canvas context menu.
     public class EmbeddingTests
     {

@@ -13,7 +13,7 @@ using FormulaText = bradeto.app.chem.editor.Formula.Formula;
 
 namespace drataTix.Tests
 {
-    // 013's output jobs from the main window (issue 13): the formula panel, printing, the
+    // 013's output jobs from the main window: the formula panel, printing, the
     // clipboard, the OLE embedding data and dropped files.
     public class OutputJobsTests
     {
