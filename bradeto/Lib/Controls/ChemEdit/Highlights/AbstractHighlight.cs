@@ -49,7 +49,7 @@ namespace bradeto.Lib.Controls.ChemEdit.Highlights
 		{
 			get
 			{
-				IEdgeShaped Shape = (IEdgeShaped)((System.ICloneable)this.highlightShape).Clone();
+				IEdgeShaped Shape = (IEdgeShaped)this.highlightShape.Clone();
 				Shape.Inflate(0.5f * Editor.EditConfiguration.HighlightBorderWidth);
 				return Shape;
 			}
