@@ -299,7 +299,7 @@ namespace bradeto.Lib.Controls.ChemEdit.ObjectData.Containers
 
 		/// <summary>
 		/// The parts a reaction is made of, as containers: each fragment with its atoms and bonds,
-		/// the brackets and metal bonds on its atoms and the chiral flags.
+		/// the brackets and metal bonds on its atoms.
 		/// </summary>
 		public ObjectDataContainer[] ReactionFragments
 		{
