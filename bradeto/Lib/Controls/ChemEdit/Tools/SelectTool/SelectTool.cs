@@ -53,27 +53,13 @@ namespace bradeto.Lib.Controls.ChemEdit.Tools.SelectTool
 			sketchChanged = true;
 			if (Sketch == null)
 				return;
-			Sketch.SketchChanged += SketchChanged;
-			Sketch.ConfigurationChanged += ConfigurationChanged;
-			// so können Auswahl bzw. Auswahltool Objekte verwalten, damit sie ggf
-			// während der Auswahl gelöscht werden können
-			Sketch.MainDataObjectContainer.ObjectDataReplaced +=
-				MainDataObjectContainer_ObjectDataReplaced;
-			Sketch.MainDataObjectContainer.ObjectDataRemoved +=
-				MainDataObjectContainer_ObjectDataRemoved;
+			AddSketchHandlers(Sketch);
 		}
 
 		public override void Deactivate()
 		{
 			if (Sketch != null)
-			{
-				Sketch.SketchChanged -= SketchChanged;
-				Sketch.ConfigurationChanged -= ConfigurationChanged;
-				Sketch.MainDataObjectContainer.ObjectDataReplaced -=
-					MainDataObjectContainer_ObjectDataReplaced;
-				Sketch.MainDataObjectContainer.ObjectDataRemoved -=
-					MainDataObjectContainer_ObjectDataRemoved;
-			}
+				RemoveSketchHandlers(Sketch);
 			CancelSelection();
 			CalculateAndUpdate();
 			base.Deactivate();
@@ -85,24 +71,32 @@ namespace bradeto.Lib.Controls.ChemEdit.Tools.SelectTool
 			if (IsActive)
 			{
 				if (oldSketch != null)
-				{
-					oldSketch.SketchChanged -= SketchChanged;
-					oldSketch.ConfigurationChanged -= ConfigurationChanged;
-					oldSketch.MainDataObjectContainer.ObjectDataReplaced -=
-						MainDataObjectContainer_ObjectDataReplaced;
-					oldSketch.MainDataObjectContainer.ObjectDataRemoved -=
-						MainDataObjectContainer_ObjectDataRemoved;
-				}
+					RemoveSketchHandlers(oldSketch);
 				if (newSketch != null)
-				{
-					newSketch.SketchChanged += SketchChanged;
-					newSketch.ConfigurationChanged += ConfigurationChanged;
-					newSketch.MainDataObjectContainer.ObjectDataReplaced +=
-						MainDataObjectContainer_ObjectDataReplaced;
-					newSketch.MainDataObjectContainer.ObjectDataRemoved +=
-						MainDataObjectContainer_ObjectDataRemoved;
-				}
+					AddSketchHandlers(newSketch);
 			}
+		}
+
+		private void AddSketchHandlers(Sketch sketch)
+		{
+			sketch.SketchChanged += SketchChanged;
+			sketch.ConfigurationChanged += ConfigurationChanged;
+			// so können Auswahl bzw. Auswahltool Objekte verwalten, damit sie ggf
+			// während der Auswahl gelöscht werden können
+			sketch.MainDataObjectContainer.ObjectDataReplaced +=
+				MainDataObjectContainer_ObjectDataReplaced;
+			sketch.MainDataObjectContainer.ObjectDataRemoved +=
+				MainDataObjectContainer_ObjectDataRemoved;
+		}
+
+		private void RemoveSketchHandlers(Sketch sketch)
+		{
+			sketch.SketchChanged -= SketchChanged;
+			sketch.ConfigurationChanged -= ConfigurationChanged;
+			sketch.MainDataObjectContainer.ObjectDataReplaced -=
+				MainDataObjectContainer_ObjectDataReplaced;
+			sketch.MainDataObjectContainer.ObjectDataRemoved -=
+				MainDataObjectContainer_ObjectDataRemoved;
 		}
 
 		#endregion
