@@ -543,8 +543,7 @@ namespace bradeto.app.chem.editor
                     type = type.GetGenericTypeDefinition();
                 }
                 Assembly asm = type.Assembly;
-                if (asm == typeof(AppSettings).Assembly || asm == typeof(EditConfiguration).Assembly
-                    || asm == typeof(SketchConfiguration).Assembly || asm == typeof(Color).Assembly)
+                if (asm == typeof(AppSettings).Assembly || asm == typeof(Color).Assembly) // the program's own types and System.Drawing's
                     return true;
                 return type.IsPrimitive || type.IsEnum || type == typeof(String) || type == typeof(Decimal)
                     || type == typeof(DateTime) || type == typeof(Hashtable) || type == typeof(ArrayList)
