@@ -21,6 +21,7 @@ using bradeto.Lib.Controls.ChemEdit.ObjectData.Brackets;
 using bradeto.Lib.Controls.ChemEdit.ObjectData.Containers;
 using bradeto.Lib.Controls.ChemEdit.ObjectData.ReactionElements;
 using bradeto.Lib.Controls.ChemEdit.ObjectData.Texts;
+using bradeto.Lib.Controls.ChemEdit.Storing;
 using Xunit;
 using V1Export = bradeto.Lib.Controls.ChemEdit.DataTransfer.bradetoXML.Export.V1;
 
@@ -197,6 +198,34 @@ namespace drataTix.Tests
             twoArrows.Add(new ArrowData());
             twoArrows.Add(new ArrowData());
             Assert.Equal(ExportReasons.NeedExactlyOneArrow, Assert.Throws<ExportException>(() => RxnFileExport.Export(twoArrows)).Reason);
+        }
+    
+
+        // a type the clipboard data may not make: deserializing it marks it as made
+        [Serializable]
+        private class Marker
+        {
+            internal static bool Made;
+            [System.Runtime.Serialization.OnDeserialized]
+            private void Deserialized(System.Runtime.Serialization.StreamingContext context) { Made = true; }
+        }
+
+        [Fact]
+        public void InternalClipboardDataKeepsTheTextsFontAndMakesNoOtherType()
+        {
+            StringWriter text = new StringWriter();
+            new ObjectDataWriter(text).WriteObject(Sketch());
+            ObjectDataContainer read = (ObjectDataContainer)new ObjectDataReader(new StringReader(text.ToString())).ReadObject();
+            Assert.Equal("C2H6N", bradeto.Lib.Controls.ChemEdit.Sketch.GetFormula(read));
+            Assert.Equal(new MultiTextData().Font, read.Texts.Single().Font);
+
+            // the same data with another serialized type where the text's font stands
+            MemoryStream other = new MemoryStream();
+            new System.Runtime.Serialization.Formatters.Binary.BinaryFormatter().Serialize(other, new Marker());
+            string font = System.Text.RegularExpressions.Regex.Match(text.ToString(), "\"([A-Za-z0-9+/=]{100,})\"").Groups[1].Value;
+            string changed = text.ToString().Replace(font, Convert.ToBase64String(other.ToArray()));
+            Assert.Throws<System.Runtime.Serialization.SerializationException>(() => new ObjectDataReader(new StringReader(changed)).ReadObject());
+            Assert.False(Marker.Made);
         }
     }
 }

@@ -66,12 +66,25 @@ namespace bradeto.Lib.Controls.ChemEdit.Storing {
 
 		private object DeserializeObjectFromBase64(string base64String) {
 			IFormatter formatter = new BinaryFormatter();
+			formatter.Binder = new DrawingBinder();
 			MemoryStream ms = new MemoryStream(Convert.FromBase64String(base64String));
 
 			object result = formatter.Deserialize(ms);
 			ms.Close();
 
 			return result;
+		}
+
+		// the data holds only a text's Font and Color (with their enums), so no other type is made from it
+		private sealed class DrawingBinder : SerializationBinder {
+			public override Type BindToType(string assemblyName, string typeName) {
+				Type type = System.Type.GetType(typeName + ", " + assemblyName, false);
+				if (type != typeof(System.Drawing.Font) && type != typeof(System.Drawing.Color)
+					&& (type == null || !type.IsEnum || type.Assembly != typeof(System.Drawing.Font).Assembly)) {
+					throw new SerializationException("Unexpected object type: " + typeName);
+				}
+				return type;
+			}
 		}
 
 		private string ReadNextToken() {
