@@ -274,11 +274,21 @@ namespace drataTix.Tests
             editor.Undo();
 
             editor.PasteContainer(before, new PointF(300, 300));
+            ObjectDataContainer arrow = new ObjectDataContainer();
+            arrow.Add(new bradeto.Lib.Controls.ChemEdit.ObjectData.ReactionElements.ArrowData { EndPosition = new PointF(400, 400), HeadPosition = new PointF(700, 400) });
+            editor.PasteContainer(arrow, new PointF(400, 400));
+            var pasted = Model(editor).Arrows.Single();
+            float length = pasted.HeadPosition.X - pasted.EndPosition.X;
             editor.Align();
             ObjectDataContainer aligned = Model(editor);
             Assert.Equal(50, aligned.TopLeftPosition.X, 3);
             Assert.Equal(aligned.Atoms[0].Position.Y, aligned.Atoms[3].Position.Y, 3);
             Assert.True(aligned.Atoms[3].Position.X > aligned.Atoms[2].Position.X);
+            // the arrow gets the configured length, and undo gives it back its own
+            Assert.Equal(editor.SketchConfiguration.ReactionConfiguration.ArrowLength, aligned.Arrows.Single().HeadPosition.X - aligned.Arrows.Single().EndPosition.X, 3);
+            editor.Undo();
+            pasted = Model(editor).Arrows.Single();
+            Assert.Equal(length, pasted.HeadPosition.X - pasted.EndPosition.X, 3);
         }
     }
 }

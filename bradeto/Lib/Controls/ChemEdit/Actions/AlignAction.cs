@@ -31,7 +31,7 @@ namespace bradeto.Lib.Controls.ChemEdit.Actions
 			float XPos = 50;
 			float YPos = 50;
 
-			ObjectDataContainer[] AlignGroups = this.CreateGroupsToAlign();
+			ObjectDataContainer[] AlignGroups = this.CreateGroupsToAlign( UndoStack );
 
 			float MaxGroupHeight = this.GetMaxGroupHeight( AlignGroups );
 
@@ -60,10 +60,10 @@ namespace bradeto.Lib.Controls.ChemEdit.Actions
 			return FlatUndoStack( UndoStack );
 		}
 
-		private ObjectDataContainer[] CreateGroupsToAlign()
+		private ObjectDataContainer[] CreateGroupsToAlign(Stack<IEnumerable<IAction>> undoStack)
 		{
 			// Create the pool of objects, which are to Align.
-			ObjectDataContainer Pool = CreatePool();
+			ObjectDataContainer Pool = CreatePool( undoStack );
 
 			// Create groups of objects by collecting all connected Atoms and Bonds.
 			List<ObjectDataContainer> GroupsList = CreateGroups( Pool );
@@ -113,7 +113,7 @@ namespace bradeto.Lib.Controls.ChemEdit.Actions
             }
         }
 
-		private ObjectDataContainer CreatePool()
+		private ObjectDataContainer CreatePool(Stack<IEnumerable<IAction>> undoStack)
 		{
 			ObjectDataContainer Pool = new ObjectDataContainer();
 
@@ -142,7 +142,7 @@ namespace bradeto.Lib.Controls.ChemEdit.Actions
 
 						PointF EndPosition = new PointF( XPos + ArrowLength, YPos );
 
-						ArObjData.EndPosition = EndPosition;
+						undoStack.Push( new MoveObjectDataHandleAction( this.Target, ArObjData, 1, EndPosition ).Do() );
 						Pool.Add( ObjData );
 
 						break;
