@@ -54,9 +54,9 @@ namespace bradeto.Lib.Controls.ChemEdit
 
 			hotSpotChangeTool = new HotSpotChangeTool(templateEditorIEditorImplementation);
 			editConfiguration = editConfig;
+			SetupCalcGraphics();
 			Template = new Sketch(sketchConfig);
 
-			SetupCalcGraphics();
 			InitializeComponent();
 		}
 	
