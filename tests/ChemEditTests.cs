@@ -285,7 +285,8 @@ namespace drataTix.Tests
             Assert.Equal(aligned.Atoms[0].Position.Y, aligned.Atoms[3].Position.Y, 3);
             Assert.True(aligned.Atoms[3].Position.X > aligned.Atoms[2].Position.X);
             // the arrow gets the configured length, and undo gives it back its own
-            Assert.Equal(editor.SketchConfiguration.ReactionConfiguration.ArrowLength, aligned.Arrows.Single().HeadPosition.X - aligned.Arrows.Single().EndPosition.X, 3);
+            pasted = aligned.Arrows.Single();
+            Assert.Equal(editor.SketchConfiguration.ReactionConfiguration.ArrowLength, pasted.HeadPosition.X - pasted.EndPosition.X, 3);
             editor.Undo();
             pasted = Model(editor).Arrows.Single();
             Assert.Equal(length, pasted.HeadPosition.X - pasted.EndPosition.X, 3);

@@ -199,7 +199,6 @@ namespace drataTix.Tests
             twoArrows.Add(new ArrowData());
             Assert.Equal(ExportReasons.NeedExactlyOneArrow, Assert.Throws<ExportException>(() => RxnFileExport.Export(twoArrows)).Reason);
         }
-    
 
         // a type the clipboard data may not make: deserializing it marks it as made
         [Serializable]
